@@ -206,9 +206,7 @@ public partial class GenerateMockupDataStruck
         }
         else if (_nameAPI == "challenges/API_Action_Check_Player_FinishChallenge")
         {
-            // This call name is recognised but always returns false without running any handler,
-            // so the caller cannot tell it apart from an unknown name.
-            return false;
+            return ActionCheckFinishChallenge(_idPlayer, (DataAPI.DataActionCheckFinishChallenge)(object)_dataAction);
 
         }
 
@@ -359,6 +357,30 @@ public partial class GenerateMockupDataStruck
             var _data = new DataAPI.DataEvolutionCard();
             var _dataRequestDR = (DataAPI.DR_DataEvolutionCard)(object)_dataRequest;
             _data.data = GetDataEvolutionCard(_dataRequestDR.idEvolutionCard);
+
+            return SetDataClient<T>(_nameAPI, (T)(object)_data);
+        }
+        // Data center_skills
+        else if (_nameAPI == "center_skills/API_Data_CenterSkill")
+        {
+            var _data = new DataAPI.DataCenterSkill();
+            _data.data = GetDataCenterSkill(((DataAPI.DR_DataCenterSkill)(object)_dataRequest).idCenterSkill);
+
+            return SetDataClient<T>(_nameAPI, (T)(object)_data);
+        }
+        // Data passive_skills
+        else if (_nameAPI == "passive_skills/API_Data_PassiveSkill")
+        {
+            var _data = new DataAPI.DataPassiveSkill();
+            _data.data = GetDataPassiveSkill(((DataAPI.DR_DataPassiveSkill)(object)_dataRequest).idPassiveSkill);
+
+            return SetDataClient<T>(_nameAPI, (T)(object)_data);
+        }
+        // Data promotion_gachas
+        else if (_nameAPI == "promotion_gachas/API_Data_Promotion_Gacha")
+        {
+            var _data = new DataAPI.DataPromotionGacha();
+            _data.data = GetDataPromotionGacha(((DataAPI.DR_DataPromotionGacha)(object)_dataRequest).idPromotionGacha);
 
             return SetDataClient<T>(_nameAPI, (T)(object)_data);
         }
@@ -581,9 +603,8 @@ public partial class GenerateMockupDataStruck
         // API_Player_Action_Get_RewardChallenge
         else if (_nameAPI == "player_challenges/API_Player_Action_Get_RewardChallenge")
         {
-            // This call returns an empty reward list without running any handler, and caches that
-            // list under its name.
             var _data = new DataAPI.DataListItemReward();
+            _data.listData = GetActionGetRewardChallenge(_idPlayer, (DataAPI.DR_ActionGetRewardChallenge)(object)_dataRequest);
 
             return SetDataClient<T>(_nameAPI, (T)(object)_data);
         }

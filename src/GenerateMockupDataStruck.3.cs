@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
 public partial class GenerateMockupDataStruck
 {
     /// <summary>
@@ -57,6 +57,21 @@ public partial class GenerateMockupDataStruck
             dataDataChallenge.listData = GetPlayerDataListChallenge(_idPlayer);
             return SetDataClient<T>(_nameAPI, (T)(object)dataDataChallenge);
         }
+        else if (_nameAPI == "player_items/API_Player_DataList_Item")
+        {
+            // The owned center greeting, voice, emotion and victory pose items, the last three
+            // taken from the per-character lists that the grants update.
+            PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
+            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, 11);
+            for (int i = 0; i < tableDataCharacter.Count; i++)
+            {
+                string idCharacter = tableDataCharacter[i].idCharacter;
+                dataPlayerListItem.listData.AddRange(_SendRequestDataPlayer<PlayerDataListItem, DR_PlayerDataListItemVoiceMember>("player_items/API_Player_DataList_Item_Voice_Member", _idPlayer, new DR_PlayerDataListItemVoiceMember { idCharacter = idCharacter }).listData);
+                dataPlayerListItem.listData.AddRange(_SendRequestDataPlayer<PlayerDataListItem, DR_PlayerDataListItemEmotionMember>("player_items/API_Player_DataList_Item_Emotion_Member", _idPlayer, new DR_PlayerDataListItemEmotionMember { idCharacter = idCharacter }).listData);
+                dataPlayerListItem.listData.AddRange(_SendRequestDataPlayer<PlayerDataListItem, DR_PlayerDataListItemVictoryPoseMember>("player_items/API_Player_DataList_Item_VictoryPose_Member", _idPlayer, new DR_PlayerDataListItemVictoryPoseMember { idCharacter = idCharacter }).listData);
+            }
+            return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
+        }
         else if (Bank.ClientData.IsData(_nameAPI) == true)
         {
             // Once a table has been stored under this name, the stored copy is returned instead of
@@ -110,13 +125,6 @@ public partial class GenerateMockupDataStruck
             PlayerDataListAchievement datadataAchievement = new PlayerDataListAchievement();
             datadataAchievement.listData = GetPlayerDataListAchievement(_idPlayer);
             return SetDataClient<T>(_nameAPI, (T)(object)datadataAchievement);
-        }
-        else if (_nameAPI == "player_items/API_Player_DataList_Item")
-        {
-            // The general item table is stored with whatever listData the new object holds by
-            // default; no generator fills it here.
-            PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
-            return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
         }
         else if (_nameAPI == "player_items/API_Player_DataList_Item_Coupon")
         {

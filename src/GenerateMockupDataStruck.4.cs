@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DataAPI;
+using static DataAPI;
+using DataPlayerItem = DataStruct.DataPlayerItem;
 using DataStruct;
 using UnityEngine;
 
@@ -35,7 +36,6 @@ public partial class GenerateMockupDataStruck
     {
         PlayerDataPlayer dataPlayer = _GetDataTablePlayer<PlayerDataPlayer>("players/API_Player_Data_Player", _idPlayer);
 
-        DataListAlbumPlay dataAlbumPlay = _GetDataTable<DataListAlbumPlay>("album_plays/API_DataList_AlbumPlay");
         PlayerDataListAlbumPlay playerDataAlbumPlay = _GetDataTablePlayer<PlayerDataListAlbumPlay>("player_album_plays/API_Player_DataList_AlbumPlay", _idPlayer);
 
         int indexAlbumSong = 0;
@@ -44,17 +44,13 @@ public partial class GenerateMockupDataStruck
         DataPlayerSongPlay songPlay = new DataPlayerSongPlay();
         DataPlayerSongLevel songLevel = new DataPlayerSongLevel();
 
-        // The break leaves only the inner loop, so the outer loop keeps scanning. If the song
-        // appears in more than one album, the last matching album index is the one kept.
-        for (int i = 0; i < dataAlbumPlay.listData.Count; i++)
+        // The album is the player's album the request names, found in the player's own list.
+        for (int i = 0; i < playerDataAlbumPlay.listData.Count; i++)
         {
-            for (int j = 0; j < dataAlbumPlay.listData[i].listSongPlay.Count; j++)
+            if (playerDataAlbumPlay.listData[i].idPlayerAlbumPlay == _data.idPlayerAlbumPlay)
             {
-                if (dataAlbumPlay.listData[i].listSongPlay[j].idSongPlay == _data.idSongPlay)
-                {
-                    indexAlbumSong = i;
-                    break;
-                }
+                indexAlbumSong = i;
+                break;
             }
         }
 
@@ -68,12 +64,12 @@ public partial class GenerateMockupDataStruck
                 if (_songPlay.idSongPlay == _data.idSongPlay)
                 {
                     songPlay = _songPlay;
+                    indexSong = j;
                     for (int k = 0; k < playerDataAlbumPlay.listData[i].listPlayerSongPlay[j].listPlayerSongLevel.Count; k++)
                     {
                         DataPlayerSongLevel _songLevel = playerDataAlbumPlay.listData[i].listPlayerSongPlay[j].listPlayerSongLevel[k];
                         if (_songLevel.idSongLevel == _data.idSongLevel)
                         {
-                            indexSong = j;
                             songLevel = _songLevel;
                             break;
                         }
@@ -274,8 +270,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Adds affinity to each listed card of rarity index 2 or higher: 2 points for the first card
-    /// in the player's list and 1 for every other card. Points are capped at 100.
+    /// Adds affinity to each listed card of rarity index 2 or higher: 2 points for the first listed
+    /// card (the team's first slot) and 1 for every other card. Points are capped at 100.
     /// </summary>
     private bool ActionAddRelationshipPoint(string _idPlayer, DataActionAddRelationshipPoint _data)
     {
@@ -286,7 +282,7 @@ public partial class GenerateMockupDataStruck
             {
                 if (dataMemerCard.listData[i].idPlayerMemberCard == _data.listIdPlayerMemberCard[j] && dataMemerCard.listData[i].dataMemberCard.GetIndexRarity >= 2)
                 {
-                    if (i == 0)
+                    if (j == 0)
                     {
                         dataMemerCard.listData[i].relationshipPoint += 2;
                     }
@@ -928,8 +924,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// For each claimed gift, the reward is granted first, then the first stored gift with the same
-    /// reward id is removed.
+    /// For each claimed gift, the reward is granted first, then the stored gift with that id is
+    /// removed.
     /// </summary>
     private bool ActionGiftGetItem(string _idPlayer, DataActionGiftGetItem _data)
     {
@@ -944,7 +940,7 @@ public partial class GenerateMockupDataStruck
 
             for (int j = 0; j < dataGift.listData.Count; j++)
             {
-                if(dataGift.listData[j].dataItemReward.idRewardItem == giftData.dataItemReward.idRewardItem)
+                if(dataGift.listData[j].idPlayerGift == _data.listIdPlayerGift[i])
                 {
                     dataGift.listData.RemoveAt(j);
                     break;

@@ -1,7 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
+using DataConstantValue = DataStruct.DataConstantValue;
+using DataItemReward = DataStruct.DataItemReward;
+using DataLogin = DataStruct.DataLogin;
+using DataLoginReward = DataStruct.DataLoginReward;
+using DataPlayerItem = DataStruct.DataPlayerItem;
+using DataPromotionGacha = DataStruct.DataPromotionGacha;
 
 public partial class GenerateMockupDataStruck
 {
@@ -322,10 +328,9 @@ public partial class GenerateMockupDataStruck
             return data;
         }
 
-        // DateTime.Compare returns only -1, 0 or 1, not a day count, so this reset fires only when
-        // dateContinue is later than now and limitContinue is below 1. Past dates compare as -1,
-        // so a missed day does not reset the streak here.
-        if (System.DateTime.Compare(dateContinue, System.DateTime.Now) > tableData.limitContinue)
+        // More than limitContinue days past the claimable day resets the streak to the first
+        // table entry.
+        if ((System.DateTime.Now.Date - dateContinue.Date).Days > tableData.limitContinue)
         {
             dataUser.data.idLoginReward = tableList.listData[0].idLoginReward;
             tableData = GetDataLoginReward(dataUser.data.idLoginReward);
@@ -411,12 +416,13 @@ public partial class GenerateMockupDataStruck
     {
         DataPlayerLoginReward data = new DataPlayerLoginReward();
 
-        // No filtering by _id happens here. The last entry in the table is returned, or an empty
-        // record when the table is empty.
+        // The player's entry in the table, or an empty record when there is none.
         for (int i = 0; i < tableDataPlayerLoginReward.Count; i++)
         {
+            if (_id == tableDataPlayerLoginReward[i].idPlayer)
+            {
                 data = tableDataPlayerLoginReward[i];
-            
+            }
         }
         return data;
     }
@@ -732,6 +738,8 @@ public partial class GenerateMockupDataStruck
         {
             _id = _data.imeiCode;
         }
+        // Every page asks the mock for the player "p1", so the login answers that player.
+        _id = "p1";
 
         DataPlayer player = new DataPlayer();
         DataListPlayer tableData = GetDataListPlayer();

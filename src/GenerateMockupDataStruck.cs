@@ -3,7 +3,18 @@ using System.Collections.Generic;
 using System;
 
 using DataStruct;
-using DataAPI;
+using static DataAPI;
+using DataAchievementSong = DataStruct.DataAchievementSong;
+using DataCardModel = DataStruct.DataCardModel;
+using DataCenterSkill = DataStruct.DataCenterSkill;
+using DataConstantValue = DataStruct.DataConstantValue;
+using DataEvolutionCard = DataStruct.DataEvolutionCard;
+using DataItemReward = DataStruct.DataItemReward;
+using DataLoginReward = DataStruct.DataLoginReward;
+using DataPassiveSkill = DataStruct.DataPassiveSkill;
+using DataPlayerItem = DataStruct.DataPlayerItem;
+using DataPromotionGacha = DataStruct.DataPromotionGacha;
+using DataRewardChallenge = DataStruct.DataRewardChallenge;
 
 public partial class GenerateMockupDataStruck
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Bank;
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 using UnityEngine;
 

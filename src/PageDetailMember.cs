@@ -6,7 +6,7 @@ using Character.Animate;
 using System;
 using UI_VELRANOR;
 using Key = Character.Animate.MouthAnimateKey;
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 using UI_EmoteCharacter;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 using UnityEngine;
 using UnityEngine.UI;

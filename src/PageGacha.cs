@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Globalization;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
 
 /// <summary>
 /// Gacha page: loads the player's album plays, the banner list, player data and tickets in that

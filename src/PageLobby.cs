@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 using Bank;
+using DataPlayerItem = DataStruct.DataPlayerItem;
+using DataCardModel = DataAPI.DataCardModel;
 
 public class PageLobby : PageBase
 {

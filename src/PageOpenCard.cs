@@ -3,7 +3,7 @@ using OrderPages;
 using PubObject;
 using DataStruct;
 using System.Collections.Generic;
-using DataAPI;
+using static DataAPI;
 
 public class PageOpenCard : PageBase {
     private UIPopUpOpenCard uiPageOpenCard;

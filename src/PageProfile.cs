@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DataAPI;
+using static DataAPI;
 using SWNetwork;
 using DataStruct;
 using Bank;

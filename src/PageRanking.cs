@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using DataStruct;
 using UnityEngine.SceneManagement;
-using DataAPI;
+using static DataAPI;
 using Bank;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using Bank;
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 using SWNetwork;
 using System.Collections.Generic;

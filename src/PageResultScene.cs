@@ -1,5 +1,5 @@
 using Character;
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 using System;
 using System.Collections.Generic;

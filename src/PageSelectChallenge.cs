@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
-using DataAPI;
+using static DataAPI;
 
 /// <summary>
 /// Page for choosing a timed challenge. The load chain is player data, then challenges, then player

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DataAPI;
+using static DataAPI;
 
 /// <summary>
 /// First-run screen where a new player picks a starting member. The cards are sorted by name and

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
 using System;
 
 public class PageSelectTeamDance : PageBase

@@ -1,4 +1,4 @@
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 using IndexStore.Item.CofferData;
 using System;

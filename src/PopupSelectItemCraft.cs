@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UIPage;
-using DataAPI;
+using static DataAPI;
 using DataStruct;
 
 

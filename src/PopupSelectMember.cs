@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
 
 /// <summary>
 /// Pop-up for choosing a member card. The meaning of a click depends on "pageType" read from client

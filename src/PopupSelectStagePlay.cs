@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
 
 /// <summary>
 /// Pop-up for choosing or buying a stage background with diamonds. It waits for three independent

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
 
 /// <summary>
 /// Confirm pop-up for selling the cards listed in "cardIdSelectedList" for "price" coins. Both

@@ -1,6 +1,6 @@
 using UnityEngine;
 using DataStruct;
-using DataAPI;
+using static DataAPI;
 
 /// <summary>
 /// Shows the team card being replaced (chooseCard) next to its replacement

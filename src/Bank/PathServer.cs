@@ -19,18 +19,18 @@ namespace Bank
         protected const string API_TEST = "https://test-server.example";
         protected const string API_DOMAIN = "http://content-server.example:3370";
 
-        protected bool isTest;
+        protected bool isTest = true;
         public static string GetPath
         {
             get
             {
                 if (getInstance.isTest)
                 {
-                    return API_TEST;
+                    return System.Environment.GetEnvironmentVariable("CONTENT_SERVER") ?? API_TEST;
                 }
                 else
                 {
-                    return API_DOMAIN;
+                    return System.Environment.GetEnvironmentVariable("CONTENT_SERVER") ?? API_DOMAIN;
                 }
             }
         }

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the engine's part of starting the game: the content server on 127.0.0.1 with the setting
+/// that points the game at it, the scene table, the first scene, and the commands that stand for
+/// the user's taps.
+/// </summary>
+public sealed class Host : IDisposable
+{
+    public const string FirstScene = "Login";
+    Stubs.ContentServer contentServer;
+
+    /// <summary>The folder holding Game.csproj, found upward from the program.</summary>
+    public static string RepoRoot
+    {
+        get
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.csproj"))) dir = dir.Parent;
+            return dir == null ? Directory.GetCurrentDirectory() : dir.FullName;
+        }
+    }
+
+    public void Boot(string _firstScene = FirstScene)
+    {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")))
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(RepoRoot, ".gamedata"));
+        contentServer = new Stubs.ContentServer(Path.Combine(RepoRoot, "content"));
+        Environment.SetEnvironmentVariable("CONTENT_SERVER", contentServer.Url);
+        Engine.Reset();
+        PlayerPrefs.Reload();
+        SceneTable.Register();
+        if (SceneManager.Builders.ContainsKey(_firstScene)) SceneManager.Load(_firstScene);
+        Engine.Step();
+    }
+
+    /// <summary>Runs one command; null means quit.</summary>
+    public string Command(string _line)
+    {
+        string[] words = _line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return "";
+        try
+        {
+            switch (words[0])
+            {
+                case "quit": return null;
+                case "show": return Show();
+                case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
+                case "call": string result = Call(words[1], words[2], words.Skip(3).ToArray()); Engine.Step(); return result;
+                default: return "unknown command: " + words[0];
+            }
+        }
+        catch (Exception ex)
+        {
+            return "error: " + (ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex).Message;
+        }
+    }
+
+    /// <summary>The open pages and popups, with the text of every active Text and InputField under them.</summary>
+    public string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + text.gameObject.name + ": " + text.text);
+        return sb.ToString().TrimEnd();
+    }
+
+    /// <summary>Calls a public method on the active component of that type, as a wired button would.</summary>
+    public string Call(string _component, string _method, params string[] _args)
+    {
+        Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+            .FirstOrDefault(t => t.Name == _component && typeof(Component).IsAssignableFrom(t));
+        if (type == null) return "no component type " + _component;
+        Component target = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault();
+        if (target == null) return "no active " + _component;
+        MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .FirstOrDefault(m => m.Name == _method && m.GetParameters().Count(p => !p.IsOptional) <= _args.Length && m.GetParameters().Length >= _args.Length);
+        if (method == null) return "no method " + _component + "." + _method + " taking " + _args.Length + " arguments";
+        ParameterInfo[] pars = method.GetParameters();
+        object[] values = pars.Select((p, i) => i < _args.Length ? Convert(_args[i], p.ParameterType) : p.DefaultValue).ToArray();
+        object result = method.Invoke(target, values);
+        return result == null ? "" : result.ToString();
+    }
+
+    static object Convert(string _value, Type _type)
+    {
+        if (_type.IsEnum) return Enum.Parse(_type, _value);
+        if (_type == typeof(bool)) return bool.Parse(_value);
+        if (_type == typeof(string)) return _value == "\"\"" ? "" : _value;
+        return System.Convert.ChangeType(_value, _type, CultureInfo.InvariantCulture);
+    }
+
+    public void Dispose()
+    {
+        contentServer?.Dispose();
+    }
+}

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Util;
-using static StageTimeline;
+using StageTimeline;
 
 /// <summary>
 /// Locates rig bones by name on a character and keeps the Dynamic Bone components for its pelvis

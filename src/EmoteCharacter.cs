@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Timeline;
-using static StageTimeline;
+using StageTimeline;
 
 [RequireComponent(typeof(CharacterPartProvider))]
 public class EmoteCharacter : UnityEngine.MonoBehaviour, IEmoCharacter

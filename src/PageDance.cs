@@ -3,6 +3,7 @@ using DataStruct;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DataItemReward = DataStruct.DataItemReward;
 
 public class PageDance : PageBase
 {

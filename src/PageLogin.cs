@@ -45,6 +45,7 @@ public class PageLogin : PageBase
         if (string.IsNullOrEmpty(_dataLogin.data.idToken))
         {
             AssetLoading.CloseLoading();
+            uiPageLogin.OpenButtonLogin();
             return;
         }
 

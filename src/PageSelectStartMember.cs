@@ -53,8 +53,8 @@ public class PageSelectStartMember : PageBase
 
 		// The list must not be empty at this point, because the first card is read without a
 		// check.
-		dataUi.dataSetDetail.DetailMember = listCard[0].GetNameCard;
-		dataUi.dataSetDetail.NameMember = listCard[0].dataCharacter.dialogIdentity.Get;
+		dataUi.dataSetDetail.DetailMember = listCard[0].dataCharacter.dialogIdentity.Get;
+		dataUi.dataSetDetail.NameMember = listCard[0].GetNameCard;
 		idSelect = listCard[0].idMemberCard;
 		uiSelectStartMember.Init(dataUi.dataSelectStartMember);
 		uiSelectStartMember.InitSetDetail(dataUi.dataSetDetail);
@@ -89,8 +89,8 @@ public class PageSelectStartMember : PageBase
 			if (card.idMemberCard == idSelect)
 			{
 				Bank.ClientData.SetData<DataStruct.DataMemberCard> ("SelectCard", card, true);
-				MemoryData.SaveData<string>("nameCharacterSelect", card.dataCharacter.nameCharacter);
-				MemoryData.SaveData<string>("imageCharacterSelect", card.dataCharacter.loadNameImage);
+				MemoryData.SaveData("nameCharacterSelect", card.dataCharacter.nameCharacter);
+				MemoryData.SaveData("imageCharacterSelect", card.dataCharacter.loadNameImage);
 				CallPopupPage(OrderPages.EPage.PopUpConfirmSelectMember, HandleClosePopUp);
 				break;
 			}

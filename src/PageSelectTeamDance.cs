@@ -3,6 +3,8 @@ using UnityEngine;
 using DataStruct;
 using static DataAPI;
 using System;
+using DataCenterSkill = DataAPI.DataCenterSkill;
+using DataPassiveSkill = DataAPI.DataPassiveSkill;
 
 public class PageSelectTeamDance : PageBase
 {
@@ -74,7 +76,7 @@ public class PageSelectTeamDance : PageBase
 
     private void LoadDataPlayer()
     {
-        this.Bank.ConnectAPI.RequestAPIPlayer<PlayerDataPlayer>("test_players/API_Player_Data_Player", "p1", HandleDataPlayer, HandleFail<PlayerDataPlayer>);
+        Bank.ConnectAPI.RequestAPIPlayer<PlayerDataPlayer>("test_players/API_Player_Data_Player", "p1", HandleDataPlayer, HandleFail<PlayerDataPlayer>);
     }
 
     private void HandleDataPlayer(PlayerDataPlayer _data)
@@ -86,7 +88,7 @@ public class PageSelectTeamDance : PageBase
 
     private void LoadDataListCenterGreeting()
     {
-        this.Bank.ConnectAPI.RequestAPIPlayer<PlayerDataListCenterGreeting>("test_player_items/API_Player_DataList_CenterGreeting", "p1", HandlePlayerDataListCenterGreeting, HandleFail<PlayerDataListCenterGreeting>);
+        Bank.ConnectAPI.RequestAPIPlayer<PlayerDataListCenterGreeting>("test_player_items/API_Player_DataList_CenterGreeting", "p1", HandlePlayerDataListCenterGreeting, HandleFail<PlayerDataListCenterGreeting>);
     }
 
     private void HandlePlayerDataListCenterGreeting(PlayerDataListCenterGreeting _dataList)
@@ -198,7 +200,7 @@ public class PageSelectTeamDance : PageBase
     {
         AssetLoading.LoadingDefault("Load data team...");
 
-        this.Bank.ConnectAPI.RequestAPIPlayer<PlayerDataListTeam>("test_player_teams/API_Player_DataList_Team", "p1", HandlePlayerDataListTeam, HandleFail<PlayerDataListTeam>);
+        Bank.ConnectAPI.RequestAPIPlayer<PlayerDataListTeam>("test_player_teams/API_Player_DataList_Team", "p1", HandlePlayerDataListTeam, HandleFail<PlayerDataListTeam>);
     }
 
     private void HandlePlayerDataListTeam(PlayerDataListTeam _dataList)
@@ -292,7 +294,7 @@ public class PageSelectTeamDance : PageBase
                 StarCard = item.star
             };
 
-            this.Bank.ConnectTexture2D.LoadTexture2D("thumbnailCardMember", item.dataMemberCard.loadNameThumbnail, card.ImgCharCard.HandleTexture2D, HandleLoadImageFail);
+            Bank.ConnectTexture2D.LoadTexture2D("thumbnailCardMember", item.dataMemberCard.loadNameThumbnail, card.ImgCharCard.HandleTexture2D, HandleLoadImageFail);
 
             dataUI.dataUiBoxTeamInit.listCards.Add(card);
         }
@@ -340,7 +342,7 @@ public class PageSelectTeamDance : PageBase
         DR_DataCenterSkill param = new DR_DataCenterSkill();
         param.idCenterSkill = _id;
 
-        this.Bank.ConnectAPI.RequestAPIParam<DataCenterSkill, DR_DataCenterSkill>("test_center_skills/API_Data_CenterSkill", param, HandleDataCenterSkill, HandleFail<DataCenterSkill>);
+        Bank.ConnectAPI.RequestAPIParam<DataCenterSkill, DR_DataCenterSkill>("test_center_skills/API_Data_CenterSkill", param, HandleDataCenterSkill, HandleFail<DataCenterSkill>);
     }
 
     private void HandleDataCenterSkill(DataCenterSkill _data)
@@ -387,7 +389,7 @@ public class PageSelectTeamDance : PageBase
         DR_DataPassiveSkill param = new DR_DataPassiveSkill();
         param.idPassiveSkill = _id;
 
-        this.Bank.ConnectAPI.RequestAPIParam<DataPassiveSkill, DR_DataPassiveSkill>("test_passive_skills/API_Data_PassiveSkill", param, HandleDataPassiveSkill, HandleFail<DataPassiveSkill>);
+        Bank.ConnectAPI.RequestAPIParam<DataPassiveSkill, DR_DataPassiveSkill>("test_passive_skills/API_Data_PassiveSkill", param, HandleDataPassiveSkill, HandleFail<DataPassiveSkill>);
     }
 
     private void HandleDataPassiveSkill(DataPassiveSkill _data)
@@ -576,7 +578,7 @@ public class PageSelectTeamDance : PageBase
             idPlayerTeam = dataPlayerTeam.idPlayerTeam
         };
 
-        this.Bank.ConnectAPI.RequestAPIAction<DataActionCheckConditionChallenge>("test_player_teams/API_Action_Check_Condition_Challenge", "p1", param, HandleActionCheckCondition, HandleFail<DataActionCheckConditionChallenge>);
+        Bank.ConnectAPI.RequestAPIAction<DataActionCheckConditionChallenge>("test_player_teams/API_Action_Check_Condition_Challenge", "p1", param, HandleActionCheckCondition, HandleFail<DataActionCheckConditionChallenge>);
     }
 
     private void HandleActionCheckCondition(bool _isComplete)
@@ -613,7 +615,7 @@ public class PageSelectTeamDance : PageBase
             idSongLevel = dataSongLevel.idSongLevel
         };
 
-        this.Bank.ConnectAPI.RequestAPIAction <DataActionUseEnergyPlay>("test_players/API_Action_Use_Energy_Play", "p1", param, HandleLiveDance, HandleFail<DataActionUseEnergyPlay>);
+        Bank.ConnectAPI.RequestAPIAction <DataActionUseEnergyPlay>("test_players/API_Action_Use_Energy_Play", "p1", param, HandleLiveDance, HandleFail<DataActionUseEnergyPlay>);
     }
 
     private void HandleLiveDance(bool success)
@@ -632,7 +634,7 @@ public class PageSelectTeamDance : PageBase
                 param.idItemCouponExp = dataItemCouponExp.idItem;
                 param.idItemCouponCoin = dataItemCouponCoin.idItem;
 
-                this.Bank.ConnectAPI.RequestAPIAction<DataActionUseItemCoupon>("test_player_items/API_Action_Use_Item_Coupon", "p1", param, HandleActionUseItemCoupon, HandleFail<DataActionUseItemCoupon>);
+                Bank.ConnectAPI.RequestAPIAction<DataActionUseItemCoupon>("test_player_items/API_Action_Use_Item_Coupon", "p1", param, HandleActionUseItemCoupon, HandleFail<DataActionUseItemCoupon>);
             }
             else
             {
@@ -725,7 +727,7 @@ public class PageSelectTeamDance : PageBase
             idPlayerTeam = dataPlayerTeam.idPlayerTeam
         };
 
-        this.Bank.ConnectAPI.RequestAPIAction<DataActionAutoTeam>("test_player_teams/API_Action_Auto_Team", "p1", param, HandleAutoTeam, HandleFail<DataActionAutoTeam>);
+        Bank.ConnectAPI.RequestAPIAction<DataActionAutoTeam>("test_player_teams/API_Action_Auto_Team", "p1", param, HandleAutoTeam, HandleFail<DataActionAutoTeam>);
     }
 
     private void HandleAutoTeam(bool _isSuccess)

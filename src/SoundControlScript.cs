@@ -105,12 +105,12 @@ public class SoundControlScript : MonoBehaviour
         getInstane._PlayVoice(_id, _clip, _isLoop);
     }
 
-    public static void PlayVoice(string _id, bool _isLoop)
+    public static void PlayVoice(string _id, bool _isLoop = false)
     {
         getInstane._PlayVoice(_id, _isLoop);
     }
 
-    public static void PlaySound(string _id, bool _isLoop, float _volume = -1)
+    public static void PlaySound(string _id, bool _isLoop = false, float _volume = -1)
     {
         getInstane._PlaySound(_id, _isLoop, _volume);
     }

@@ -90,7 +90,7 @@ public class TopBarMenu : PageBase
     {
         // Energy regen and max exp come from the constants, so this needs HandleConstantValue to
         // have run.
-        DataAPI.PlayerData v_data = playerData.data;
+        DataStruct.DataPlayer v_data = playerData.data;
 
         dataUI = new UITopBarMenu.DataTop {
             Name = v_data.namePlayer,

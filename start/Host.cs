@@ -38,8 +38,13 @@ public sealed class Host : IDisposable
         Environment.SetEnvironmentVariable("CONTENT_SERVER", contentServer.Url);
         Engine.Reset();
         PlayerPrefs.Reload();
+        // A new process: the game's singletons and the client store start empty.
+        foreach (Type type in typeof(PageBase).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!field.IsInitOnly && !field.IsLiteral && field.FieldType == type) field.SetValue(null, null);
+        Bank.ClientData.ClearData();
         SceneTable.Register();
-        if (SceneManager.Builders.ContainsKey(_firstScene)) SceneManager.Load(_firstScene);
+        SceneManager.Load(_firstScene);
         Engine.Step();
     }
 
@@ -70,8 +75,17 @@ public sealed class Host : IDisposable
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
-        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
-            if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + text.gameObject.name + ": " + text.text);
+        foreach (PageBase page in UnityEngine.Object.FindObjectsOfType<PageBase>())
+        {
+            if (page.uiBase == null || !page.uiBase.gameObject.activeInHierarchy) continue;
+            sb.AppendLine((page.isPopup ? "popup " : "page ") + page.GetType().Name);
+            foreach (Text text in page.uiBase.GetComponentsInChildren<Text>())
+                if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + text.gameObject.name + ": " + text.text);
+            foreach (InputField input in page.uiBase.GetComponentsInChildren<InputField>())
+                sb.AppendLine("  " + input.gameObject.name + " [" + input.text + "]");
+        }
+        WarningMessage warning = UnityEngine.Object.FindObjectOfType<WarningMessage>();
+        if (warning != null && warning.objWarning.activeSelf) sb.AppendLine("warning: " + warning.txtMessage.text);
         return sb.ToString().TrimEnd();
     }
 

@@ -58,6 +58,20 @@ namespace UnityEngine
             return roots.Where(r => !r.destroyed && !r.isAsset && r.sceneHandle == handle).ToArray();
         }
 
+        static readonly List<GameObject> newAssets = new List<GameObject>();
+
+        /// <summary>A prefab as a scene references it: an asset object outside the scene carrying T.
+        /// References left unset are filled at the end of Build, as for scene objects.</summary>
+        public static T Prefab<T>(string name) where T : Component
+        {
+            GameObject go = new GameObject(name) { isAsset = true };
+            RemoveRoot(go);
+            newAssets.Add(go);
+            T c = go.AddComponent<T>();
+            go.isPlaceholder = true;
+            return c;
+        }
+
         /// <summary>Builds objects without life-cycle messages; at the end the references a scene
         /// would have assigned are filled and the new objects are woken as a loaded scene is.</summary>
         public static void Build(Action build)
@@ -67,6 +81,10 @@ namespace UnityEngine
             try { build(); }
             finally { building--; }
             List<GameObject> made = SceneObjects().Where(g => !before.Contains(g)).ToList();
+            foreach (GameObject go in newAssets.SelectMany(Tree).ToList())
+                foreach (Component c in go.components.ToArray())
+                    if (!(c is Transform)) Serializer.FillReferences(c, 1);
+            newAssets.Clear();
             foreach (GameObject go in made)
                 foreach (Component c in go.components.ToArray())
                     if (!(c is Transform)) Serializer.FillReferences(c, 0);

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.EventSystems: EventTrigger and the event data it passes.
+// Stand-in for UnityEngine.EventSystems: EventTrigger holds nothing here; the start calls the
+// handlers its entries would call.
 namespace UnityEngine.EventSystems
 {
     public class EventTrigger : MonoBehaviour { }

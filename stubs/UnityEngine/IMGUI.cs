@@ -1,6 +1,26 @@
-// Stand-in for Unity's immediate-mode GUI and Gizmos: they draw nothing.
+// Stand-in for Unity's immediate-mode GUI and Gizmos: they draw nothing and no button is pressed.
 namespace UnityEngine
 {
-    public static class Gizmos { }
-    public static class GUI { }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public class GUIStyleState { public Color textColor; }
+    public class GUIStyle
+    {
+        public TextAnchor alignment;
+        public int fontSize;
+        public GUIStyleState normal = new GUIStyleState();
+    }
+    public static class GUI
+    {
+        public static bool Button(Rect position, string text) { return false; }
+        public static void Label(Rect position, string text, GUIStyle style) { }
+    }
+    public static class Gizmos
+    {
+        public static Color color;
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+    }
 }

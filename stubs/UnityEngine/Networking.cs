@@ -245,6 +245,7 @@ namespace UnityEngine
             asset.name = e.name;
             if (asset is AudioClip clip) clip.length = e.length;
             if (asset is AnimationClip anim && e.length > 0) anim.length = e.length;
+            if (asset is Timeline.TimelineAsset timeline) timeline.fixedDuration = e.length;
             return asset;
         }
         public void Unload(bool unloadAllLoadedObjects) { }

@@ -48,7 +48,8 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go == null) return;
-            go.transform.root.gameObject.SetSceneRecursive(SceneManagement.Scene.DontDestroy);
+            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects"); return; }
+            go.SetSceneRecursive(SceneManagement.Scene.DontDestroy);
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false); }

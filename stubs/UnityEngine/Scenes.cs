@@ -94,8 +94,7 @@ namespace UnityEngine.SceneManagement
                 foreach (int h in names.Keys.Where(h => h > 0).ToArray()) Unload(h);
             int handle = nextHandle++;
             names[handle] = sceneName;
-            if (mode == LoadSceneMode.Single || Engine.ActiveSceneHandle <= 1) Engine.ActiveSceneHandle = handle;
-            int previous = Engine.ActiveSceneHandle;
+            int previous = mode == LoadSceneMode.Single || Engine.ActiveSceneHandle <= 1 ? handle : Engine.ActiveSceneHandle;
             Engine.ActiveSceneHandle = handle;
             Time.LevelLoaded();
             Engine.Build(Builders[sceneName]);

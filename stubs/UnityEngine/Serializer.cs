@@ -37,7 +37,7 @@ namespace UnityEngine
 
         static bool IsSerializableClass(Type t)
         {
-            return t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && t != typeof(string)
+            return t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly
                 && (t.IsSerializable || t.IsDefined(typeof(SerializableAttribute), false)) && t.GetConstructor(Type.EmptyTypes) != null;
         }
         static Type ListElement(Type t)

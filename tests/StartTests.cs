@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The first run, driven as the start drives it: the scene table, frames and the handlers a
+/// user's taps call.</summary>
+public class StartTests : IDisposable
+{
+    readonly Host host = new Host();
+
+    public StartTests()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid()));
+        host.Boot();
+    }
+
+    public void Dispose() { host.Dispose(); }
+
+    string Run(params string[] _commands)
+    {
+        foreach (string command in _commands) Assert.DoesNotContain("error", host.Command(command));
+        Engine.Run(2);
+        return host.Show();
+    }
+
+    string SignInAsGuest()
+    {
+        Run("call UIPageLogin HandleClickToStart", "call UIPageLogin HandleClickGuest");
+        return Run("call PopupMessage OnClickConfirm");
+    }
+
+    [Fact]
+    public void GuestSignsInAndTheTokenSignsInOnTheNextStart()
+    {
+        Assert.Contains("page PageLogin", host.Show());
+        Assert.Contains("popup PopupLanguage", SignInAsGuest());
+        string token = PlayerPrefs.GetString("tokenId");
+        Assert.False(string.IsNullOrEmpty(token));
+
+        host.Boot();
+        Assert.Contains("txtMessageBox", Run("call UIPageLogin HandleClickToStart"));
+        Assert.Equal(token, PlayerPrefs.GetString("tokenId"));
+    }
+
+    [Fact]
+    public void DecliningTheDownloadGoesBackToPageLogin()
+    {
+        Run("call UIPageLogin HandleClickToStart", "call UIPageLogin HandleClickGuest");
+        string shown = Run("call PopupMessage OnClickCancel");
+        Assert.Contains("page PageLogin", shown);
+        Assert.DoesNotContain("PageLoadAsset", shown);
+    }
+
+    [Fact]
+    public void ProducerNameIsRefusedWhenEmptyAndKeptWhenFree()
+    {
+        SignInAsGuest();
+        Assert.Contains("page PageCreateProducerName", Run("call UIPopupLanguage HandleSelectEN", "call UIPopupLanguage HandleOnClickConfirm"));
+        Assert.Contains("page PageCreateProducerName", Run("call UICreateProducerName HanedleClickConfirm"));
+        Assert.Contains("page PageSelectStartMember", Run("call InputField set_text Mali", "call UICreateProducerName HanedleClickConfirm"));
+    }
+
+    [Fact]
+    public void StartingMemberIsChosenAndTheLobbyOpens()
+    {
+        SignInAsGuest();
+        Run("call UIPopupLanguage HandleSelectEN", "call UIPopupLanguage HandleOnClickConfirm");
+        Run("call InputField set_text Mali", "call UICreateProducerName HanedleClickConfirm");
+        Assert.Contains("txtNameMember: Nara", Run("call UIPageSelectStartMember HandleSelectCard mc02"));
+        Assert.Contains("popup PopUpConfirmSelectMember", Run("call UIPageSelectStartMember OnConfirm"));
+        Assert.Contains("popup PopUpDialog", Run("call UIPopupConfirmSelectMember HandleOnclickConfirm"));
+        Run("call BoxDialog OnBoxDialogClick");
+        Engine.Run(4);
+        string shown = host.Show();
+        Assert.Contains("scene: Main", shown);
+        Assert.Contains("page PageLobby", shown);
+    }
+}

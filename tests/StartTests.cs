@@ -53,6 +53,19 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void FailedDownloadShowsTheWarningWhoseCancelLogsOut()
+    {
+        Run("call UIPageLogin HandleClickToStart", "call UIPageLogin HandleClickGuest");
+        host.Dispose();
+        Assert.Contains("warning: Connection fail", Run("call PopupMessage OnClickConfirm"));
+        Assert.Contains("warning: Connection fail", Run("call WarningMessage OnClickRetry"));
+        string shown = Run("call WarningMessage OnClickCancel");
+        Assert.Contains("page PageLogin", shown);
+        Assert.DoesNotContain("warning", shown);
+        Assert.Equal("", PlayerPrefs.GetString("tokenId"));
+    }
+
+    [Fact]
     public void ProducerNameIsRefusedWhenEmptyAndKeptWhenFree()
     {
         SignInAsGuest();

@@ -209,9 +209,10 @@ public partial class GenerateMockupDataStruck
                 if (_data.listIdPlayerMemberCard[i] == dataPlayerListMemberCard.listData[j].idPlayerMemberCard)
                 {
                     // coinUse adds up the raw exp of every consumed card, including exp the target
-                    // cannot absorb once it reaches max level.
-                    coinUse += dataPlayerListMemberCard.listData[j].GetExpToUpgrade(tableDataConstantValue.expUpgrade);
-                    int p = dataPlayerListMemberCard.listData[j].GetExpToUpgrade(tableDataConstantValue.expUpgrade);
+                    // cannot absorb once it reaches max level; a card of the target's character
+                    // gives double.
+                    int p = dataPlayerListMemberCard.listData[j].GetExpToUpgrade(tableDataConstantValue.expUpgrade) * (dataPlayerListMemberCard.listData[j].GetDataCharacter.idCharacter == dataPlayerMemberCardTemp.GetDataCharacter.idCharacter ? 2 : 1);
+                    coinUse += p;
                     // Pours exp into the target one level at a time. Example: max exp 100, current
                     // exp 80, p = 50. Delta is 20, so exp reaches 100, level goes up by 1 and exp
                     // becomes 0; the next pass adds the remaining 30.
@@ -290,9 +291,8 @@ public partial class GenerateMockupDataStruck
             if (_data.idCardEnhanceUse == dataPlayerListMemberCard.listData[i].idPlayerMemberCard)
             {
                 currentCardUse = dataPlayerListMemberCard.listData[i].enhance;
-                // Cost scales with the used card's enhance, so a used card with enhance 0 costs
-                // nothing.
-                coinUse = tableDataConstantValue.coinEnhance * (dataPlayerListMemberCard.listData[i].dataMemberCard.GetIndexRarity+1) * currentCardUse;
+                // Cost scales with the target's next enhance and rarity.
+                coinUse = tableDataConstantValue.coinEnhance * (dataPlayerMemberCard.dataMemberCard.GetIndexRarity+1) * (currentCardEnhance+1);
                 dataPlayerListMemberCard.listData.RemoveAt(i);
                 break;
             }

@@ -94,11 +94,11 @@ public partial class GenerateMockupDataStruck
 
         bool isAdd = false;
         int star = 0;
-        if (_data.score >= dataSongLevel.conditionScore)
+        if (Mathf.Max(_data.score, songLevel.heightScore) >= dataSongLevel.conditionScore)
         {
             star += 1;
         }
-        if (_data.combo >= dataSongLevel.conditionCombo)
+        if (Mathf.Max(_data.combo, songLevel.heightCombo) >= dataSongLevel.conditionCombo)
         {
             star += 1;
         }

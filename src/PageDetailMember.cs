@@ -1,14 +1,14 @@
 using UnityEngine;
-using Services.Host;
 using System.Collections.Generic;
-using Framework;
 using Character.Animate;
 using System;
-using UI_VELRANOR;
 using Key = Character.Animate.MouthAnimateKey;
 using static DataAPI;
 using DataStruct;
-using UI_EmoteCharacter;
+using DataCenterSkill = DataAPI.DataCenterSkill;
+using DataPassiveSkill = DataAPI.DataPassiveSkill;
+using DataCardModel = DataAPI.DataCardModel;
+using DataPlayerItem = DataStruct.DataPlayerItem;
 
 /// <summary>
 /// Sub script pageDetail_Member

@@ -5,6 +5,8 @@ using UnityEngine.SceneManagement;
 using System.Globalization;
 using DataStruct;
 using static DataAPI;
+using DataPromotionGacha = DataAPI.DataPromotionGacha;
+using DataPlayerItem = DataStruct.DataPlayerItem;
 
 /// <summary>
 /// Gacha page: loads the player's album plays, the banner list, player data and tickets in that

@@ -1,5 +1,5 @@
 using UnityEngine;
-using OrderPages;
+using static OrderPages;
 
 public class PageOther : PageBase {
     UIPageOther uiPageOther;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using OrderPages;
+using static OrderPages;
 using PubObject;
 using DataStruct;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using Character;
 using static DataAPI;
 using DataStruct;
+using DataCardModel = DataAPI.DataCardModel;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

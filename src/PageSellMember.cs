@@ -1,6 +1,5 @@
 using static DataAPI;
 using DataStruct;
-using IndexStore.Item.CofferData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Sytavia;
 
 public class PageSkillReward : PageBase
 {

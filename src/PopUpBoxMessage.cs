@@ -1,5 +1,6 @@
 using static DataAPI;
 using DataStruct;
+using DataItemReward = DataStruct.DataItemReward;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using DataStruct;
-using Stores;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UIPage;
+using UnityEngine;
 using static DataAPI;
 using DataStruct;
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DataStruct;
 using static DataAPI;
+using DataPlayerItem = DataStruct.DataPlayerItem;
 
 /// <summary>
 /// Pop-up for choosing or buying a stage background with diamonds. It waits for three independent

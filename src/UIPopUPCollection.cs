@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
-using Stores;
 
 /// <summary>
 /// Collection popup that reuses pooled card objects and fills an optional sort dropdown.

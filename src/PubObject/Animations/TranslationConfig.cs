@@ -1,4 +1,3 @@
-using StageTimeline.Input;
 using System;
 using UnityEngine;
 using UnityEngine.Assertions;

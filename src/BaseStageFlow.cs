@@ -34,7 +34,7 @@ public class BaseStageFlow : MonoBehaviour, IStageFlow
     public Animator StageCamera => _stageCamera;
     public BaseStageArea StagePrefab { get => _stagePrefab; set => _stagePrefab = value; }
     public EmoteCharacter[] CharacterPrefabs { get => _characterPrefabs; set => _characterPrefabs = value; }
-    public PrepareStageAsset PrepareAsset { get; set; } = null;
+    public PrepareStageAsset PrepareAsset { get; set; }
 
     public EmoteCharacter[] currentCharacters;
     public BaseStageArea CurrentStage { get; private set; } = null;

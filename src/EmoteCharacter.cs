@@ -8,6 +8,9 @@ using StageTimeline;
 [RequireComponent(typeof(CharacterPartProvider))]
 public class EmoteCharacter : UnityEngine.MonoBehaviour, IEmoCharacter
 {
+    /// <summary>Names of the animator's states.</summary>
+    public enum ENameAnimation { Idle, Idle02, Look }
+
     [UnityEngine.SerializeField]
     [UnityEngine.Range(0.001f, 1f)]
     private float lightRatio = 1f;

@@ -7,6 +7,7 @@ using DataStruct;
 using static DataAPI;
 using DataPromotionGacha = DataAPI.DataPromotionGacha;
 using DataPlayerItem = DataStruct.DataPlayerItem;
+using DataItemReward = DataStruct.DataItemReward;
 
 /// <summary>
 /// Gacha page: loads the player's album plays, the banner list, player data and tickets in that

@@ -74,7 +74,7 @@ public class PageMemberEvolution : PageBase
     {
         dataUI = new UIPageMemberEvolution.Data();
         uiPageMemberEvolution._Init(dataUI, UIPageMemberEvolution.TypeDisplay.EvolutionNonCard);
-        uiPageMemberEvolution._SetUpgradeBtn(false);
+        uiPageMemberEvolution._SetUpgradeBtn(false, "");
     }
 
     private void LoadDataEvolution(string _id)
@@ -154,7 +154,7 @@ public class PageMemberEvolution : PageBase
         {
             dataUI.listDataSlot = new List<UpgradeItemSlot.Data>();
             uiPageMemberEvolution._Init(dataUI, UIPageMemberEvolution.TypeDisplay.EvolutionNonCard);
-            uiPageMemberEvolution._SetUpgradeBtn(false);
+            uiPageMemberEvolution._SetUpgradeBtn(false, "");
         }
         else
         {

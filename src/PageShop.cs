@@ -504,7 +504,7 @@ public class PageShop : PageBase, IStoreListener
         {
             idCharacter = ""
         };
-        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.PlayerDataListItem, DataAPI.DR_PlayerDataListItemVoiceMember>(path: "test_player_items/API_Player_DataList_Item_Voice_Member", "p1", data, HandlePlayerDataListItem, HandleFail<DataAPI.PlayerDataListItem>);
+        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.PlayerDataListItem, DataAPI.DR_PlayerDataListItemVoiceMember>("test_player_items/API_Player_DataList_Item_Voice_Member", "p1", data, HandlePlayerDataListItem, HandleFail<DataAPI.PlayerDataListItem>);
     }
 
     void LoadPlayerItemEmotion()
@@ -514,13 +514,13 @@ public class PageShop : PageBase, IStoreListener
         {
             idCharacter = ""
         };
-        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.PlayerDataListItem, DataAPI.DR_PlayerDataListItemEmotionMember>(path: "test_player_items/API_Player_DataList_Item_Emotion_Member", "p1", data, HandlePlayerDataListItem, HandleFail<DataAPI.PlayerDataListItem>);
+        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.PlayerDataListItem, DataAPI.DR_PlayerDataListItemEmotionMember>("test_player_items/API_Player_DataList_Item_Emotion_Member", "p1", data, HandlePlayerDataListItem, HandleFail<DataAPI.PlayerDataListItem>);
     }
 
     void LoadPlayerCenterGreeting()
     {
         //---Result item from treasure box---
-        Bank.ConnectAPI.RequestAPIPlayer<DataAPI.PlayerDataListCenterGreeting>(path: "test_player_items/API_Player_DataList_CenterGreeting", "p1", HandlePlayerDataListCenterGreeting, HandleFail<DataAPI.PlayerDataListCenterGreeting>);
+        Bank.ConnectAPI.RequestAPIPlayer<DataAPI.PlayerDataListCenterGreeting>("test_player_items/API_Player_DataList_CenterGreeting", "p1", HandlePlayerDataListCenterGreeting, HandleFail<DataAPI.PlayerDataListCenterGreeting>);
     }
 
     void LoadPlayerItemVictoryPose()
@@ -530,7 +530,7 @@ public class PageShop : PageBase, IStoreListener
         {
             idCharacter = ""
         };
-        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.PlayerDataListItem, DataAPI.DR_PlayerDataListItemVictoryPoseMember>(path: "test_player_items/API_Player_DataList_Item_VictoryPose_Member", "p1", data, HandlePlayerDataListItem, HandleFail<DataAPI.PlayerDataListItem>);
+        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.PlayerDataListItem, DataAPI.DR_PlayerDataListItemVictoryPoseMember>("test_player_items/API_Player_DataList_Item_VictoryPose_Member", "p1", data, HandlePlayerDataListItem, HandleFail<DataAPI.PlayerDataListItem>);
     }
 
     void HandlePlayerDataListItem(DataAPI.PlayerDataListItem _dataList)
@@ -554,7 +554,7 @@ public class PageShop : PageBase, IStoreListener
         {
             idTreasureBox = selectedID
         };
-        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemDeal, DataAPI.DR_ActionBuyTreasureBox>(path: "test_treasure_boxes/API_Player_Action_Buy_TreasureBox", "p1", data, HandleOnFinishLoadPack, HandleFail<DataAPI.DataListItemDeal>);
+        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemDeal, DataAPI.DR_ActionBuyTreasureBox>("test_treasure_boxes/API_Player_Action_Buy_TreasureBox", "p1", data, HandleOnFinishLoadPack, HandleFail<DataAPI.DataListItemDeal>);
     }
 
     void HandleOnFinishLoadPack(DataAPI.DataListItemDeal _dataListItem)

@@ -115,7 +115,7 @@ public class UIPageGamePlay : UIBase
         // CenterSkill then returns early.
         if (_data.listDataBtn.Count > 0)
         {
-            if (_data.listDataBtn[0].eTypeSkillCenter == ControllerbtnCanvas.DataButton.ETypeSkillCenter.None)
+            if (_data.listDataBtn[0].eTypeSkillCenter == ControllerbtnCanvas.DataButton.ETypeSkillCenter.none)
             {
                 centerSkillBar.gameObject.SetActive(false);
                 isCenterSkillNone = true;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DataStruct;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,10 +18,20 @@ public static partial class SceneTable
 {
     public static void Register()
     {
+        // Each scene's builder is a method Build<Scene> of this class, in a file of its own; the
+        // methods Pages<Scene>_<part> then add that part's pages to the scene.
         SceneManager.Builders.Clear();
-        SceneManager.Builders["Loading"] = BuildLoading;
-        SceneManager.Builders["Login"] = BuildLogin;
-        SceneManager.Builders["Main"] = BuildMain;
+        MethodInfo[] methods = typeof(SceneTable).GetMethods(BindingFlags.Static | BindingFlags.NonPublic);
+        foreach (MethodInfo method in methods.Where(m => m.Name.StartsWith("Build") && m.GetParameters().Length == 0))
+        {
+            string scene = method.Name.Substring(5);
+            MethodInfo[] parts = methods.Where(m => m.Name.StartsWith("Pages" + scene + "_")).ToArray();
+            SceneManager.Builders[scene] = () =>
+            {
+                method.Invoke(null, null);
+                foreach (MethodInfo part in parts) part.Invoke(null, null);
+            };
+        }
     }
 
     /// <summary>Sound ids the scripts play; each scene's SoundControlScript holds a clip for each.</summary>

@@ -46,7 +46,7 @@ namespace StageTimeline.Light
         {
             // Renderers are given materials as set by shareMode before anything is captured, so
             // all later colour changes land on the returned materials.
-            var shareMats = renderers.ReplaceMaterials(shareMode);
+            var shareMats = MaterialShareMono.ReplaceMaterials(renderers, shareMode);
             foreach (var shareMat in shareMats)
             {
                 // Dictionary.Add throws if the same material comes back twice.

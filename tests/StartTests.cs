@@ -1,35 +1,9 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The first run, driven as the start drives it: the scene table, frames and the handlers a
-/// user's taps call.</summary>
-public class StartTests : IDisposable
+/// <summary>The first run, from sign-in to the lobby.</summary>
+public class StartTests : GameTest
 {
-    readonly Host host = new Host();
-
-    public StartTests()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid()));
-        host.Boot();
-    }
-
-    public void Dispose() { host.Dispose(); }
-
-    string Run(params string[] _commands)
-    {
-        foreach (string command in _commands) Assert.DoesNotContain("error", host.Command(command));
-        Engine.Run(2);
-        return host.Show();
-    }
-
-    string SignInAsGuest()
-    {
-        Run("call UIPageLogin HandleClickToStart", "call UIPageLogin HandleClickGuest");
-        return Run("call PopupMessage OnClickConfirm");
-    }
-
     [Fact]
     public void GuestSignsInAndTheTokenSignsInOnTheNextStart()
     {

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A started game, driven as the start drives it: the scene table, frames and the
+/// handlers a user's taps call. Each test has its own data folder.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly Host host = new Host();
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid()));
+        host.Boot();
+    }
+
+    public void Dispose() { host.Dispose(); }
+
+    /// <summary>Runs the commands, then two seconds of frames, and returns what is shown.</summary>
+    protected string Run(params string[] _commands)
+    {
+        foreach (string command in _commands) Assert.DoesNotContain("error", host.Command(command));
+        Engine.Run(2);
+        return host.Show();
+    }
+
+    protected string SignInAsGuest()
+    {
+        Run("call UIPageLogin HandleClickToStart", "call UIPageLogin HandleClickGuest");
+        return Run("call PopupMessage OnClickConfirm");
+    }
+
+    /// <summary>The first run: guest, English, a producer name, Nara as the starting member.</summary>
+    protected string ToLobby()
+    {
+        SignInAsGuest();
+        Run("call UIPopupLanguage HandleSelectEN", "call UIPopupLanguage HandleOnClickConfirm");
+        Run("call InputField set_text Mali", "call UICreateProducerName HanedleClickConfirm");
+        Run("call UIPageSelectStartMember HandleSelectCard mc02", "call UIPageSelectStartMember OnConfirm");
+        Run("call UIPopupConfirmSelectMember HandleOnclickConfirm", "call BoxDialog OnBoxDialogClick");
+        Engine.Run(4);
+        return host.Show();
+    }
+}

@@ -103,7 +103,12 @@ public class BeatEditor : MonoBehaviour
 
     public void Save()
     {
-        // Writes patternNote, the click-edited chart, not patternNoteBeat.
+        // Writes patternNote, the click-edited chart, not patternNoteBeat, as the play reads it:
+        // with its bpm and rate, and its beats in order with no empty ones.
+        patternNote.bpmSong = 122.02f;
+        patternNote.rateBeat = beatStep;
+        patternNote.listBeatNotes.RemoveAll(b => b.listDataNote.Count == 0);
+        patternNote.listBeatNotes.Sort(CompareByIndexBeat);
         var save = JSON.Create<PatternNote>(patternNote);
         FileData.Create(Application.dataPath + "/Lanvodor_edit.json", save);
     }
@@ -148,11 +153,12 @@ public class BeatEditor : MonoBehaviour
 
 
     /// <summary>
-    /// Relabels the window; textList and timeTextList must be the same length, and indexText +
-    /// count must stay inside audioTime.
+    /// Relabels the window; textList and timeTextList must be the same length. Near the end the
+    /// window stops at the last beats.
     /// </summary>
     private void SetShowText(int indexText)
     {
+        indexText = Mathf.Min(indexText, audioTime.Count - textList.Count);
         for (int i = 0; i < textList.Count; i++)
         {
             textList[i].text = (indexText + i).ToString();

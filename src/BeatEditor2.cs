@@ -335,9 +335,7 @@ public class BeatEditor2 : MonoBehaviour
 
                                                 foreach (var itemDataNote in item.listDataNote)
                                                 {
-                                                    // Compares laneNote with item3.index, a beat number,
-                                                    // not with item3.lane.
-                                                    if (itemDataNote.laneNote != item3.index)
+                                                    if (itemDataNote.laneNote != item3.lane)
                                                     {
                                                         itemDataNote.isDual = false;
                                                     }
@@ -407,7 +405,7 @@ public class BeatEditor2 : MonoBehaviour
 
                                                 foreach (var itemDataNote in item.listDataNote)
                                                 {
-                                                    if (itemDataNote.laneNote != item3.index)
+                                                    if (itemDataNote.laneNote != item3.lane)
                                                     {
                                                         itemDataNote.isDual = false;
                                                     }
@@ -480,11 +478,12 @@ public class BeatEditor2 : MonoBehaviour
 
 
     /// <summary>
-    /// Only sorts the beat groups by indexBeat; nothing is written.
+    /// Sorts the beat groups by indexBeat and writes the chart back to the file it was loaded from.
     /// </summary>
     public void Save()
     {
         patternNote.listBeatNotes.Sort(CompareByIndexBeat);
+        FileData.Create(Application.dataPath + "/Lanvodor_edit.json", JSON.Create(patternNote));
     }
 
     public void Load()
@@ -494,11 +493,11 @@ public class BeatEditor2 : MonoBehaviour
     }
 
     /// <summary>
-    /// filePath is empty here, so File.Exists is false and Init never runs.
+    /// Loads the chart the grid editor saved.
     /// </summary>
     public IEnumerator LoadPlz()
     {
-        var filePath = "";
+        var filePath = Application.dataPath + "/Lanvodor_edit.json";
 
         var www = new WWW("file://" + filePath);
         yield return www;

@@ -60,6 +60,7 @@ public sealed class Host : IDisposable
                 case "quit": return null;
                 case "show": return Show();
                 case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
+                case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words[2]); Engine.Step(); return "";
                 case "call": string result = Call(words[1], words[2], words.Skip(3).ToArray()); Engine.Step(); return result;
                 default: return "unknown command: " + words[0];
             }
@@ -84,18 +85,38 @@ public sealed class Host : IDisposable
             foreach (InputField input in page.uiBase.GetComponentsInChildren<InputField>())
                 sb.AppendLine("  " + input.gameObject.name + " [" + input.text + "]");
         }
+        if (UnityEngine.Object.FindObjectOfType<OrderPages>() == null)
+        {
+            // A developer tool's scene has no pages: every active text is shown.
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+                if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + text.gameObject.name + ": " + text.text);
+            foreach (InputField input in UnityEngine.Object.FindObjectsOfType<InputField>())
+                sb.AppendLine("  " + input.gameObject.name + " [" + input.text + "]");
+        }
         WarningMessage warning = UnityEngine.Object.FindObjectOfType<WarningMessage>();
         if (warning != null && warning.objWarning.activeSelf) sb.AppendLine("warning: " + warning.txtMessage.text);
         return sb.ToString().TrimEnd();
     }
 
-    /// <summary>Calls a public method on the active component of that type, as a wired button would.</summary>
+    /// <summary>A key pressed (down and up within a frame), held down, or released.</summary>
+    static void Key(KeyCode _key, string _how)
+    {
+        if (_how == "press") Input.PressKey(_key);
+        else Input.SetKey(_key, _how == "down");
+    }
+
+    /// <summary>Calls a public method on the active component of that type, as a wired button would;
+    /// "name:Type" picks the one on the object of that name, "Type#n" the n-th (from 0) in scene order.</summary>
     public string Call(string _component, string _method, params string[] _args)
     {
+        string name = _component.Contains(':') ? _component.Split(':')[0] : null;
+        int nth = _component.Contains('#') ? int.Parse(_component.Split('#')[1]) : -1;
+        _component = _component.Split(':').Last().Split('#')[0];
         Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
             .FirstOrDefault(t => t.Name == _component && typeof(Component).IsAssignableFrom(t));
         if (type == null) return "no component type " + _component;
-        Component target = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault();
+        Component[] found = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().Where(c => name == null || c.gameObject.name == name).ToArray();
+        Component target = nth >= 0 ? found.ElementAtOrDefault(nth) : found.LastOrDefault();
         if (target == null) return "no active " + _component;
         MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(m => m.Name == _method && m.GetParameters().Count(p => !p.IsOptional) <= _args.Length && m.GetParameters().Length >= _args.Length);

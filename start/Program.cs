@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// Starts the game as the engine would and reads commands from standard input, one a line:
-/// show, call &lt;Component&gt; &lt;Method&gt; [args], wait &lt;seconds&gt;, quit.
+/// show, call &lt;Component&gt; &lt;Method&gt; [args], key &lt;KeyCode&gt; down|up|press, wait &lt;seconds&gt;, quit.
+/// The first argument names the scene to start in (a developer tool's scene); Login by default.
 /// </summary>
 public static class Program
 {
@@ -10,7 +11,7 @@ public static class Program
     {
         using (Host host = new Host())
         {
-            host.Boot();
+            host.Boot(_args.Length > 0 ? _args[0] : Host.FirstScene);
             string line;
             while ((line = Console.ReadLine()) != null)
             {

@@ -311,21 +311,29 @@ namespace Bank
 
         void HandleExportFile()
         {
-            FileData.Create(UnityEngine.Application.dataPath + "/TxtNotes/" + inputName.text + ".json", JSON.Create(itemSelect.patternNote));
+            string fileName = string.Concat(inputName.text.Split(Path.GetInvalidFileNameChars().Append(':').ToArray()));
+            Directory.CreateDirectory(UnityEngine.Application.dataPath + "/TxtNotes");
+            FileData.Create(UnityEngine.Application.dataPath + "/TxtNotes/" + fileName + ".json", JSON.Create(itemSelect.patternNote));
         }
 
         void HandleExportNormalFile()
         {
             isSwiftExport = false;
+            PatternNote take = itemSelect.patternNote;
+            itemSelect.patternNote = JSON.Load<PatternNote>(JSON.Create(take));
             GenerateExport();
             HandleExportFile();
+            itemSelect.patternNote = take;
         }
 
         void HandleSuperExportFile()
         {
             isSwiftExport = true;
+            PatternNote take = itemSelect.patternNote;
+            itemSelect.patternNote = JSON.Load<PatternNote>(JSON.Create(take));
             GenerateExport();
             HandleExportFile();
+            itemSelect.patternNote = take;
         }
 
         int laneHold = -1;
@@ -419,6 +427,7 @@ namespace Bank
             }
 
 
+            listIndex.Sort();
             PatternNote _patternCus = new PatternNote();
             _patternCus.bpmSong = _bpm;
             _patternCus.rateBeat = _rate;

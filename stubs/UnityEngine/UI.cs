@@ -38,6 +38,8 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        /// <summary>A tap: an interactable, active button invokes onClick.</summary>
+        public void OnPointerClick(EventSystems.PointerEventData eventData = null) { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
     }
     public class Slider : Selectable
     {

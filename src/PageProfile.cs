@@ -224,8 +224,8 @@ public class PageProfile : PageBase
 
     /// <summary>
     /// Maps a player level to an index into classProducers in steps of ten, with each multiple of
-    /// ten closing its band: levels 1 to 10 give 0, 11 to 20 give 1, 51 to 60 give 5. Level 0 gives
-    /// -1, and levels above 60 give 6 or more, both outside classProducers.
+    /// ten closing its band: levels 1 to 10 give 0, 11 to 20 give 1, 51 to 60 give 5. Level 0 and
+    /// levels above 60 are held to the first and the last class.
     /// </summary>
     private int CheckClassProducer (int _level){
         int lv = 0;
@@ -239,7 +239,7 @@ public class PageProfile : PageBase
             lv = (_level / 10) - 1;
         }
 
-        return lv;
+        return Mathf.Clamp(lv, 0, classProducers.Length - 1);
     }
 
     public void LoadProfilePlayer()

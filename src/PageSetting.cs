@@ -120,6 +120,7 @@ public class PageSetting : PageBase
         MemoryData.SaveData("language", setLang);
         MemoryData.SaveData("framerate", setFPS);
         SoundControlScript.PlaySound("pressbtn");
+        QualitySettings.SetQualityLevel(setGrap);
 
         // Values other than 0 or 1 leave the current target frame rate unchanged.
         if (setFPS == 0)

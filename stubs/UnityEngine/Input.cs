@@ -82,7 +82,9 @@ namespace UnityEngine
     }
     public static class QualitySettings
     {
-        public static void SetQualityLevel(int index) { }
+        static int level;
+        public static void SetQualityLevel(int index) { level = index; }
+        public static int GetQualityLevel() { return level; }
     }
 
     public struct LayerMask

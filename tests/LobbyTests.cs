@@ -1,0 +1,167 @@
+using System.Linq;
+using Bank;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The lobby, its customising (Design scene) and the Other menu's pages.</summary>
+public class LobbyTests : GameTest
+{
+    static T Get<T>(string _api) where T : class
+    {
+        T got = null;
+        ConnectAPI.RequestAPIPlayer<T>(_api, "p1", d => got = d);
+        return got;
+    }
+
+    static DataStruct.DataPlayer Player => Get<DataAPI.PlayerDataPlayer>("test_players/API_Player_Data_Player").data;
+
+    /// <summary>What the claim-code page sends: the code's rewards go to the player.</summary>
+    static void Claim(string _code)
+    {
+        ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemReward, DataAPI.DR_ActionClaimCode>("test_players/API_Player_Action_ClaimCode", "p1",
+            new DataAPI.DR_ActionClaimCode { codeClaim = _code }, d => Assert.NotEmpty(d.listData));
+    }
+
+    /// <summary>What the shop sends for a deal.</summary>
+    static void Buy(string _api, string _deal)
+    {
+        ConnectAPI.RequestAPIAction("test_item_deals/" + _api, "p1", new DataAPI.DataActionBuyItem { idItemDeal = _deal }, Assert.True);
+    }
+
+    [Fact]
+    public void LobbyShowsBadgesPromotionsAndTheMembersEmotionsAndVoices()
+    {
+        ClientData.SetData("isLoginReward", true, true); // the day's reward was already shown
+        Assert.Contains("Congratulations. You have received new album.", ToLobby());
+        Claim("NARA");
+        string shown = Run("call PopupMessage OnClickConfirm");
+        Assert.Contains("tnoticeQuest: 0/3", shown);
+        Assert.Contains("tnoticeGift: 2", shown);
+        Assert.Contains("tnoticeInbox: 2", shown);
+        Assert.Contains("tNewsFeed: Summer Festival  :  SR and SSR rates up!", shown);
+        Assert.Single(Object.FindObjectsOfType<UIPageLobbyPromotion>());
+        Assert.Contains("txtName: Wave", Run("call UIPageLobby _OnClickEmotion"));
+        Assert.Contains("txtName: Hello line", Run("call UIPageLobby _OnClickVoice"));
+        EmoteCharacter nara = Object.FindObjectOfType<EmoteCharacter>();
+        Assert.Equal("nara_uniform(Clone)", nara.name);
+        host.Command("call UIListCollection HandleOnclickCollection vo2");
+        Engine.Run(1);
+        Assert.Contains(nara.CurrentMouthKey, new[] { Character.Animate.MouthAnimateKey.Talk, Character.Animate.MouthAnimateKey.SmileTalk });
+        Engine.Run(2);
+        Assert.Equal(Character.Animate.MouthAnimateKey.No_Talk, nara.CurrentMouthKey);
+        Assert.Contains("scene: Gacha", Run("call UIPageLobbyPromotion _HandleOnClickNews"));
+    }
+
+    [Fact]
+    public void TabsTopBarAndBackBarMoveBetweenPagesAndScenes()
+    {
+        ToLobby();
+        Assert.Contains("page PageOther", Run("call BottomBarMenu HandleClickBtnOther"));
+        Assert.Contains("page PageProfile", Run("call UIPageOther HandleOnButtonProfileClick"));
+        Assert.Contains("page PageOther", Run("call UIBackPage HandleBack"));
+        Assert.Contains("page PageLobby", Run("call BottomBarMenu HandleClickBtnLobby"));
+        Assert.Contains("Do you want to go to Shop to add more diamonds?", Run("call UITopBarMenu _OnClickDiamond"));
+        Assert.Contains("scene: Gacha", Run("call PopupMessage OnClickConfirm"));
+    }
+
+    [Fact]
+    public void MemberAndCostumeChangedInDesignAreSavedOnClose()
+    {
+        ToLobby();
+        Claim("LUMI"); // Rin's Summer Festival card
+        Assert.Contains("selectCharacterName: Nara", Run("call UIPageLobby _OnClickDress"));
+        Assert.Contains("memberName: Rin", Run("call UIPageSetUpLobby _HandleOnClickAlphaCharacter"));
+        Assert.Contains("selectCharacterName: Rin", Run("call UIPopupLobbySelectMember _HandleOnclickMemberSlot c4"));
+        Assert.Equal("c2", Player.idCharacter);
+        Run("call UIBackPage HandleBack");
+        Engine.Run(2);
+        Assert.Contains("page PageLobby", host.Show());
+        Assert.Equal("cos3", Player.idCardCostume);
+        Assert.Equal("rin_summer", Player.nameAssetModelLobby);
+        Assert.Equal("rin_summer(Clone)", Object.FindObjectsOfType<EmoteCharacter>().Single().name);
+    }
+
+    [Fact]
+    public void LockedBackgroundIsBoughtWithDiamondsOnlyWhenEnoughAndThenSelected()
+    {
+        ToLobby();
+        for (int i = 0; i < 29; i++) Buy("API_Action_Buy_Coin", "d_coin3"); // 2,900 diamonds spent
+        Run("call UIPageLobby _OnClickDress");
+        Assert.Contains("tUnLockPrice: 80", Run("call UIPageSetUpLobby _HandleOnClickAlphaBackground"));
+        Assert.Contains("tLeftDiamond: 50", Run("call UIPopupSelectBackGround _HandleOnClickBackGroundItemSlotLock bg1"));
+        Run("call UIPopupConfirmPurchase _HandleOnClickConfirm");
+        Assert.DoesNotContain("PopupConfirmPurchase", Run("call UIPopupSelectBackGround _HandleOnClickBackGroundItemSlotLock bg2"));
+        Assert.Equal(50, Player.diamond);
+        string shown = Run("call UIPopupSelectBackGround _HandleOnClickBackGroundItemSlotUnlock bg1");
+        Assert.DoesNotContain("popup", shown);
+        Assert.Contains("selectBackgroundName: City Night", shown);
+        Assert.Equal("bg1", Player.idBackgroundLobby);
+    }
+
+    [Fact]
+    public void OtherMenuOpensItsPagesAndLogoutReturnsToPageLogin()
+    {
+        ToLobby();
+        Run("call BottomBarMenu HandleClickBtnOther");
+        Assert.Contains("page PageSetting", Run("call UIPageOther HandleOnButtonSettingClick"));
+        Run("call UIBackPage HandleBack");
+        Assert.Contains("page PageCredit", Run("call UIPageOther HandleOnButtonCreditClick"));
+        Assert.Contains("page PageOther", Run("call UIBackPage HandleBack"));
+        Assert.Contains("Do you want to log out?", Run("call UIPageOther HandleOnButtonLogoutClick"));
+        string shown = Run("call PopupMessage OnClickConfirm");
+        Assert.Contains("scene: Login", shown);
+        Assert.Contains("page PageLogin", shown);
+        Assert.Equal("", PlayerPrefs.GetString("tokenId"));
+        Assert.False(ClientData.IsData("dataLogin"));
+    }
+
+    [Fact]
+    public void ProfileShowsTheProducerAndRenamesThroughTheNamePopup()
+    {
+        ToLobby();
+        Run("call BottomBarMenu HandleClickBtnOther");
+        string shown = Run("call UIPageOther HandleOnButtonProfileClick");
+        Assert.Contains("producerBarName: Beginner Producer", shown);
+        Assert.Contains("nickNames: Mali", shown);
+        Assert.Contains("level: 1", shown);
+        Assert.Contains("nameInput [Mali]", Run("call UIPageProfile HandleOnclickEdit"));
+        shown = Run("call InputField set_text Mira", "call UICreateProducerName HanedleClickConfirm");
+        Assert.DoesNotContain("popup", shown);
+        Assert.Contains("nickNames: Mira", shown);
+        Assert.Equal("Mira", Player.namePlayer);
+    }
+
+    [Fact]
+    public void SettingsAreKeptOnApplyAndDroppedOnCloseWithoutApply()
+    {
+        ToLobby();
+        Run("call BottomBarMenu HandleClickBtnOther");
+        Run("call UIPageOther HandleOnButtonSettingClick");
+        Run("call UIPageSetting HandleOnClickSoundEffect 0.2", "call UIPageSetting HandleOnClickGraphic 1",
+            "call UIPageSetting HandleOnClick60FPS", "call UIPageSetting HandleOnClickApply");
+        Assert.Equal(0.2f, MemoryData.LoadDataFloat("soundEffect", 0));
+        Assert.Equal(1, MemoryData.LoadDataInt("framerate", 0));
+        Assert.Equal(60, Application.targetFrameRate);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Run("call UIBackPage HandleBack");
+        Run("call UIPageOther HandleOnButtonSettingClick");
+        Assert.Equal(0.2f, Object.FindObjectOfType<PageSetting>().setSE);
+        Run("call UIPageSetting HandleOnClickGraphic 2", "call UIPageSetting HandleOnClickSoundEffect 0.9", "call UIBackPage HandleBack");
+        Assert.Equal(0.2f, MemoryData.LoadDataFloat("soundEffect", 0));
+        Assert.Equal(1, MemoryData.LoadDataInt("graphic", 0));
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+    }
+
+    [Fact]
+    public void EnergyBottleFromTheTopBarRaisesEnergyAndIsUsedUp()
+    {
+        ToLobby();
+        Buy("API_Action_Buy_Energy", "d_en1");
+        Assert.Contains("itemNameTxt: Energy Drink S", Run("call UITopBarMenu _OnClickEnergy"));
+        Assert.Contains("energySumTxt: 30  >  40", Run("call ItemBarPrefab HandleOnUseClick"));
+        string shown = Run("call UIPopupConfirmUseEnergy HandleOnConfirmClick");
+        Assert.DoesNotContain("popup", shown);
+        Assert.Contains("tCurrentEnergy: 40/30", shown);
+        Assert.Empty(Get<DataAPI.PlayerDataListItem>("test_player_items/API_Player_DataList_Item_Energy").listData);
+    }
+}

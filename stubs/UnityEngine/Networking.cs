@@ -206,10 +206,12 @@ namespace UnityEngine.Networking
 namespace UnityEngine
 {
     /// <summary>The stand-in's asset bundle: a JSON manifest, {"assets":[{"name":..,"type":..,"length":..}]}.
-    /// LoadAsset gives placeholders named as asked; an AudioClip or AnimationClip gets its length.</summary>
+    /// LoadAsset gives placeholders named as asked; an AudioClip or AnimationClip gets its length. A
+    /// GameObject may list "children" (paths of child objects, e.g. a rig) and "components" (type
+    /// names its author added in the editor, where adding a component runs its Reset).</summary>
     public class AssetBundle : Object
     {
-        internal class Entry { public string name = "", type = ""; public float length; }
+        internal class Entry { public string name = "", type = ""; public float length; public List<string> children = new List<string>(), components = new List<string>(); }
         internal class Manifest { public List<Entry> assets = new List<Entry>(); }
         Manifest manifest = new Manifest();
 
@@ -238,7 +240,7 @@ namespace UnityEngine
             if (type == typeof(GameObject))
             {
                 GameObject go = null;
-                Engine.Suspend(() => { go = new GameObject(e.name) { isAsset = true, isPlaceholder = true }; Engine.RemoveRoot(go); });
+                Engine.Suspend(() => { go = new GameObject(e.name) { isAsset = true }; Engine.RemoveRoot(go); Author(go, e); go.isPlaceholder = true; });
                 return go;
             }
             Object asset = (Object)Activator.CreateInstance(type, true);
@@ -247,6 +249,23 @@ namespace UnityEngine
             if (asset is AnimationClip anim && e.length > 0) anim.length = e.length;
             if (asset is Timeline.TimelineAsset timeline) timeline.fixedDuration = e.length;
             return asset;
+        }
+        static void Author(GameObject go, Entry e)
+        {
+            foreach (string path in e.children)
+            {
+                Transform parent = go.transform;
+                foreach (string part in path.Split('/'))
+                {
+                    Transform child = parent.Find(part);
+                    if (child == null) { child = new GameObject(part).transform; child.SetParent(parent, false); }
+                    parent = child;
+                }
+            }
+            foreach (string name in e.components)
+                go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(t => t.Name == name && typeof(Component).IsAssignableFrom(t)));
+            foreach (Component c in go.GetComponents<Component>())
+                c.GetType().GetMethod("Reset", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(c, null);
         }
         public void Unload(bool unloadAllLoadedObjects) { }
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { }

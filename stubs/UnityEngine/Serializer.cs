@@ -209,7 +209,8 @@ namespace UnityEngine
 
         static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
         {
-            if (v == null || v is string || v.GetType().IsValueType) return v;
+            // A [Serializable] struct of the game's own is copied field by field, so its references move into the copy too.
+            if (v == null || v is string || (v.GetType().IsValueType && (v.GetType().Assembly == stubs || v.GetType().Assembly == typeof(object).Assembly || !v.GetType().IsSerializable))) return v;
             if (v is Object o) { Object m; return map.TryGetValue(o, out m) ? m : o; }
             if (v is Delegate || depth > 8) return v;
             if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType());

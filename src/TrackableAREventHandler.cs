@@ -3,8 +3,8 @@ using Vuforia;
 
 
 /// <summary>
-/// Forwards Vuforia trackable state to OnTrackingFound and OnTrackingLost, which subclasses
-/// override.
+/// Forwards Vuforia trackable state to OnTrackingFound and OnTrackingLost: a found target shows
+/// wrldAR's model and places it, a lost one hides it.
 /// </summary>
 public class TrackableAREventHandler : MonoBehaviour, ITrackableEventHandler
 {
@@ -69,10 +69,12 @@ public class TrackableAREventHandler : MonoBehaviour, ITrackableEventHandler
 
     protected virtual void OnTrackingFound()
     {
-
+        wrldAR.parentModel.SetActive(true);
+        wrldAR.HandleOnPlaceModel(gameObject);
     }
     protected virtual void OnTrackingLost()
     {
+        wrldAR.parentModel.SetActive(false);
     }
 
     #endregion // PROTECTED_METHODS

@@ -206,10 +206,9 @@ public class UiPageDetailMember: UIBase
         nickname.text = data._nickname;
         height.text = data._height;
         blood.text = data._blood;
-        // _birthday must be text that DateTime.Parse accepts. The "" default throws
-        // FormatException and stops the rest of Init. The result is printed in the current
-        // culture's default format.
-        birthday.text = DateTime.Parse(data._birthday, null, DateTimeStyles.RoundtripKind).ToString();
+        // A date is printed in the current culture's default format; text that is not a date,
+        // such as the "" default, is shown as it is.
+        birthday.text = DateTime.TryParse(data._birthday, null, DateTimeStyles.RoundtripKind, out DateTime _date) ? _date.ToString() : data._birthday;
 
         // Applies flags set through SetBtnEmotion and SetBtnVoice before Init was called.
         btnEmotion.interactable = isBtnEmotion;

@@ -1,0 +1,82 @@
+using System.Linq;
+using DataStruct;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The ARMember scene: the member browser, a member's detail page and the AR view.</summary>
+public class MemberTests : GameTest
+{
+    /// <summary>From the lobby to the member browser: the ClosePage call the team menu's detail
+    /// button (PageManageTeam.HandleButtonDetailMember) makes; the code NARA gives Nara's voice and
+    /// emotion, as the claim-code page asks the server.</summary>
+    string ToMembers()
+    {
+        ToLobby();
+        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemReward, DataAPI.DR_ActionClaimCode>("test_players/API_Player_Action_ClaimCode", "p1",
+            new DataAPI.DR_ActionClaimCode { codeClaim = "NARA" }, d => { });
+        return Run("call PageLobby ClosePage PageSelectMemberDetail ARMember");
+    }
+
+    static bool Plays(string _state)
+    {
+        return Object.FindObjectOfType<EmoteCharacter>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(_state);
+    }
+
+    [Fact]
+    public void MemberShowsStatsSkillsVoicesEmotionsAndModelAndTheServerKeepsTheLockChange()
+    {
+        Assert.Contains("txtCountCard: 1", ToMembers());
+        string shown = Run("call UICardMember OnClickCard");
+        foreach (string line in new[] { "powerRed: 100", "mental: 110", "detailCenterSkill: Adds to every note score 10", "detailPassiveSkill: Heals HP on hits 1", "nameEng: Nara Quill" })
+            Assert.Contains(line, shown);
+        UiPageDetailMember ui = Object.FindObjectOfType<UiPageDetailMember>();
+        Assert.Equal(0f, ui.imgGateCloseness.fillAmount);
+        Assert.Contains("txtName: Hello line", Run("call UiPageDetailMember HandleOnclickbSound"));
+        Run("call UIListCollection HandleOnclickCollection vo2");
+        Assert.Contains(Object.FindObjectsOfType<SoundPlayScript>(), s => s.idSoundPlay == "vo2" && s.audioSource.clip.name == "vo_nara");
+        Run("call UiPageDetailMember HandleOnclick3DMode");
+        Assert.False(ui.cardFull.gameObject.activeSelf);
+        Assert.Contains("txtName: Wave", Run("call UiPageDetailMember HandleOnclickEmotiond"));
+        host.Command("call UIListCollection HandleOnclickCollection em2");
+        Assert.True(Plays("Wave"));
+
+        Run("call UiPageDetailMember HandleOnclickLockMember");
+        Assert.True(ui.unlockMember.gameObject.activeSelf);
+        Assert.Contains("page PageSelectMemberDetail", Run("call BackPage HandleBackPage"));
+        DataAPI.PlayerDataListMemberCard cards = null;
+        Bank.ConnectAPI.RequestAPIPlayer<DataAPI.PlayerDataListMemberCard>("test_player_member_cards/API_Player_DataList_MemberCard", "p1", d => cards = d);
+        Assert.False(cards.listData.Single().isLock);
+    }
+
+    [Fact]
+    public void FoundTargetPlacesTheModelWhoseControlsWorkAndALostTargetHidesIt()
+    {
+        ToMembers();
+        Run("call UICardMember OnClickCard");
+        Assert.Contains("page PageARMember", Run("call UiPageDetailMember HandleOnclickARMode"));
+        UIPageARMember ui = Object.FindObjectOfType<UIPageARMember>();
+        Assert.False(ui.slideSize.gameObject.activeSelf);
+
+        Run("call TrackableBehaviour ReportStatus TRACKED");
+        EmoteCharacter model = Object.FindObjectOfType<EmoteCharacter>();
+        Assert.True(ui.btnSound.interactable && ui.btnEmotion.interactable && ui.slideSize.interactable);
+        Run("call UIPageARMember HandleOnOnclickSize 200");
+        Assert.Equal(0.2f, model.transform.localScale.x, 3);
+        Assert.Contains("txtName: Wave", Run("call UIPageARMember HandleOnclickBtnEmotion"));
+        host.Command("call UIListCollection HandleOnclickCollection em2");
+        Assert.True(Plays("Wave"));
+
+        Run("call TrackableBehaviour ReportStatus NO_POSE");
+        Assert.False(model.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void BirthdayThatIsNotADateIsShownAsGiven()
+    {
+        ToMembers();
+        DataPlayerMemberCard card = Object.FindObjectOfType<PageSelectMemberDetail>().playerMemberCardLists.listData[0];
+        card.dataMemberCard.dataCharacter.birthDate = "";
+        Bank.ClientData.SetData("CardSelect", card, true);
+        Assert.Contains("nameEng: Nara Quill", Run("call PageSelectMemberDetail ClosePage PageMemberDetail ARMember"));
+    }
+}

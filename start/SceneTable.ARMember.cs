@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Vuforia;
 using EPage = OrderPages.EPage;
 using EScene = OrderPages.EScene;
@@ -31,7 +30,7 @@ public static partial class SceneTable
             ui.Onclick3DMode.AddListener(p.HandleOnClick3DMode);
             ui.OnclickARMode.AddListener(p.HandleOnClickARMode);
             ui.OnclickExtraVoice.AddListener(p.OnClickExtraVioce);
-            ui.cardFull = ui.uI_CardFullInit = SceneCardFull(ui.transform);
+            ui.cardFull = ui.uI_CardFullInit = Object.Instantiate(CardFull(), ui.transform);
             ui.centerSkill = Items<Sprite>(6);
             ui.passiveSkill = Items<Sprite>(6);
             ui.Enchance = Items<Sprite>(5);
@@ -51,16 +50,6 @@ public static partial class SceneTable
             p.parentModel = new GameObject("Model");
             p.parentModel.transform.SetParent(target.transform, false);
         }, false, false, true);
-    }
-
-    /// <summary>The full card view as a child of a page's view.</summary>
-    static UI_CardFull SceneCardFull(Transform _parent)
-    {
-        UI_CardFull card = Add<UI_CardFull>("cardFull", _parent);
-        card.SrenteTecrerity = Items<Sprite>(4);
-        card.SpriteColorCard = Items<Sprite>(3);
-        card.imgStar = Items<Image>(5);
-        return card;
     }
 
     /// <summary>The voice/emotion list; an item's tap is the list's HandleOnclickCollection.</summary>

@@ -34,7 +34,7 @@ public class PageEnhanceAnim : PageBase
         {
             UICardMember.Data data = new UICardMember.Data
             {
-                IdCard = card.idPlayer,
+                IdCard = card.idPlayerMemberCard,
                 LevelCard = card.level,
                 RareRityCard = card.dataMemberCard.GetIndexRarity,
                 EnchanceCard = card.enhance,

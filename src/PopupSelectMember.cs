@@ -230,7 +230,7 @@ public class PopupSelectMember : PageBase {
 		}
 
 		Bank.ClientData.SetData<DataPlayerMemberCard> ("playerMemberCardSelected", playerMemberCardSelected);
-		ClosePopup ();
+		ClosePopup (true);
 	}
 
 	/// <summary>

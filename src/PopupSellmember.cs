@@ -79,7 +79,7 @@ public class PopupSellmember : PageBase {
 		SoundControlScript.PlaySound ("pressbtn", false);
 		// The local coin value is set before the request returns and is not rolled back on
 		// failure.
-		playerData.data.coin = dataUI._nextCurrentCoinUp;
+		playerData.data.coin = dataUI._nextCurrentCoinSell;
 
 		AssetLoading.LoadingDefault ("Sell member...");
 		DataActionSellMember tempdata = new DataActionSellMember ();
@@ -93,13 +93,13 @@ public class PopupSellmember : PageBase {
 	}
 
 	/// <summary>
-	/// ClosePopup() reports a completed sale and ClosePopup(false) reports no change, so the caller
+	/// ClosePopup(true) reports a completed sale and ClosePopup(false) reports no change, so the caller
 	/// knows whether to refresh.
 	/// </summary>
 	void HandleSell(bool _success){		
 		AssetLoading.CloseLoading ();
 		if (_success) {			
-			ClosePopup ();
+			ClosePopup (true);
 		} else{			
 			ClosePopup (false);
 		}

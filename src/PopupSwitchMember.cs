@@ -94,7 +94,7 @@ public class PopupSwitchMember : PageBase {
 
 	void HandleMember (bool _success) {
 		if (_success) {
-			ClosePopup ();
+			ClosePopup (true);
 		} else {
 			ClosePopup (false);
 		}

@@ -56,7 +56,7 @@ public class PopupTicket : PageBase {
 	public void OnClickConfirm () {
 		SoundControlScript.PlaySound ("pressbtn", false);
 		Bank.ClientData.SetData<int> ("ticketAmount", dataUI.amount);
-		ClosePopup ();
+		ClosePopup (true);
 	}
 
 	public void OnClickCancel () {

@@ -695,9 +695,8 @@ public class UIPopUpOpenCard : UIBase
         if (data.listdataUICardFull.Count > 1)
         {
             // If OnClickSkipBtn runs before any card is revealed, listcardOpenNow is 0 and the
-            // first index is -1, so the list lookups in this loop are only in range after at least
-            // one reveal.
-            for (int i = listcardOpenNow - 1; i < data.listdataUICardFull.Count; i++)
+            // loop starts at the first card.
+            for (int i = Mathf.Max(0, listcardOpenNow - 1); i < data.listdataUICardFull.Count; i++)
             {
                 // Only rarity 2 and 3 get the small glow on the grid slot. Rarity 0 and 1 only
                 // flip face up.

@@ -103,10 +103,8 @@ public static partial class SceneTable
     /// <summary>A card of the reveal, its "NEW" mark a label as the scene's art shows it.</summary>
     static UI_CardFull GachaCardFull(Transform _parent, string _name)
     {
-        UI_CardFull card = Add<UI_CardFull>(_name, _parent);
-        card.SrenteTecrerity = Items<Sprite>(4);
-        card.SpriteColorCard = Items<Sprite>(3);
-        card.imgStar = Items<Image>(5);
+        UI_CardFull card = Object.Instantiate(CardFull(), _parent);
+        card.name = _name;
         card.newPic = Add<Text>("new", card.transform).gameObject;
         card.newPic.GetComponent<Text>().text = "NEW";
         return card;

@@ -227,8 +227,9 @@ public class PageResultExpTeam : PageBase
             listExpPoints[_indexExpUp] = 0;
         }
 
-        // Max-level cards still get an entry, so the UI is sent data for them every round.
-        if (_expUp > 0 || _dataPlayerMemberCard.level >= _dataPlayerMemberCard.GetMaxLevel)
+        // Only a card that still gains exp gets an entry, so the rounds end once every card's gain
+        // is used or it is at its top level.
+        if (_expUp > 0)
         {
             UIUpdateGateExpTeam.AnimData _data = new UIUpdateGateExpTeam.AnimData();
             _data.ExpCurrent = _dataPlayerMemberCard.exp + _expUp;

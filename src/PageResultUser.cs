@@ -225,10 +225,10 @@ public class PageResultUser : PageBase
         };
 
         // expPlus is never negative here, so this always runs, including one last pass with zero
-        // remaining.
+        // remaining, which shows the final level and calls nothing back, so the bar stops there.
         if (expPlus >= 0)
         {
-            uiPageResultUser.AnimExpUp(dataUI.animdata, CheckExpUpdate);
+            uiPageResultUser.AnimExpUp(dataUI.animdata, currentUpExp > 0 ? CheckExpUpdate : (System.Action)null);
         }
 
         // On reaching the max, level goes up and experience resets to 0. Any extra is carried in

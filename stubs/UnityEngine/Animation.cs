@@ -1,5 +1,5 @@
-// Stand-in for Unity's Animator and AnimationCurve. The Animator keeps its parameters; every state
-// lasts one second of game time from its Play, so code that waits on it goes on.
+// Stand-in for Unity's Animator and AnimationCurve. The Animator keeps its parameters and its state's
+// name; every state lasts one second of game time from its Play, so code that waits on it goes on.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,14 +8,15 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         float stateStart = Time.time;
+        string state;
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 
-        public void Play(string stateName) { stateStart = Time.time; }
+        public void Play(string stateName) { stateStart = Time.time; state = stateName; }
         public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { Play(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo { normalizedTime = Time.time - stateStart };
+            return new AnimatorStateInfo { normalizedTime = Time.time - stateStart, name = state };
         }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { float v; return parameters.TryGetValue(name, out v) ? v : 0f; }
@@ -27,6 +28,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public float normalizedTime;
+        internal string name;
+        public bool IsName(string name) { return this.name == name; }
         public float length { get { return 1f; } }
         public float speed { get { return 1f; } }
         public float speedMultiplier { get { return 1f; } }

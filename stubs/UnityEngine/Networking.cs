@@ -206,10 +206,12 @@ namespace UnityEngine.Networking
 namespace UnityEngine
 {
     /// <summary>The stand-in's asset bundle: a JSON manifest, {"assets":[{"name":..,"type":..,"length":..}]}.
-    /// LoadAsset gives placeholders named as asked; an AudioClip or AnimationClip gets its length.</summary>
+    /// LoadAsset gives placeholders named as asked; an AudioClip or AnimationClip gets its length; a
+    /// GameObject gets the child paths ("a/b") and the components (type names) its entry lists, each
+    /// component then sent Reset as the editor does when it is added to a prefab.</summary>
     public class AssetBundle : Object
     {
-        internal class Entry { public string name = "", type = ""; public float length; }
+        internal class Entry { public string name = "", type = ""; public float length; public List<string> children = new List<string>(), components = new List<string>(); }
         internal class Manifest { public List<Entry> assets = new List<Entry>(); }
         Manifest manifest = new Manifest();
 
@@ -238,7 +240,24 @@ namespace UnityEngine
             if (type == typeof(GameObject))
             {
                 GameObject go = null;
-                Engine.Suspend(() => { go = new GameObject(e.name) { isAsset = true, isPlaceholder = true }; Engine.RemoveRoot(go); });
+                Engine.Suspend(() =>
+                {
+                    go = new GameObject(e.name) { isAsset = true, isPlaceholder = true };
+                    Engine.RemoveRoot(go);
+                    foreach (string path in e.children)
+                    {
+                        Transform parent = go.transform;
+                        foreach (string part in path.Split('/'))
+                        {
+                            Transform child = parent.Find(part);
+                            if (child == null) { child = new GameObject(part).transform; child.SetParent(parent, false); }
+                            parent = child;
+                        }
+                    }
+                    foreach (string component in e.components)
+                        go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(component)).First(t => t != null));
+                    foreach (Component c in go.GetComponents<Component>()) Engine.CallMessage(c, "Reset", null);
+                });
                 return go;
             }
             Object asset = (Object)Activator.CreateInstance(type, true);

@@ -1,0 +1,217 @@
+using System.Linq;
+using Bank;
+using DataStruct;
+using UnityEngine;
+using Xunit;
+using EPage = OrderPages.EPage;
+using EScene = OrderPages.EScene;
+
+/// <summary>
+/// Results after a play. Each test ends a play as the game does: the song, level and team that song
+/// selection and the team page hand on, the score and coins MainGameplay.MovetoResult stores, then
+/// the move to ResultScore that its ClosePage makes.
+/// </summary>
+public class ResultTests : GameTest
+{
+    static T Get<T>(string _api) where T : class
+    {
+        T got = null;
+        ConnectAPI.RequestAPIPlayer<T>(_api, "p1", d => got = d);
+        return got;
+    }
+
+    static void Act<T>(string _api, T _action)
+    {
+        ConnectAPI.RequestAPIAction<T>(_api, "p1", _action, ok => Assert.True(ok));
+    }
+
+    static DataPlayerAlbumPlay PlayerAlbum => Get<DataAPI.PlayerDataListAlbumPlay>("test_player_album_plays/API_Player_DataList_AlbumPlay").listData[0];
+    static DataPlayer Player => Get<DataAPI.PlayerDataPlayer>("test_players/API_Player_Data_Player").data;
+    static System.Collections.Generic.List<DataPlayerMemberCard> Cards => Get<DataAPI.PlayerDataListMemberCard>("test_player_member_cards/API_Player_DataList_MemberCard").listData;
+    static DataPlayerTeam Team => Get<DataAPI.PlayerDataListTeam>("test_player_teams/API_Player_DataList_Team").listData[0];
+
+    static GamePlayScore.DataScorePlay Score(int _score, int _combo)
+    {
+        return new GamePlayScore.DataScorePlay { fantastic = _combo, combo = _combo, TotalScore = _score, rankScore = 2, redTapScore = 20 };
+    }
+
+    /// <summary>The first song of the first album at this level, as PageDance hands it on.</summary>
+    static DataSongLevel Song(int _level)
+    {
+        Get<DataAPI.PlayerDataCheckUnlockAlbumPlay>("test_player_album_plays/API_Player_Check_Unlock_AlbumPlay");
+        DataAlbumPlay album = null;
+        ConnectAPI.RequestAPI<DataAPI.DataListAlbumPlay>("test_album_plays/API_DataList_AlbumPlay", d => album = d.listData[0]);
+        DataPlayerAlbumPlay player = PlayerAlbum;
+        DataSongPlay song = album.listSongPlay[0];
+        DataSongLevel level = song.listSongLevel.First(l => l.indexLevel == _level);
+        DataPlayerSongLevel played = player.listPlayerSongPlay.Where(s => s.idSongPlay == song.idSongPlay)
+            .SelectMany(s => s.listPlayerSongLevel).FirstOrDefault(l => l.idSongLevel == level.idSongLevel);
+        ClientData.SetData<string>("idPlayerAlbum", player.idPlayerAlbumPlay);
+        ClientData.SetData<DataSongLevel>("songLevel", level);
+        ClientData.SetData<DataSongPlay>("songPlay", song);
+        ClientData.SetData<DataPlayerSongLevel>("playerSongLevel", played ?? new DataPlayerSongLevel());
+        ClientData.SetData<string>("mode", "dance");
+        return level;
+    }
+
+    /// <summary>The team page's choices, the play's score and coins, then the scene change.</summary>
+    string PlayEnds(GamePlayScore.DataScorePlay _score, int _coins = 0, bool _expCoupon = false)
+    {
+        ClientData.SetData("isExpSelect", _expCoupon);
+        ClientData.SetData(Team);
+        ClientData.SetData<GamePlayScore.DataScorePlay>(_score);
+        ClientData.SetData<int>("coinBonusSkill", _coins);
+        ControlPages.Goto(EPage.PageResultScene, EScene.ResultScore);
+        Engine.Run(6);
+        return host.Show();
+    }
+
+    /// <summary>OK on the song result, then on the player result with no card dropped.</summary>
+    string ToTeamResult()
+    {
+        Run("call UIPageResultScene OnClickOkDown");
+        Random.InitState(1);
+        return Run("call UIPageResultUser OnClickOkDown");
+    }
+
+    [Fact]
+    public void SongResultSavesTheScoreAddsQuestPointsShowsTheRankingAndTheVictoryPose()
+    {
+        ToLobby();
+        MemoryData.SaveData("nara_victory", "vp2");     // as PageTheater keeps the chosen pose
+        DataSongLevel level = Song(0);
+        string shown = PlayEnds(Score(level.conditionScore, level.maxNotes));
+
+        Assert.Contains("page PageResultScene", shown);
+        Assert.Contains("txtScore: 3,000", shown);
+        DataPlayerSongLevel saved = PlayerAlbum.listPlayerSongPlay[0].listPlayerSongLevel.Single();
+        Assert.Equal((3000, 60, 1, 2), (saved.heightScore, saved.heightCombo, saved.heightClear, saved.star));
+        Assert.Equal((2, 4), (saved.indexRankScore, saved.indexRankCombo));   // B score, S combo
+        Assert.Equal(2, Player.star);
+        // The day's quests this play counts for: a play, an Easy clear, its 20 red notes, a full
+        // combo, this song; not a member the team lacks.
+        DataPlayerDailyQuest quests = Get<DataAPI.PlayerDataDailyQuest>("test_player_daily_quests/API_Player_Data_DailyQuest").data;
+        int[] points = { 0, 0, 1, 1, 0, 0, 0, 1, 1, 20, 0, 0, 0, 0, 1 };
+        Assert.Equal(quests.listQuest.Select(q => q.indexTypeQuest == 2 && q.idLink != "s1" ? 0 : points[q.indexTypeQuest]), quests.listPointQuest);
+        PageResultScene page = Object.FindObjectOfType<PageResultScene>();
+        Assert.Equal("Jump", page.nameAnim);
+        Assert.True(page.animShowVictory.GetCurrentAnimatorStateInfo(0).IsName("ShowVictory"));
+        Assert.Contains("popup PopupRankingSongLevel", Run("call UIPageResultScene HandleClickRanking"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ChallengePlaySavesItsScoreToTheChallenge()
+    {
+        ToLobby();
+        DataChallenge challenge = null;
+        ConnectAPI.RequestAPI<DataAPI.DataListChallenge>("test_challenges/API_DataList_Challenge", d => challenge = d.listData[0]);
+        DataSongPlay song = null;
+        ConnectAPI.RequestAPIParam<DataAPI.DataListSongPlay, DataAPI.DR_DataListSongPlayChallenge>("test_song_plays/API_DataList_SongPlay_Challenge",
+            new DataAPI.DR_DataListSongPlayChallenge { idChallenge = challenge.idChallenge }, d => song = d.listData[0]);
+        // PageSelectChallenge's choice
+        ClientData.SetData<string>("challengeId", challenge.idChallenge, true);
+        ClientData.SetData<DataChallenge>("challengeData", challenge, true);
+        ClientData.SetData<DataSongLevel>("songLevel", song.listSongLevel[0], true);
+        ClientData.SetData<DataSongPlay>("songPlay", song, true);
+        ClientData.SetData<string>("mode", "challenge", true);
+
+        Assert.Contains("txtRanking: Ranking : 1", PlayEnds(Score(2500, 40)));
+        DataPlayerChallenge saved = Get<DataAPI.PlayerDataListChallenge>("test_player_challenges/API_Player_DataList_Challenge").listData.Single();
+        Assert.Equal((challenge.idChallenge, 2500, 1), (saved.idChallenge, saved.scoreChallenge, saved.clearChallenge));
+    }
+
+    [Fact]
+    public void PlayerResultAddsExpWithTheLevelUpPopupDropsItemsThenTurnsAndAddsDroppedCards()
+    {
+        ToLobby();
+        DataSongLevel level = Song(3);
+        for (int i = 0; i < 9; i++)     // earlier Expert plays: 900 of the 1000 exp of level 1
+            Act("test_players/API_Action_Update_Exp_Player", new DataAPI.DataActionUpdateExpPlayer { idSongLevel = level.idSongLevel });
+        int coin = Player.coin;
+        PlayEnds(Score(level.conditionScore, level.maxNotes), 50);
+        string shown = Run("call UIPageResultScene OnClickOkDown");
+        Assert.Contains("txtExpPlus: + 100", shown);
+        Assert.Contains("amountTxt: X 850", shown);     // Expert's coin and the play's bonus coins
+        Assert.Equal((2, 0, coin + 850), (Player.levelPlayer, Player.currentExp, Player.coin));
+        Engine.Run(3);
+        shown = host.Show();
+        Assert.Contains("popup PopupLevelUp", shown);
+        Assert.Contains("txtLevelUser: 2", shown);
+        Assert.Contains("upEnergy: 32", shown);         // each level adds 2 energy and 2 card slots
+        Assert.Contains("upCardSlot: 32", shown);
+        int ends = 0;
+        Object.FindObjectOfType<UIUpdateGate>().OnLevelUp.AddListener(() => ends++);
+        Run("call UIPopupLevelup HandleOnClickOk");
+        Assert.Equal(0, ends);      // the bar stays still once the gain is shown
+
+        int cards = Cards.Count;
+        Random.InitState(5);        // the server drops one card
+        Assert.Contains("popup PageUIDropCard", Run("call UIPageResultUser OnClickOkDown"));
+        UIPageDropCard drop = Object.FindObjectOfType<UIPageDropCard>();
+        Assert.True(drop.BackCard.activeSelf && !drop.ShowCard.activeSelf);     // face down
+        Run("call UIPageDropCard _HandleOnClickContinue");
+        Assert.True(drop.ShowCard.activeSelf && drop.uicardlist[0].activeSelf && !drop.uicardlist[1].activeSelf);
+        Assert.Equal(cards + 1, Cards.Count);
+        Assert.Contains("page PageResultExpTeam", Run("call UIPageDropCard _HandleOnclickOk"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TeamResultGivesEachCardExpAndRelationshipThenOpensTheAchievementRewards()
+    {
+        ToLobby();
+        // The team: a card an earlier play dropped as centre, and an SR card from a code
+        Random.InitState(5);
+        string dropped = Get<DataAPI.PlayerDataListMemberCard>("test_player_member_cards/API_Player_Check_Drop_Card").listData[0].idPlayerMemberCard;
+        ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemReward, DataAPI.DR_ActionClaimCode>("test_players/API_Player_Action_ClaimCode", "p1",
+            new DataAPI.DR_ActionClaimCode { codeClaim = "LUMI" }, d => { });
+        string idTeam = Team.idPlayerTeam;
+        Act("test_player_teams/API_Action_Switch_Member_Team", new DataAPI.DataActionSwitchMemberTeam { idTeamSwitch = idTeam, idMemberInTeam = Team.listPlayerMemberCard[0].idPlayerMemberCard, idMemberInStore = dropped });
+        Act("test_player_teams/API_Action_Switch_Member_Team", new DataAPI.DataActionSwitchMemberTeam { idTeamSwitch = idTeam,
+            idMemberInStore = Cards.Single(c => c.dataMemberCard.GetIndexRarity == 2).idPlayerMemberCard });
+        Song(3);
+        PlayEnds(Score(1000, 10), 0, true);
+
+        ToTeamResult();
+        Engine.Run(18);
+        string shown = host.Show();
+        // Expert's 400 exp, doubled by the coupon, and again for the centre
+        Assert.Equal(new[] { "1,600", "800" }, shown.Split('\n').Where(l => l.Contains("txtExpPlus")).Select(l => l.Split(' ').Last()));
+        DataPlayerMemberCard[] team = Team.listPlayerMemberCard.ToArray();
+        Assert.Equal((10, 0, 0), (team[0].level, team[0].exp, team[0].relationshipPoint));   // its top level: 900 used
+        Assert.Equal((5, 200, 1), (team[1].level, team[1].exp, team[1].relationshipPoint));  // 60 + 120 + 180 + 240, then 200; an SR card
+        Assert.Contains("txtLevel: 10", shown);
+        int rounds = Debug.Lines.Count(l => l.StartsWith("AnimUp Exp"));
+        Engine.Run(2);
+        Assert.Equal(rounds, Debug.Lines.Count(l => l.StartsWith("AnimUp Exp")));     // the bars have stopped
+        Assert.False(ClientData.GetData("isExpSelect", true));
+        Assert.Contains("popup PageSkillReward", Run("call UIPageResultExpTeam OnClickOkDown"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SongAchievementsGrantTheirItemsOnceThenTheResultGoesBackToSongSelection()
+    {
+        ToLobby();
+        DataSongLevel level = Song(0);
+        PlayEnds(Score(level.conditionScore, level.maxNotes));
+        ToTeamResult();
+        int coin = Player.coin, diamond = Player.diamond;
+        string shown = Run("call UIPageResultExpTeam OnClickOkDown");
+        // Score C and B, combo C to S, clear C
+        Assert.Equal(7, shown.Split("amountTxt").Length - 1);
+        Assert.Equal((coin + 3500, diamond + 60), (Player.coin, Player.diamond));
+        Run("call UIGetItem HandleOnClickOK");
+        Assert.Equal(7, Object.FindObjectsOfType<ItemScoreAchievement>().Count(i => i.picComplete.activeSelf));
+        Assert.Contains("scene: SelectDance", Run("call UIPageSkillReward HandleOnclickOk ok"));
+
+        Song(0);
+        PlayEnds(Score(level.conditionScore, level.maxNotes));
+        ToTeamResult();
+        coin = Player.coin;
+        Assert.Contains("scene: SelectDance", Run("call UIPageResultExpTeam OnClickOkDown"));
+        Assert.Equal(coin, Player.coin);
+        Assert.Empty(Engine.Errors);
+    }
+}

@@ -29,6 +29,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int building;
+        internal static bool IsBuilding { get { return building > 0; } }
         internal static int ActiveSceneHandle = 1;
         /// <summary>Exceptions the game's code threw inside a message, coroutine or callback.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();

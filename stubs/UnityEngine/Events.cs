@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine.Events: UnityEvent and its generic forms call their listeners in order.
+// Listeners added while a scene is built stand for the ones set in the inspector: they are
+// persistent, copied by Instantiate (pointing into the copy) and kept by RemoveAllListeners.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -13,13 +16,14 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [NonSerialized] internal List<Delegate> listeners = new List<Delegate>();
-        protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
+        [NonSerialized] internal List<Delegate> persistent = new List<Delegate>();
+        protected void Add(Delegate d) { if (d != null) (Engine.IsBuilding ? persistent : listeners).Add(d); }
         protected void Remove(Delegate d) { listeners.Remove(d); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return persistent.Count; }
         protected void Call(params object[] args)
         {
-            foreach (Delegate d in listeners.ToArray()) Engine.Guard(() => d.DynamicInvoke(args));
+            foreach (Delegate d in persistent.Concat(listeners).ToArray()) Engine.Guard(() => d.DynamicInvoke(args));
         }
     }
 

@@ -213,7 +213,13 @@ namespace UnityEngine
             if (v == null || v is string || (v.GetType().IsValueType && (v.GetType().Assembly == stubs || v.GetType().Assembly == typeof(object).Assembly || !v.GetType().IsSerializable))) return v;
             if (v is Object o) { Object m; return map.TryGetValue(o, out m) ? m : o; }
             if (v is Delegate || depth > 8) return v;
-            if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType());
+            if (v is Events.UnityEventBase e)
+            {
+                Events.UnityEventBase copy = (Events.UnityEventBase)Activator.CreateInstance(v.GetType());
+                foreach (Delegate d in e.persistent)
+                    copy.persistent.Add(d.Target is Object target && map.TryGetValue(target, out Object m) ? Delegate.CreateDelegate(d.GetType(), m, d.Method) : d);
+                return copy;
+            }
             if (v is Array a)
             {
                 Array copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

@@ -59,5 +59,7 @@ public class AudienceBlub : ObjectPools.PoolableObject
         // the editor.
         particle = GetComponent<ParticleSystem>();
         billboard = GetComponent<ForwardBillboard>();
+        // BeforeBeingUse connects the billboard, so it must not connect itself on Awake too.
+        billboard.autoConnect = false;
     }
 }

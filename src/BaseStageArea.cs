@@ -125,7 +125,7 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 		}
 	}
 
-	public PrepareStageAsset StageAsset { get; set; }
+	public PrepareStageAsset StageAsset { get => _stageAsset; set => _stageAsset = value; }
 
 	private void Start()
 	{
@@ -228,7 +228,7 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 	/// </summary>
 	private void OnDonePlay(PlayableDirector dire)
 	{
-		UnityEngine.Debug.Log("OnDonePlay >>> " + dire.playableAsset.name);
+		UnityEngine.Debug.Log("OnDonePlay >>> " + dire.playableAsset?.name);
 		dire.playableAsset = null;
 		dire.stopped -= OnDonePlay;
 		if (bufferOnDone != null)
@@ -312,7 +312,7 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 	public void StopTimeline()
 	{
 		UnityEngine.Debug.Log("stop this.tWorker.playableAsset >>> " + this.tWorker.playableAsset);
-		UnityEngine.Debug.Log("StopTimeline >>> " + tWorker.playableAsset.name);
+		UnityEngine.Debug.Log("StopTimeline >>> " + tWorker.playableAsset?.name);
 		tWorker.playableAsset = null;
 		tWorker.Director.Stop();
 	}

@@ -74,7 +74,7 @@ public class LightVolumeControl : BaseLightShotControl, ILightResetControl, IApp
             SmoothFloat.NewLerp(targetLight.gameObject, duration, (ratio) =>
             {
                 targetLight.color = Color.Lerp(start, target, ratio);
-            });
+            }, removeDuplicate: true);
         }
         else
         {

@@ -45,8 +45,7 @@ public class TestParticle : MonoBehaviour
 
     public void StopFestivalParticle()
     {
-        // The id "Fes" differs from the "test" id played above.
-        ManagerParticleScript.StopParticle("Fes");
+        ManagerParticleScript.StopParticle("test");
     }
 
     public void ShowBtnStartGame()

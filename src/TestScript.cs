@@ -222,7 +222,7 @@ public class TestScript : MonoBehaviour
                 actionCompleteSong(true, gamePlayScore.scoreAllGamePlay);
             }
         }
-        else actionCompleteSong(false, gamePlayScore.scoreAllGamePlay);
+        else actionCompleteSong?.Invoke(false, gamePlayScore.scoreAllGamePlay);
 
 
     }

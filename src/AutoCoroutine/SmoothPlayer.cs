@@ -45,8 +45,8 @@ namespace AutoCoroutine
 		}
 
 		/// <summary>
-		/// The ratio is clamped to 0..1. With spendTime 0 the loop never runs and StopSmooth fires
-		/// at once.
+		/// The ratio is clamped to 0..1. With spendTime 0 the loop never runs and the end value is
+		/// applied at once.
 		/// </summary>
 		public IEnumerator PlaySmooth ()
 		{
@@ -61,6 +61,7 @@ namespace AutoCoroutine
 				yield return new WaitForEndOfFrame();
 			}
 
+			UpdateTimer(1f);
 			StopSmooth();
 		}
 

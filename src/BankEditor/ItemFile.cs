@@ -129,7 +129,7 @@ namespace BankEditor
 						noteSwiftRight++;
 					}
 
-					else
+					else if (patternNote.listBeatNotes[beat].listDataNote[note].typeNote != PatternNote.DataNote.ETypeNote.none)
 					{
 						noteHold++;
 					}

@@ -85,8 +85,7 @@ namespace Cine
                 {
                     // 対象クリップ名で添え字を判定する
                     int index = getIndex(trackClip.displayName);
-                    // Unlike ApplyCineAnimator, the index is not clamped to the camera count here.
-                    shot.VirtualCamera.defaultValue = cameras[index];
+                    shot.VirtualCamera.defaultValue = cameras[Mathf.Min(index, cameras.Length - 1)];
                     applied = true;
                 }
             }

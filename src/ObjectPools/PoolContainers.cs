@@ -154,7 +154,7 @@ namespace ObjectPools
             {
                 return Instance._prefabs.ContainsKey(iTarget.InstanceId);
             }
-            else if ((typeof(T)).IsInstanceOfType(typeof(PoolableObject)))
+            else if (target is PoolableObject)
             {
                 return Instance._prefabs.ContainsKey((target as PoolableObject).GetInstanceID());
             }
@@ -222,7 +222,7 @@ namespace ObjectPools
             // Destroy not PoolableObject
             if (!obj.IsRecognizeByContainer)
             {
-                Destroy(obj);
+                Destroy(obj.gameObject);
                 return;
             }
 
@@ -463,7 +463,6 @@ namespace ObjectPools
                     go = storeList[count];
                     // reset to assign
                     go.ResetObject();
-                    forEach(go, value);
                 }
                 else
                 {
@@ -593,6 +592,7 @@ namespace ObjectPools
         [SerializeField]
         private BasePoolPrefab prefab;
 
+        [SerializeField]
         private int prepareCount = 0;
 
         protected virtual void Awake()

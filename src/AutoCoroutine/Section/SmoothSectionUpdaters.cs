@@ -55,7 +55,7 @@ namespace AutoCoroutine.Section
 		/// </summary>
 		protected void Start ()
 		{
-			if (target != null)
+			if (target != null && !isUpdating)
 			{
 				StartCoroutine("UpdateCatcher");
 			}
@@ -99,7 +99,7 @@ namespace AutoCoroutine.Section
 			}
 		}
 
-		public bool IsReachPoint (T updateValue)
+		public virtual bool IsReachPoint (T updateValue)
 		{
 			return target.Equals(updateValue);
 		}
@@ -126,6 +126,12 @@ namespace AutoCoroutine.Section
 		public override Vector3 GetValue ()
 		{
 			return transform.position;
+		}
+
+		// The chase only approaches the target, so near enough counts as reached.
+		public override bool IsReachPoint (Vector3 updateValue)
+		{
+			return (target - updateValue).sqrMagnitude < 0.0001f;
 		}
 
 		public override void UpdateValue (float outputSpeed)

@@ -15,8 +15,8 @@ namespace Optimaize.ShareMat
 
         void Awake()
         {
-            // Runs whether boardcastOnAwake is set or not.
-            ReplaceMaterials(meshRenderers, MaterialShareMode.Global);
+            if (boardcastOnAwake)
+                ReplaceMaterials(meshRenderers, MaterialShareMode.Global);
         }
 
         /// <summary>

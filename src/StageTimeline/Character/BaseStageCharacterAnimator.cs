@@ -16,7 +16,7 @@ namespace StageTimeline.Character
         /// </summary>
         public void OnApplyBindingRead(PlayableDirector director, PlayableBinding binding)
         {
-            if (binding.outputTargetType.IsInstanceOfType(this))
+            if (binding.outputTargetType != null && binding.outputTargetType.IsInstanceOfType(this))
             {
                 director.SetGenericBinding(binding.sourceObject, this);
             }

@@ -17,13 +17,12 @@ namespace StageTimeline.Light
 
         public abstract void ResetLight();
         /// <summary>
-        /// Editor defaults are foot shadows on the StandArea layer. NameToLayer returns a layer
-        /// index, which is stored here as a mask value.
+        /// Editor defaults are foot shadows on the StandArea layer, stored as a mask.
         /// </summary>
         protected virtual void Reset()
         {
             shadowMode = global::Character.CharacterShadowMode.Foot;
-            contactLayer = LayerMask.NameToLayer("StandArea");
+            contactLayer = LayerMask.GetMask("StandArea");
         }
     }
 }

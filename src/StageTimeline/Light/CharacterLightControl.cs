@@ -64,13 +64,13 @@ namespace StageTimeline.Light
         }
 
 		/// <summary>
-		/// Sets every character's ratio to 0 at once, with no fade.
+		/// Sets every character's ratio to the normal intensity at once, with no fade.
 		/// </summary>
 		public void ResetLight()
 		{
 			if (characters == null)
 				return;
-			Array.ForEach(characters, ch => ch.SetLightRatio(0f));
+			Array.ForEach(characters, ch => ch.LightRatio = intensity.normal);
 		}
 	}
 }

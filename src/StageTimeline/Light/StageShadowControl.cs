@@ -30,7 +30,7 @@ namespace StageTimeline.Light
             charShadow = Array.ConvertAll(character, c =>
             {
                 var shad = c.GetComponent<global::Character.CharacterShadow>();
-                shad.CreateShadow(prefab, mode, worldLiftDistance, shadowSize);
+                shad.CreateShadow(prefab, shadowMode, worldLiftDistance, shadowSize);
                 return shad;
             });
         }

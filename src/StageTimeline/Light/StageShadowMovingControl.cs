@@ -63,7 +63,7 @@ namespace StageTimeline.Light
         /// </summary>
         protected override void Reset()
         {
-            contactLayer = LayerMask.NameToLayer("StandArea");
+            contactLayer = LayerMask.GetMask("StandArea");
             base.Reset();
         }
         void Awake()

@@ -46,6 +46,8 @@ namespace StageTimeline.Light
         {
             // Renderers are given materials as set by shareMode before anything is captured, so
             // all later colour changes land on the returned materials.
+            var originals = new List<Material>();
+            Array.ForEach(renderers, r => { if (r != null) originals.AddRange(r.sharedMaterials); });
             var shareMats = MaterialShareMono.ReplaceMaterials(renderers, shareMode);
             foreach (var shareMat in shareMats)
             {
@@ -53,8 +55,10 @@ namespace StageTimeline.Light
                 colors.Add(shareMat, new ResetColor(shareMat));
             }
 
-            // Listeners receive the replaced materials once, with a null first argument.
-            onMaterialSetup.Invoke(null, shareMats);
+            // Listeners receive each original with its replacement, as parallel arrays.
+            var replaced = new List<Material>();
+            Array.ForEach(renderers, r => { if (r != null) replaced.AddRange(r.sharedMaterials); });
+            onMaterialSetup.Invoke(originals.ToArray(), replaced.ToArray());
         }
 
         /// <summary>

@@ -206,9 +206,12 @@ namespace UnityEngine.Networking
 namespace UnityEngine
 {
     /// <summary>The stand-in's asset bundle: a JSON manifest, {"assets":[{"name":..,"type":..,"length":..}]}.
-    /// LoadAsset gives placeholders named as asked; an AudioClip or AnimationClip gets its length.</summary>
+    /// LoadAsset gives placeholders named as asked; an AudioClip or AnimationClip gets its length.
+    /// An asset whose name has a builder in Builders is what that builder makes (a GameObject it
+    /// makes becomes an asset outside the scene; a timeline without a duration gets the length).</summary>
     public class AssetBundle : Object
     {
+        public static readonly Dictionary<string, Func<Object>> Builders = new Dictionary<string, Func<Object>>();
         internal class Entry { public string name = "", type = ""; public float length; }
         internal class Manifest { public List<Entry> assets = new List<Entry>(); }
         Manifest manifest = new Manifest();
@@ -235,6 +238,16 @@ namespace UnityEngine
         }
         static Object Make(Entry e, Type type)
         {
+            Func<Object> build;
+            if (Builders.TryGetValue(e.name, out build))
+            {
+                Object built = null;
+                Engine.Suspend(() => built = build());
+                GameObject root = built as GameObject ?? (built as Component)?.gameObject;
+                if (root != null) { root.isAsset = true; Engine.RemoveRoot(root); }
+                if (built is Timeline.TimelineAsset made && made.fixedDuration <= 0) made.fixedDuration = e.length;
+                return built;
+            }
             if (type == typeof(GameObject))
             {
                 GameObject go = null;

@@ -1,8 +1,9 @@
 // Stand-in for Unity's serializer as the scripts meet it: serialized fields (public, or
 // [SerializeField], not [NonSerialized]) hold strings, lists, arrays, UnityEvents and
-// [Serializable] classes that are never null; a reference the scene would have assigned becomes a
-// placeholder object carrying what the field asks for; Instantiate copies serialized fields and
-// points references inside the copy into the copy.
+// [Serializable] classes (also inside [Serializable] structs) that are never null; a reference the
+// scene would have assigned becomes a placeholder object carrying what the field asks for;
+// Instantiate copies serialized fields and points references inside the copy into the copy (a
+// UnityEvent keeps the listeners that sit inside the copy).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,6 +41,11 @@ namespace UnityEngine
             return t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly
                 && (t.IsSerializable || t.IsDefined(typeof(SerializableAttribute), false)) && t.GetConstructor(Type.EmptyTypes) != null;
         }
+        /// <summary>A [Serializable] struct of the game's own, whose fields Unity serializes as a class's.</summary>
+        static bool IsSerializableStruct(Type t)
+        {
+            return t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.Assembly != stubs && t.Assembly != typeof(object).Assembly && t.IsSerializable;
+        }
         static Type ListElement(Type t)
         {
             if (t.IsArray) return t.GetElementType();
@@ -64,8 +70,11 @@ namespace UnityEngine
                     if (v != null) f.SetValue(obj, v);
                 }
                 if (v != null && IsSerializableClass(v.GetType()) && v.GetType().Assembly != stubs) InitFields(v, depth + 1);
+                else if (v != null && IsSerializableStruct(t)) { InitFields(v, depth + 1); f.SetValue(obj, v); }
                 else if (v is IList list && ListElement(t) != null && IsSerializableClass(ListElement(t)))
                     foreach (object item in list) InitFields(item, depth + 1);
+                else if (v is IList structs && ListElement(t) != null && IsSerializableStruct(ListElement(t)))
+                    for (int i = 0; i < structs.Count; i++) { object item = structs[i]; InitFields(item, depth + 1); structs[i] = item; }
             }
         }
 
@@ -209,10 +218,20 @@ namespace UnityEngine
 
         static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
         {
-            if (v == null || v is string || v.GetType().IsValueType) return v;
+            if (v == null || v is string) return v;
+            Type vt = v.GetType();
+            if (vt.IsValueType && (vt.IsPrimitive || vt.IsEnum || vt.Assembly == stubs || vt.Assembly == typeof(object).Assembly)) return v;
             if (v is Object o) { Object m; return map.TryGetValue(o, out m) ? m : o; }
             if (v is Delegate || depth > 8) return v;
-            if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType());
+            if (v is Events.UnityEventBase ev)
+            {
+                // Listeners on objects inside the copy follow into the copy, as the inspector's do.
+                Events.UnityEventBase copy = (Events.UnityEventBase)Activator.CreateInstance(v.GetType());
+                Object target;
+                foreach (Delegate d in ev.listeners)
+                    if (d.Target is Object t0 && map.TryGetValue(t0, out target)) copy.listeners.Add(Delegate.CreateDelegate(d.GetType(), target, d.Method));
+                return copy;
+            }
             if (v is Array a)
             {
                 Array copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

@@ -65,9 +65,9 @@ namespace UnityEngine.Playables
             {
                 if (playableAsset == null) return;
                 pending = new List<KeyValuePair<double, Playable>>();
-                foreach (TimelineClip clip in (playableAsset as TimelineAsset)?.tracks.SelectMany(t => t.clips) ?? new TimelineClip[0])
-                    if (clip.asset is PlayableAsset a)
-                        pending.Add(new KeyValuePair<double, Playable>(clip.start, a.CreatePlayable(new PlayableGraph(), gameObject)));
+                foreach (TrackAsset track in (playableAsset as TimelineAsset)?.tracks ?? new List<TrackAsset>())
+                    foreach (TimelineClip clip in track.clips)
+                        pending.Add(new KeyValuePair<double, Playable>(clip.start, track.CreateClipPlayable(clip, this)));
                 Engine.OnFrame += Tick;
             }
             if (state == PlayState.Playing) return;
@@ -149,6 +149,11 @@ namespace UnityEngine.Timeline
     {
         internal readonly List<TimelineClip> clips = new List<TimelineClip>();
         public IEnumerable<TimelineClip> GetClips() { return clips; }
+        /// <summary>The clip's playable as the director starts it; a track may give its clips what it is bound to.</summary>
+        internal virtual Playable CreateClipPlayable(TimelineClip clip, PlayableDirector director)
+        {
+            return clip.asset is PlayableAsset a ? a.CreatePlayable(new PlayableGraph(), director.gameObject) : Playable.Null;
+        }
         public TimelineClip CreateClip<T>() where T : PlayableAsset
         {
             T asset = ScriptableObject.CreateInstance<T>();
@@ -157,6 +162,10 @@ namespace UnityEngine.Timeline
             return clip;
         }
     }
+
+    /// <summary>A track of animation clips, bound to an Animator.</summary>
+    [TrackBindingType(typeof(Animator))]
+    public class AnimationTrack : TrackAsset { }
 
     /// <summary>Its duration is fixedDuration when set, else the end of its last clip.</summary>
     public class TimelineAsset : PlayableAsset

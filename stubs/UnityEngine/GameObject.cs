@@ -64,8 +64,6 @@ namespace UnityEngine
                 foreach (Type need in ((RequireComponent)attr).types)
                     if (need != null && GetComponent(need) == null) AddComponent(need);
             if (isPlaceholder) Serializer.FillReferences(c, 1);
-            // A model stands behind a placeholder: its Animator runs an override controller.
-            if (isPlaceholder && c is Animator anim) anim.runtimeAnimatorController = new AnimatorOverrideController();
             Engine.Refresh(this);
             return c;
         }

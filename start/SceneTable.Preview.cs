@@ -126,7 +126,7 @@ public static partial class SceneTable
     {
         GameObject obj = new GameObject(_name);
         obj.transform.SetParent(_parent, false);
-        return obj.GetComponent<T>() ?? obj.AddComponent<T>();
+        return obj.AddComponent<T>();
     }
 
     /// <summary>A timeline of the given clips, each on the track its kind goes on, with a camera track

@@ -21,6 +21,7 @@ public static partial class SceneTable
         // Each scene's builder is a method Build<Scene> of this class, in a file of its own; the
         // methods Pages<Scene>_<part> then add that part's pages to the scene.
         SceneManager.Builders.Clear();
+        StageAssets();
         MethodInfo[] methods = typeof(SceneTable).GetMethods(BindingFlags.Static | BindingFlags.NonPublic);
         foreach (MethodInfo method in methods.Where(m => m.Name.StartsWith("Build") && m.GetParameters().Length == 0))
         {

@@ -1,7 +1,7 @@
 // The stand-in's player loop: what Unity's engine does between the game's scripts. It keeps the
 // objects of the loaded scenes, sends the life-cycle messages (Awake, OnEnable, Start, Update,
-// LateUpdate, OnDisable, OnDestroy), steps coroutines and Invoke timers, destroys objects at the
-// end of a frame and advances a simulated clock by a fixed 1/60 s a frame.
+// LateUpdate, OnGUI, OnDisable, OnDestroy), steps coroutines and Invoke timers, destroys objects at
+// the end of a frame and advances a simulated clock by a fixed 1/60 s a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -282,6 +282,8 @@ namespace UnityEngine
             }
             foreach (Component c in live)
                 if (c.enabledState && !c.destroyed && c.started) CallMessage(c, "LateUpdate", null);
+            foreach (Component c in live)
+                if (c.enabledState && !c.destroyed && c.started) CallMessage(c, "OnGUI", null);
             RunCoroutines(true);
             foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
                 if (d.Value <= Time.time + 1e-5f) { pendingDestroy.Remove(d); DestroyNow(d.Key); }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's immediate-mode GUI and Gizmos: they draw nothing and no button is pressed.
+// Stand-in for Unity's immediate-mode GUI and Gizmos: they draw nothing; a button is pressed only
+// when a test feeds a press of it (GUI.Press) for the next OnGUI pass.
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -11,7 +12,15 @@ namespace UnityEngine
     }
     public static class GUI
     {
-        public static bool Button(Rect position, string text) { return false; }
+        static string pressed;
+        /// <summary>The button with this text reports one press the next time OnGUI draws it.</summary>
+        public static void Press(string text) { pressed = text; }
+        public static bool Button(Rect position, string text)
+        {
+            if (text != pressed) return false;
+            pressed = null;
+            return true;
+        }
         public static void Label(Rect position, string text, GUIStyle style) { }
     }
     public static class Gizmos

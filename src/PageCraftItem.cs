@@ -403,8 +403,10 @@ public class PageCraftItem : PageBase
         // select result
         dataItemSelect = Bank.ClientData.GetData<DataStruct.DataItem>("ItemCraft", new DataStruct.DataItem(), true);
         // The popup result is used whether the choice was confirmed or not. The target comes from
-        // the "ItemCraft" client data, or an empty item if none is stored.
-        isSelectItem = true;
+        // the "ItemCraft" client data, or an empty item if none is stored. Items can be chosen only
+        // for a target worth points, since a target of 0 points would make CalSpItemAdd loop for
+        // ever.
+        isSelectItem = dataItemSelect.pointItem > 0;
 
         LoadSpCraft();
     }

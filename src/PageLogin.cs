@@ -53,6 +53,13 @@ public class PageLogin : PageBase
 
         MemoryData.IDUser = dataLogin.userId;
 
+        // On the test server the player's data saved by the daily quest page's SAVE button is
+        // read back once the user is known.
+        if (PathServer.IsTest)
+        {
+            GenerateMockupDataStruck.LoadDataPlayer(MemoryData.IDUser);
+        }
+
         AssetLoading.LoadingDefault("Checking server...");
 
         LoadContantValue();

@@ -150,8 +150,7 @@ public class PageSelectChallenge : PageBase
 
 	/// <summary>
 	/// The list must be non-empty here, because an unknown id falls back to challengesDataList[0].
-	/// The player record is still matched against the requested _idChallenge, not the fallback id.
-	/// So after a fallback the record stays empty and the score shows the default value.
+	/// The player record and the ranking are then those of the challenge actually chosen.
 	/// </summary>
 	public void OnSelectAlbum(string _idChallenge)
 	{
@@ -174,7 +173,7 @@ public class PageSelectChallenge : PageBase
 		playerChallengeData = new DataStruct.DataPlayerChallenge();
 		foreach (DataStruct.DataPlayerChallenge data in playerChallengesDataList)
 		{
-			if (data.idChallenge == _idChallenge)
+			if (data.idChallenge == challengeData.idChallenge)
 			{
 				playerChallengeData = data;
 				break;
@@ -187,7 +186,7 @@ public class PageSelectChallenge : PageBase
 		// only when they have one for this challenge.
 		if (playerChallengesDataList.Count > 0)
 		{
-			PlayerActionGetRankingChallenge(_idChallenge);
+			PlayerActionGetRankingChallenge(challengeData.idChallenge);
 		}
 		else
 		{

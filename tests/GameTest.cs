@@ -38,7 +38,8 @@ public abstract class GameTest : IDisposable
         Run("call UIPopupLanguage HandleSelectEN", "call UIPopupLanguage HandleOnClickConfirm");
         Run("call InputField set_text Mali", "call UICreateProducerName HanedleClickConfirm");
         Run("call UIPageSelectStartMember HandleSelectCard mc02", "call UIPageSelectStartMember OnConfirm");
-        Run("call UIPopupConfirmSelectMember HandleOnclickConfirm", "call BoxDialog OnBoxDialogClick");
+        Run("call UIPopupConfirmSelectMember HandleOnclickConfirm");
+        Run("call BoxDialog OnBoxDialogClick");
         Engine.Run(4);
         return host.Show();
     }

@@ -183,11 +183,14 @@ public class CheckScore : MonoBehaviour
             return;
         }
         
+        // The lane's column is looked up in each beat, since a later beat may hold the lane in
+        // another column or not at all.
         int countBeatNote = 0;
         for (int i = 0; i < listBeatNote.Count; i++)
         {
             countBeatNote++;
-            if (listBeatNote[i].listDataNote[lane_Index].typeNote == PatternNote.DataNote.ETypeNote.holdLast)
+            int k = listBeatNote[i].listDataNote.FindIndex(n => n.laneNote == _lane);
+            if (k >= 0 && listBeatNote[i].listDataNote[k].typeNote == PatternNote.DataNote.ETypeNote.holdLast)
             {
                 break;
             }
@@ -197,7 +200,12 @@ public class CheckScore : MonoBehaviour
         // visited.
         for (int i = countBeatNote-1; i >= 0; i--)
         {
-            listBeatNote[i].listDataNote.RemoveAt(lane_Index);
+            int k = listBeatNote[i].listDataNote.FindIndex(n => n.laneNote == _lane);
+            if (k < 0)
+            {
+                continue;
+            }
+            listBeatNote[i].listDataNote.RemoveAt(k);
             if (listBeatNote[i].listDataNote.Count <= 0)
             {
                 listBeatNote.RemoveAt(i);
@@ -284,15 +292,16 @@ public class CheckScore : MonoBehaviour
     }
 
     /// <summary>
-    /// This reads the latest hold entry for the lane and assumes at least one exists. A lost hold
-    /// deactivates the note; otherwise the note is armed with the hold start time.
+    /// This reads the latest hold entry for the lane. A lost hold, or one whose holdFirst never
+    /// spawned (no entry), deactivates the note; otherwise the note is armed with the hold start
+    /// time.
     /// </summary>
     public bool CheckLostNote(MovetoPointA _note)
     {
         bool Lost = false;
         int lastListIndex = listDataInput[_note.laneNote].listDataHold.Count - 1;
 
-        if (listDataInput[_note.laneNote].listDataHold[lastListIndex].isLost)
+        if (lastListIndex < 0 || listDataInput[_note.laneNote].listDataHold[lastListIndex].isLost)
         {
             _note.ClearTimeActiveInput();
             Lost = true;

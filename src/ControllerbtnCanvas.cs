@@ -132,8 +132,13 @@ public class ControllerbtnCanvas : MonoBehaviour
         // removed entry shifts the pairing.
         if (listTouch.Count > 0)
         {
-            listTouch[0].touch = Input.GetTouch(0);
-            if (listTouch.Count > 1)
+            // A press may come with no touch (mouse or a wired button), so only present touches
+            // are read.
+            if (Input.touchCount > 0)
+            {
+                listTouch[0].touch = Input.GetTouch(0);
+            }
+            if (listTouch.Count > 1 && Input.touchCount > 1)
             {
                 listTouch[1].touch = Input.GetTouch(1);
             }

@@ -165,13 +165,21 @@ public class MainGameplay : PageBase
         }
         gamePlayScore.Init(dataPlayerTeam.GetHpPointTeam, dataSongLevel.dataAchievementSong.scoreS, uiData.centerSkillActive, patternNote.GetAmountNote.total, dataSongLevel.dataAchievementSong.scoreC, dataSongLevel.dataAchievementSong.scoreB, dataSongLevel.dataAchievementSong.scoreA, dataSongLevel.dataAchievementSong.scoreS, dataPlayerTeam.GetRedRealPointTeam, dataPlayerTeam.GetGreenRealPointTeam, dataPlayerTeam.GetBlueRealPointTeam);
         int totalPower = dataPlayerTeam.GetPowerRealPointTeam(dataSongLevel.redBonus,dataSongLevel.blueBonus,dataSongLevel.greenBonus);
-        testScript.Init(speed,dataGamePlay.speedNote, dataGamePlay.music,patternNote, dataGamePlay.damageMissl, isMvMode, is3DMode,totalPower ,constantValue.baseScorePlay);
+        // The constant values may not have arrived yet; HandleConstantValue then sets the base
+        // score when they do.
+        testScript.Init(speed,dataGamePlay.speedNote, dataGamePlay.music,patternNote, dataGamePlay.damageMissl, isMvMode, is3DMode,totalPower ,constantValue != null ? constantValue.baseScorePlay : 0);
         // The completion and full-combo callbacks are set only after testScript and gamePlayScore
         // are initialised.
         testScript.CheckDelaySong();
         testScript.actionCompleteSong = HandleActionComplete;
         gamePlayScore.actionFullCombo = HandleActionFullCombo;
         OpenPage();
+    }
+
+    protected override void HandleConstantValue(DataAPI.DataConstantValue _data)
+    {
+        base.HandleConstantValue(_data);
+        testScript.checkScore.baseScoreGame = constantValue.baseScorePlay;
     }
 
     /// <summary>

@@ -42,9 +42,14 @@ public class RandomNotes : MonoBehaviour
         if(countBeat >= patternNote.listBeatNotes.Count) { return; }
         if (_countBeast == patternNote.listBeatNotes[countBeat].indexBeat)   // Check Spawn Note
         {
-            // A matching beat with no notes returns before countBeat++, so that entry is never
-            // passed.
-            if(patternNote.listBeatNotes[countBeat].listDataNote.Count == 0) { return; }
+            // A matching beat with no notes is passed over, so the later entries still spawn and
+            // a last empty entry still ends the notes.
+            if(patternNote.listBeatNotes[countBeat].listDataNote.Count == 0)
+            {
+                countBeat++;
+                if (countBeat >= patternNote.listBeatNotes.Count) { testScript.SendEndNotetoEndSong(); }
+                return;
+            }
             PatternNote.BeatNotes _haveNote = new PatternNote.BeatNotes(); // Add Note In List Note For Check Score; 
             _haveNote.indexBeat = patternNote.listBeatNotes[countBeat].indexBeat;
             // Only the first two notes of a beat are spawned. The score checker gets only the

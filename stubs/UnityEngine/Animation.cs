@@ -4,13 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Animator : Behaviour
+    public partial class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         float stateStart = Time.time;
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 
-        public void Play(string stateName) { stateStart = Time.time; }
+        public void Play(string stateName) { stateStart = Time.time; Entered(stateName); }
+        partial void Entered(string stateName);
         public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { Play(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

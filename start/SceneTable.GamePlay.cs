@@ -48,6 +48,11 @@ public static partial class SceneTable
         song.spawnPoint = spawns[0];
         song.pointNoteCheck = points[0].transform;
         song.listLanes = Items<GameObject>(6);
+        // Until PagesGamePlay_Preview sets the scene's PagePreviewStage here, the song runner's
+        // calls to it (fade, stand, stop) go to an unlisted one whose view stays hidden.
+        song.pagePreviewStage = Add<PagePreviewStage>("PreviewStandIn", play.transform);
+        song.pagePreviewStage.uiBase = Add<UIPagePreviewStage>("UIPagePreviewStage", song.pagePreviewStage.transform);
+        song.pagePreviewStage.uiBase.gameObject.SetActive(false);
 
         spawner.listPointLanes = spawns;
         spawner.listpointNote = points;

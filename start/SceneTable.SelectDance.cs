@@ -91,7 +91,14 @@ public static partial class SceneTable
             {
                 BoxScoreAchievement b = Add<BoxScoreAchievement>(box, ui.transform);
                 b.spHeaders = new Sprite[3];
-                b.listItem = Items<ItemScoreAchievement>(4);
+                b.listItem = new System.Collections.Generic.List<ItemScoreAchievement>();
+                for (int i = 0; i < 4; i++)
+                {
+                    ItemScoreAchievement item = Add<ItemScoreAchievement>("item" + i, b.transform);
+                    item.spBg = new Sprite[2];
+                    item.spRanks = new Sprite[5];
+                    b.listItem.Add(item);
+                }
                 typeof(UIPageSkillReward).GetField(box).SetValue(ui, b);
             }
         });

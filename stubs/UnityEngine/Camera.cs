@@ -64,7 +64,7 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        Vector3[] positions = new Vector3[0];
+        Vector3[] positions = new Vector3[2]; // a new LineRenderer has two positions, as in Unity
         public int positionCount { get { return positions.Length; } set { System.Array.Resize(ref positions, value); } }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
         public void SetColors(Color start, Color end) { }

@@ -36,10 +36,10 @@ public class PatternNote
     public void ReadAmountNote()
     {
         amountNote = new AmountNote();
-        // Per-beat dual counts use only the first note of each beat. An empty beat throws here.
+        // Per-beat dual counts use only the first note of each beat; an empty beat counts nothing.
         for (int iBeat = 0; iBeat < listBeatNotes.Count; iBeat++)
         {
-            if (listBeatNotes[iBeat].listDataNote[0].isDual)
+            if (listBeatNotes[iBeat].listDataNote.Count > 0 && listBeatNotes[iBeat].listDataNote[0].isDual)
             {
                 amountNote.dual++;
                 switch (listBeatNotes[iBeat].listDataNote[0].typeNote)

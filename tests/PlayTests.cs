@@ -216,10 +216,12 @@ public class PlayTests : GameTest
     // ---- the rules ----
 
     [Fact]
-    public void TapGradeFollowsItsTimingAndTooEarlyIsIgnored()
+    public void TapGradeFollowsItsTimingAndTooEarlyIsIgnoredPastAnEmptyBeat()
     {
         ToTeam(0, 0);
-        MainGameplay play = Play(Chart((0, 3, ETypeNote.tap), (4, 3, ETypeNote.tap), (8, 3, ETypeNote.tap)));
+        PatternNote chart = Chart((0, 3, ETypeNote.tap), (4, 3, ETypeNote.tap), (8, 3, ETypeNote.tap));
+        chart.listBeatNotes.Insert(1, new PatternNote.BeatNotes { indexBeat = 2 });
+        MainGameplay play = Play(chart);
         GamePlayScore.DataScorePlay data = play.gamePlayScore.scoreAllGamePlay;
         At(play, 3, -0.3f); Tap(3);
         Assert.Equal(0, data.fantastic + data.perfect + data.great + data.good);
@@ -234,20 +236,23 @@ public class PlayTests : GameTest
     [Fact]
     public void HoldIsJudgedToItsEndAndLetGoTooSoonIsMissed()
     {
+        // The second hold's body shares its beat with a tap, in the second column.
         ToTeam(0, 2);
         MainGameplay play = Play(Chart((0, 2, ETypeNote.holdFirst), (1, 2, ETypeNote.hold), (2, 2, ETypeNote.holdLast),
-            (4, 2, ETypeNote.holdFirst), (5, 2, ETypeNote.hold), (6, 2, ETypeNote.hold), (7, 2, ETypeNote.holdLast)));
+            (4, 2, ETypeNote.holdFirst), (5, 0, ETypeNote.tap), (5, 2, ETypeNote.hold), (6, 2, ETypeNote.holdLast)));
         GamePlayScore.DataScorePlay data = play.gamePlayScore.scoreAllGamePlay;
         At(play, 2, -0.06f); Down(2);
         Engine.Run(1.2f);
         Assert.Equal((3, 0, 3), (data.perfect, data.miss, data.combo));
         Up(2);
         At(play, 2, 0); Down(2);
-        Engine.Run(0.6f);
+        Engine.Run(0.2f);
         Up(2);
-        Engine.Run(2);
-        Assert.Equal((5, 1), (data.greenHoldScore, data.miss));
+        At(play, 0, 0); Tap(0);
+        Engine.Run(1.5f);
+        Assert.Equal((4, 1, 1), (data.greenHoldScore, data.redTapScore, data.miss));
         Assert.Equal(0, play.gamePlayScore.comboScore);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

@@ -38,6 +38,10 @@ public static partial class SceneTable
             point.transform.position = new Vector3(i - 2.5f, 0, 0);
             points.Add(point);
             ends.Add(Point("EndLine" + i, play.transform, new Vector3(i - 2.5f, 0, -1)));
+            LineNote line = Add<LineNote>("LineNote" + i, play.transform);
+            line.posStart = spawns[i].gameObject;
+            line.posEnd = point.gameObject;
+            masks.listLineNote.Add(line);
         }
 
         beats.OnBeat.AddListener(song.HandleBeats);
@@ -94,7 +98,8 @@ public static partial class SceneTable
 
             // The lane buttons: their presses reach UIGamePlay, which forwards them to the controller.
             ControllerbtnCanvas lanes = ui.controllerBtn = Add<ControllerbtnCanvas>("ControllerbtnCanvas", ui.transform);
-            Add<UIGamePlay>("UIGamePlay", lanes.transform).controllerBtn = lanes;
+            UIGamePlay input = Add<UIGamePlay>("UIGamePlay", lanes.transform);
+            input.controllerBtn = lanes;
             lanes.checkScore = judge;
             lanes.particleMamager = masks;
             lanes.playPar = particles;
@@ -111,6 +116,11 @@ public static partial class SceneTable
                 ScoreLane lane = Add<ScoreLane>("ScoreLane" + i, button.transform);
                 lane.laneBtn = i;
                 lanes.listScoreLane.Add(lane);
+                button.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+                AreaBtnCheck area = button.gameObject.AddComponent<AreaBtnCheck>();
+                area.indexLane = i;
+                area.OnEventTriggerDown.AddListener(input.SendHandleDown);
+                area.OnEventTriggerUp.AddListener(input.SebdHandleExit);
             }
 
             ui.gamePlayScore = score;

@@ -31,9 +31,11 @@ public abstract class GameTest : IDisposable
         return Run("call PopupMessage OnClickConfirm");
     }
 
-    /// <summary>The first run: guest, English, a producer name, Nara as the starting member.</summary>
-    protected string ToLobby()
+    /// <summary>The first run: guest, English, a producer name, Nara as the starting member. The
+    /// day's login reward counts as shown; _loginReward leaves it to the lobby.</summary>
+    protected string ToLobby(bool _loginReward = false)
     {
+        if (!_loginReward) Bank.ClientData.SetData("isLoginReward", true, true);
         SignInAsGuest();
         Run("call UIPopupLanguage HandleSelectEN", "call UIPopupLanguage HandleOnClickConfirm");
         Run("call InputField set_text Mali", "call UICreateProducerName HanedleClickConfirm");

@@ -31,7 +31,6 @@ public class LobbyTests : GameTest
     [Fact]
     public void LobbyShowsBadgesPromotionsAndTheMembersEmotionsAndVoices()
     {
-        ClientData.SetData("isLoginReward", true, true); // the day's reward was already shown
         Assert.Contains("Congratulations. You have received new album.", ToLobby());
         Claim("NARA");
         string shown = Run("call PopupMessage OnClickConfirm");
@@ -119,6 +118,7 @@ public class LobbyTests : GameTest
     public void ProfileShowsTheProducerAndRenamesThroughTheNamePopup()
     {
         ToLobby();
+        Run("call PopupMessage OnClickConfirm"); // the first album's unlock
         Run("call BottomBarMenu HandleClickBtnOther");
         string shown = Run("call UIPageOther HandleOnButtonProfileClick");
         Assert.Contains("producerBarName: Beginner Producer", shown);
@@ -156,6 +156,7 @@ public class LobbyTests : GameTest
     public void EnergyBottleFromTheTopBarRaisesEnergyAndIsUsedUp()
     {
         ToLobby();
+        Run("call PopupMessage OnClickConfirm"); // the first album's unlock
         Buy("API_Action_Buy_Energy", "d_en1");
         Assert.Contains("itemNameTxt: Energy Drink S", Run("call UITopBarMenu _OnClickEnergy"));
         Assert.Contains("energySumTxt: 30  >  40", Run("call ItemBarPrefab HandleOnUseClick"));

@@ -28,7 +28,7 @@ public class RewardTests : GameTest
     /// <summary>The lobby once the first day's login reward is taken and the popups closed.</summary>
     string Lobby()
     {
-        ToLobby();
+        ToLobby(true);
         Tap("call UIGetItem HandleOnClickOK", "call UIPageLoginReward HandleOnBackClick");
         return Tap("call UIPopupMessageBox HandleOnclickConfirm");
     }
@@ -47,7 +47,7 @@ public class RewardTests : GameTest
     [Fact]
     public void LoginRewardIsPaidOnceADayOnTheWeeksPage()
     {
-        string shown = ToLobby();
+        string shown = ToLobby(true);
         Assert.Contains("popup PageLoginReward", shown);
         Assert.Contains("txtWeek: 1 / 1", shown);
         Assert.Contains("dayTxt: Day 7", shown);
@@ -125,7 +125,7 @@ public class RewardTests : GameTest
 
         Assert.Contains("popup PopupGetItem", Tap("call UIPageGift HandleclickCollectAll"));
         Assert.DoesNotContain("rewardNameTxt", Tap("call UIGetItem HandleOnClickOK"));
-        Assert.Equal(16 + 3, Evolution.Where(i => i.dataItem.idItem == "item_ev1").Sum(i => i.amountItem));
+        Assert.Equal(3, Evolution.Where(i => i.dataItem.idItem == "item_ev1").Sum(i => i.amountItem));
     }
 
     [Fact]
@@ -169,6 +169,13 @@ public class RewardTests : GameTest
     public void CraftingSpendsItemsAndCoinForTheTargetAndRefusesWithoutCoin()
     {
         Lobby();
+        // Sixteen Bronze Badges in the player's items, as gifts and rewards leave them.
+        DataAPI.DataListItem catalogue = null;
+        DataAPI.PlayerDataListItem owned = null;
+        Bank.ConnectAPI.RequestAPI<DataAPI.DataListItem>("test_items/API_DataList_Item_Evolution", d => catalogue = d);
+        Bank.ConnectAPI.RequestAPIPlayer<DataAPI.PlayerDataListItem>("test_player_items/API_Player_DataList_Item_Evolution", "p1", d => owned = d);
+        owned.listData.Add(new DataStruct.DataPlayerItem { idPlayerItem = "p1ev1", idPlayer = "p1", dataItem = catalogue.listData.Single(i => i.idItem == "item_ev1"), amountItem = 16 });
+        Bank.ClientData.SetData("player_items/API_Player_DataList_Item_Evolution", owned, true);
         Tap("call PageLobby ClosePage PageCraftItem", "call UIPageCaftItem HandleClickChooseItem", "call UI_PopUpItemCraft HandleClickChooseItem none");
         Assert.Contains("txtItemCount: x 16", Tap("call UIPageCaftItem HandleClickItem p1ev1"));
 

@@ -4,14 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Animator : Behaviour
+    public partial class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         float stateStart = Time.time;
         string state = "";
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 
-        public void Play(string stateName) { stateStart = Time.time; state = stateName; }
+        public void Play(string stateName) { stateStart = Time.time; state = stateName; Entered(stateName); }
+        partial void Entered(string stateName);
         public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { Play(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -52,16 +52,6 @@ public static partial class SceneTable
         song.spawnPoint = spawns[0];
         song.pointNoteCheck = points[0].transform;
         song.listLanes = Items<GameObject>(6);
-        // Until PagesGamePlay_Preview sets the scene's PagePreviewStage here, the song runner's
-        // calls to it (fade, stand, stop) go to an unlisted one whose view stays hidden; its Init
-        // runs the 2D preview.
-        song.pagePreviewStage = Add<PagePreviewStage>("PreviewStandIn", play.transform);
-        UIPagePreviewStage preview = Add<UIPagePreviewStage>("UIPagePreviewStage", song.pagePreviewStage.transform);
-        preview.listTextModeSong = new List<string> { "Easy", "Normal", "Hard", "Expert", "MV" };
-        preview.listModeGames = Items<Texture2D>(5);
-        preview.gameObject.SetActive(false);
-        song.pagePreviewStage.uiBase = preview;
-
         spawner.listPointLanes = spawns;
         spawner.listpointNote = points;
         spawner.checkScoreNote = judge;

@@ -156,7 +156,7 @@ public class PopupSelectStagePlay : PageBase {
 	public void HandleSelectBackground (string _id) {
 		SoundControlScript.PlaySound ("clickcard", false);
 		Bank.ClientData.SetData<string> ("idStagePlayTheater", _id);
-		ClosePopup ();
+		ClosePopup (true);
 	}
 
 	public void HandleBack () {

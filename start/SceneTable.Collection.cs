@@ -2,7 +2,8 @@ using EPage = OrderPages.EPage;
 
 public static partial class SceneTable
 {
-    /// <summary>Main's card collection (a page from PageOther, a popup from PageProfile) and the full card.</summary>
+    /// <summary>Main's card collection (a page from PageOther, a popup from PageProfile) and the full card.
+    /// As a page it goes back through the back bar, as PageOther's other pages do: its own back button shows only as a popup.</summary>
     static void PagesMain_Collection()
     {
         Page<PageCollection, UIPopUpCollection>(EPage.PageCollection, (p, ui) =>
@@ -11,7 +12,7 @@ public static partial class SceneTable
             ui.OnClick.AddListener(p.HandleOnClickCard);
             ui.OnClickSort.AddListener(p.HandleSortCard);
             ui.onClickBackBtn.AddListener(p.OnClikBack);
-        }, true, true);
+        }, true, false, true);
         Page<PagePopUpCardFull, UIPopUpCardFull>(EPage.PopUpCardFull, (p, ui) =>
         {
             ui.ui_CardFullInit = Add<UI_CardFull>("ui_CardFullInit", ui.transform);

@@ -102,10 +102,13 @@ public class LobbyTests : GameTest
     {
         ToLobby();
         Run("call BottomBarMenu HandleClickBtnOther");
-        Assert.Contains("page PageSetting", Run("call UIPageOther HandleOnButtonSettingClick"));
-        Run("call UIBackPage HandleBack");
-        Assert.Contains("page PageCredit", Run("call UIPageOther HandleOnButtonCreditClick"));
-        Assert.Contains("page PageOther", Run("call UIBackPage HandleBack"));
+        // Each entry opens its page and the back bar returns to the menu.
+        foreach (string entry in new[] { "ButtonProfile PageProfile", "ButtonCollection PageCollection", "ButtonAchievement PageArchievement", "LoginReward PageLoginReward",
+            "ButtonCraftItem PageCraftItem", "ButtonClaimCode PageClaimCode", "ButtonSetting PageSetting", "ButtonCredit PageCredit" })
+        {
+            Assert.Contains("page " + entry.Split(' ')[1], Run("call UIPageOther HandleOn" + entry.Split(' ')[0] + "Click"));
+            Assert.Contains("page PageOther", Run("call UIBackPage HandleBack"));
+        }
         Assert.Contains("Do you want to log out?", Run("call UIPageOther HandleOnButtonLogoutClick"));
         string shown = Run("call PopupMessage OnClickConfirm");
         Assert.Contains("scene: Login", shown);
@@ -115,9 +118,10 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void ProfileShowsTheProducerAndRenamesThroughTheNamePopup()
+    public void ProfileShowsTheProducerRenamesThroughTheNamePopupAndChangesTheCard()
     {
         ToLobby();
+        Claim("LUMI"); // Rin's Summer Festival card, mc09
         Run("call PopupMessage OnClickConfirm"); // the first album's unlock
         Run("call BottomBarMenu HandleClickBtnOther");
         string shown = Run("call UIPageOther HandleOnButtonProfileClick");
@@ -129,6 +133,9 @@ public class LobbyTests : GameTest
         Assert.DoesNotContain("popup", shown);
         Assert.Contains("nickNames: Mira", shown);
         Assert.Equal("Mira", Player.namePlayer);
+        Assert.Contains("popup PageCollection", Run("call UIPageProfile HandleOnclickChangeProfilePicture"));
+        Assert.Contains("page PageProfile", Run("call UIPopUpCollection HandleSelect mc09"));
+        Assert.Equal("mc09", Player.dataMemberCard.idMemberCard);
     }
 
     [Fact]

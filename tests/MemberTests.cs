@@ -6,15 +6,15 @@ using Xunit;
 /// <summary>The ARMember scene: the member browser, a member's detail page and the AR view.</summary>
 public class MemberTests : GameTest
 {
-    /// <summary>From the lobby to the member browser: the ClosePage call the team menu's detail
-    /// button (PageManageTeam.HandleButtonDetailMember) makes; the code NARA gives Nara's voice and
-    /// emotion, as the claim-code page asks the server.</summary>
+    /// <summary>From the lobby to the member browser through the team menu's detail button; the code
+    /// NARA, claimed on the claim-code page, gives Nara's voice and emotion.</summary>
     string ToMembers()
     {
         ToLobby();
-        Bank.ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemReward, DataAPI.DR_ActionClaimCode>("test_players/API_Player_Action_ClaimCode", "p1",
-            new DataAPI.DR_ActionClaimCode { codeClaim = "NARA" }, d => { });
-        return Run("call PageLobby ClosePage PageSelectMemberDetail ARMember");
+        Run("call PageLobby ClosePage PageClaimCode");
+        Run("call InputField set_text NARA", "call UIPageClaimCode HandleOnButtonOkClick", "call UIGetItem HandleOnClickOK", "call UIBackPage HandleBack");
+        Run("call UIBottomBarMenu _OnClickTeam");
+        return Run("call UIPageManageTeam HandleOnClickDetailMember");
     }
 
     static bool Plays(string _state)
@@ -43,6 +43,7 @@ public class MemberTests : GameTest
         Run("call UiPageDetailMember HandleOnclickLockMember");
         Assert.True(ui.unlockMember.gameObject.activeSelf);
         Assert.Contains("page PageSelectMemberDetail", Run("call BackPage HandleBackPage"));
+        Assert.Contains("page PageManageTeam", Run("call BackPage HandleBackPage"));
         DataAPI.PlayerDataListMemberCard cards = null;
         Bank.ConnectAPI.RequestAPIPlayer<DataAPI.PlayerDataListMemberCard>("test_player_member_cards/API_Player_DataList_MemberCard", "p1", d => cards = d);
         Assert.False(cards.listData.Single().isLock);

@@ -314,6 +314,7 @@ namespace UnityEngine
             foreach (GameObject go in roots.ToArray()) DestroyNow(go);
             roots.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); Errors.Clear();
             Time.Reset();
+            GUI.LastLabel = null;
             SceneManagement.SceneManager.Reset();
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's immediate-mode GUI and Gizmos: they draw nothing; a button is pressed only
-// when a test feeds a press of it (GUI.Press) for the next OnGUI pass.
+// Stand-in for Unity's immediate-mode GUI and Gizmos: they draw nothing (a label's text is kept); a
+// button is pressed only when a test feeds a press of it (GUI.Press) for the next OnGUI pass.
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -21,7 +21,9 @@ namespace UnityEngine
             pressed = null;
             return true;
         }
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        /// <summary>The text the last Label drew, as the screen shows it.</summary>
+        public static string LastLabel;
+        public static void Label(Rect position, string text, GUIStyle style) { LastLabel = text; }
     }
     public static class Gizmos
     {

@@ -225,6 +225,8 @@ namespace UnityEngine
             catch (Newtonsoft.Json.JsonException) { }
             return bundle;
         }
+        /// <summary>A bundle file read from disk (an editor scene references its assets so).</summary>
+        public static AssetBundle LoadFromFile(string path) { return FromManifest(System.IO.File.ReadAllText(path), path); }
         public string[] GetAllAssetNames() { return manifest.assets.Select(a => a.name).ToArray(); }
         public bool Contains(string name) { return manifest.assets.Any(a => a.name == name); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }

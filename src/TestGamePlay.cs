@@ -244,7 +244,7 @@ public class TestGamePlay : PageBase
     {
         OpenPageDance();
         // Invoke finds the method by name on this object, so renaming StartSong breaks it
-        // silently. The same applies to PlayScream and CheckFullCombo.
+        // silently. The same applies to CheckFullCombo.
         Invoke("StartSong", 6f);
     }
 
@@ -252,7 +252,6 @@ public class TestGamePlay : PageBase
     {
         animCamera.Play("Camera");
         animStage.Play("AnimStageShow");
-        Invoke("PlayScream", 1);
 
         stageAll.SetActive(true);
     }

@@ -92,6 +92,7 @@ public sealed class Host : IDisposable
                 if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + text.gameObject.name + ": " + text.text);
             foreach (InputField input in UnityEngine.Object.FindObjectsOfType<InputField>())
                 sb.AppendLine("  " + input.gameObject.name + " [" + input.text + "]");
+            if (GUI.LastLabel != null) sb.AppendLine("  GUI.Label: " + GUI.LastLabel);
         }
         WarningMessage warning = UnityEngine.Object.FindObjectOfType<WarningMessage>();
         if (warning != null && warning.objWarning.activeSelf) sb.AppendLine("warning: " + warning.txtMessage.text);

@@ -63,6 +63,6 @@ public class DevSceneTests : GameTest
         host.Boot("TestStage");
         // The frame time is smoothed towards the simulated frame's 1/60 s.
         Engine.Run(3);
-        Assert.Equal("16.7 ms (60 fps)", GUI.LastLabel);
+        Assert.Contains("GUI.Label: 16.7 ms (60 fps)", host.Show());
     }
 }

@@ -14,8 +14,6 @@ public class PlayTests : GameTest
     string ToDance(System.Action _inLobby = null)
     {
         ToLobby();
-        Run("call BoxDialog OnBoxDialogClick");
-        Engine.RunUntil(() => Object.FindObjectOfType<PageLobby>() != null, 6);
         _inLobby?.Invoke();
         Run("call PageLobby HandleOnClickLetDance");
         return Run("call PopupMessage OnClickConfirm");

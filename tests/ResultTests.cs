@@ -7,9 +7,9 @@ using EPage = OrderPages.EPage;
 using EScene = OrderPages.EScene;
 
 /// <summary>
-/// Results after a play. Each test ends a play as the game does: the song, level and team that song
-/// selection and the team page hand on, the score and coins MainGameplay.MovetoResult stores, then
-/// the move to ResultScore that its ClosePage makes.
+/// Results after a play. One test plays a song from the lobby; the others end a play as the game
+/// does: the song, level and team that song selection and the team page hand on, the score and
+/// coins MainGameplay.MovetoResult stores, then the move to ResultScore that its ClosePage makes.
 /// </summary>
 public class ResultTests : GameTest
 {
@@ -97,6 +97,30 @@ public class ResultTests : GameTest
         Assert.Equal("Jump", page.nameAnim);
         Assert.True(page.animShowVictory.GetCurrentAnimatorStateInfo(0).IsName("ShowVictory"));
         Assert.Contains("popup PopupRankingSongLevel", Run("call UIPageResultScene HandleClickRanking"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PlayEndedByTheGameSavesTheScoreAndAddsQuestPoints()
+    {
+        ToLobby();
+        Run("call PageLobby HandleOnClickLetDance", "call PopupMessage OnClickConfirm");
+        Run("call PageDance SetSelectMusic 0 sp1");
+        Assert.Contains("page PagePreviewStage", Run("call PageSelectTeamDance HandleOnClickBtn3D", "call UIPage_SelectTeamDance HandleOnclickLiveBtn"));
+        // The chart's first note, a tap in lane 3, on the hit line; the rest are missed.
+        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<MovetoPointA>().Any(m => m.isActive && m.laneNote == 3
+            && m.timeNote >= Object.FindObjectOfType<TestScript>().delayMove), 15));
+        host.Command("call UIGamePlay SendHandleDown 3");
+        host.Command("call UIGamePlay SebdHandleExit 3");
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
+        Engine.Run(2);
+        GamePlayScore.DataScorePlay score = ClientData.GetData(new GamePlayScore.DataScorePlay());
+        Assert.Equal((1, 7), (score.redTapScore, score.miss));
+        Assert.Equal(score.TotalScore, PlayerAlbum.listPlayerSongPlay[0].listPlayerSongLevel.Single().heightScore);
+        // A play, an Easy play, its red notes, this song; not Lumi, not a full combo.
+        DataPlayerDailyQuest quests = Get<DataAPI.PlayerDataDailyQuest>("test_player_daily_quests/API_Player_Data_DailyQuest").data;
+        var points = new System.Collections.Generic.Dictionary<string, int> { ["q1"] = 1, ["q2"] = 1, ["q3"] = 1, ["q4"] = 1, ["q5"] = 0, ["q6"] = 0 };
+        Assert.Equal(quests.listQuest.Select(q => points[q.idQuest]), quests.listPointQuest);
         Assert.Empty(Engine.Errors);
     }
 

@@ -61,6 +61,7 @@ public sealed class Host : IDisposable
                 case "show": return Show();
                 case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
                 case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words[2]); Engine.Step(); return "";
+                case "gui": GUI.Press(string.Join(" ", words.Skip(1))); Engine.Step(); return "";
                 case "call": string result = Call(words[1], words[2], words.Skip(3).ToArray()); Engine.Step(); return result;
                 default: return "unknown command: " + words[0];
             }

@@ -121,6 +121,7 @@ public class PlayTests : GameTest
         Assert.Equal(30 - 8, Get<DataAPI.PlayerDataPlayer>("test_players/API_Player_Data_Player").data.currentEnergy);
         Assert.DoesNotContain(Get<DataAPI.PlayerDataListItem>("test_player_items/API_Player_DataList_Item_Coupon").listData, i => i.amountItem > 0);
         Assert.False(ClientData.GetData("is3D", true));
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("page MainGameplay"), 10));
     }
 
     [Fact]

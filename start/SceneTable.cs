@@ -93,7 +93,7 @@ public static partial class SceneTable
         _card.SpriteEnchance = Items<Sprite>(6);
         _card.imgStar = Items<Image>(5);
         _card.SpriteColorCard = Items<Sprite>(3);
-        _card.listSpSkill = Items<Sprite>(6);
+        _card.listSpSkill = Items<Sprite>(Enum.GetNames(typeof(ControllerbtnCanvas.DataButton.ETypeSkill)).Length);
         _card.listSpCenterSkill = Items<Sprite>(6);
         _card.listColorPointShow = new List<Color> { Color.white, Color.green, Color.blue, Color.yellow };
         return _card;

@@ -42,7 +42,7 @@ public class TeamTests : GameTest
     [Fact]
     public void TeamSettingPagesThroughTeamsAndPutsSwapsAutoFillsAndClearsMembers()
     {
-        string[] own = LobbyWith(("mc01", 1, 1), ("mc06", 1, 1));
+        string[] own = LobbyWith(("mc01", 1, 1), ("mc08", 1, 1)); // mc08's passive, drop coin, has sprite 8
         Assert.Contains("txtTeamName: team1", ToManageTeam("TeamSetting"));
         Assert.Contains("txtTeamName: team5", Run("call UIPageEditTeam HandleOnclickLeftTeam"));
         Assert.Contains("txtTeamName: team1", Run("call UIPageEditTeam HandleOnclickRightTeam"));
@@ -159,21 +159,16 @@ public class TeamTests : GameTest
     }
 
     [Fact]
-    public void CollectionLocksUnownedCardsShowsTheFullCardAndPicksAProfileCard()
+    public void CollectionLocksUnownedCardsAndShowsTheFullCard()
     {
         ToLobby();
-        // PageOther's collection button.
-        Assert.Contains("page PageCollection", Run("call PageLobby ClosePage PageCollection"));
+        Run("call BottomBarMenu HandleClickBtnOther");
+        Assert.Contains("page PageCollection", Run("call UIPageOther HandleOnButtonCollectionClick"));
         List<UI_CardFull> cards = Object.FindObjectsOfType<UI_CardFull>().ToList();
         Assert.Equal(14, cards.Count);
         Assert.Equal(new[] { "mc02" }, cards.Where(c => !c.data.isLock).Select(c => c.data.IdCard));
         Assert.Contains("popup PagePopUpCardFull", Run("call UIPopUpCollection HandleSelect mc02"));
         Assert.DoesNotContain("PagePopUpCardFull", Run("call UIPopUpCardFull HandleClickCardFull"));
-
-        // PageProfile's profile card button opens the collection as a popup.
-        Run("call PageCollection ClosePage PageLobby");
-        Assert.Contains("popup PageCollection", Run("call PageLobby CallPopupPage PageCollection"));
-        Assert.DoesNotContain("PageCollection", Run("call UIPopUpCollection HandleSelect mc02"));
-        Assert.Equal("mc02", ClientData.GetData<DataMemberCard>("CardProfileSelect", null).idMemberCard);
+        // Picking the profile card through this page as a popup: LobbyTests' profile test.
     }
 }

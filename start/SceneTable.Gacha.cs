@@ -10,6 +10,11 @@ public static partial class SceneTable
     {
         Common(EScene.Gacha, EPage.PageGacha);
         Menu();
+        // The app store's catalogue: each product the game sells for cash, at its table's price.
+        foreach (DataStruct.DataItemDeal deal in Resources.Load<TableDataItemDeal>("ScriptableData/TableDataItem/TableDataItemDeal").data)
+            if (!string.IsNullOrEmpty(deal.idPurchaseAndroid)) UnityEngine.Purchasing.StandInStore.Prices[deal.idPurchaseAndroid] = (decimal)deal.cash;
+        foreach (DataStruct.DataPackItem pack in Resources.Load<TableDataPackItem>("ScriptableData/TableDataItem/TableDataPackItem").data)
+            if (!string.IsNullOrEmpty(pack.idPurchaseAndroid)) UnityEngine.Purchasing.StandInStore.Prices[pack.idPurchaseAndroid] = (decimal)pack.priceCash;
         Add<BGGachaPar>("BGGachaPar").posPar = Items<Transform>(1);
         Page<PageGacha, UIPageGacha>(EPage.PageGacha, (p, ui) =>
         {

@@ -49,7 +49,7 @@ public class RewardTests : GameTest
     {
         string shown = ToLobby(true);
         Assert.Contains("popup PageLoginReward", shown);
-        Assert.Contains("txtWeek: 1 / 1", shown);
+        Assert.Contains("txtWeek: 1 / 2", shown);
         Assert.Contains("dayTxt: Day 7", shown);
         Assert.Contains("popup PopupGetItem\n  amountTxt: X 1,000", shown);
         Assert.Equal(31000, Player.coin);
@@ -60,6 +60,10 @@ public class RewardTests : GameTest
         Assert.DoesNotContain("PopupGetItem", shown);
         Assert.Equal(31000, Player.coin);
         Assert.True(Object.FindObjectOfType<PageLoginReward>().dataUi.listDataItem[0].isComplete);
+        shown = Tap("call UIPageLoginReward HandleRightClick");
+        Assert.Contains("txtWeek: 2 / 2", shown);
+        Assert.Contains("dayTxt: Day 14", shown);
+        Assert.Contains("txtWeek: 1 / 2", Tap("call UIPageLoginReward HandleLeftClick"));
     }
 
     [Fact]
@@ -93,7 +97,7 @@ public class RewardTests : GameTest
         Lobby();
         Tap("call PageLobby OnClickGift", "call UIPageGift HandleclickCollectAll", "call UIGetItem HandleOnClickOK",
             "call BackPage HandleBackPage", "call PageLobby OnClickQuest");
-        GUI.Press("SAVE");
+        host.Command("gui SAVE");
         Engine.Run(0.1f);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "p1/player_gifts/API_Player_DataList_Gift.json")));
 
@@ -107,7 +111,7 @@ public class RewardTests : GameTest
         Tap("call BackPage HandleBackPage");
 
         Tap("call PageLobby OnClickQuest");
-        GUI.Press("CLEAR SAVE");
+        host.Command("gui CLEAR SAVE");
         Engine.Run(0.1f);
         Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "p1")));
     }

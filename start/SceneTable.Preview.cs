@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using Character.Animate;
 using Cinemachine;
 using Cinemachine.Timeline;
+using Optimaize.ShareMat;
 using StageTimeline;
 using StageTimeline.Character;
 using StageTimeline.Light;
@@ -54,8 +55,10 @@ public static partial class SceneTable
     }
 
     /// <summary>A stage prefab: the area with its timeline worker, director, light and character
-    /// controls on one object, six hi and six dance stands, three virtual cameras, the lights and
-    /// the members' pooled foot shadows.</summary>
+    /// controls on one object, six hi and six dance stands, three virtual cameras, the lights (a moving
+    /// one circling the stage), the members' pooled foot shadows (projectors, and planes or instanced
+    /// meshes picked by GPU support), an emissive screen sharing its material with a side screen,
+    /// and the pooled crowd spawned for the song.</summary>
     static GameObject Stage(string _name)
     {
         GameObject root = null;
@@ -74,17 +77,45 @@ public static partial class SceneTable
             front.targetLight = front.gameObject.AddComponent<Light>();
             CharacterLightControl members = Child<CharacterLightControl>("Member Light", root.transform);
             LightAnimator moving = Child<LightAnimator>("Moving Light", root.transform);
+            moving.transform.localPosition = new Vector3(0, 6, -3);
+            moving.gameObject.AddComponent<OrbitAround>().target = root.transform;
+            moving.gameObject.AddComponent<KeepLookAt>().target = root.transform;
             StageShadowControl shadows = Child<StageShadowControl>("Shadows", root.transform);
-            shadows.prefab = ScriptableObject.CreateInstance<ObjectPools.PoolPrefabScriptable>();
-            Inspector(shadows.prefab, "prefab", Engine.Prefab<ShadowProjector>("Shadow Projector"));
-            lights.environments = new[] { new LightGroup { groupName = "front", shots = new BaseLightShotControl[] { front, members, shadows }, animates = new BaseLightAnimateControl[] { moving } } };
+            shadows.prefab = Pool(Engine.Prefab<ShadowProjector>("Shadow Projector"));
+            ShadowGPUSelect feet = Child<ShadowGPUSelect>("Foot Shadows", root.transform);
+            StageShadowMovingControl planes = Child<StageShadowMovingControl>("Planes", feet.transform);
+            ShadowPlane plane = Engine.Prefab<ShadowPlane>("Shadow Plane");
+            plane.gameObject.AddComponent<MeshRenderer>();
+            Inspector(planes, "shadow", Pool(plane));
+            Inspector(feet, "normalShadow", planes);
+            Inspector(feet, "gpuShadow", Child<StageShadowMeshIntControl>("Instanced", feet.transform));
+            // The screen's glow follows the light modes; it hands its material copies on to the side screen.
+            StandardEmissiveShareLightControl screen = Authored(Child<MeshRenderer>("Screen", root.transform).gameObject.AddComponent<StandardEmissiveShareLightControl>());
+            ShareMaterialToRenderers side = Authored(Child<MeshRenderer>("Screen Side", root.transform).gameObject.AddComponent<ShareMaterialToRenderers>());
+            side.GetComponent<MeshRenderer>().sharedMaterial = screen.GetComponent<MeshRenderer>().sharedMaterial;
+            ShareMaterialSetup.MaterialAccquireEvent shared = new ShareMaterialSetup.MaterialAccquireEvent();
+            shared.AddListener(side.SetupByMaterial);
+            Inspector(screen, "onMaterialSetup", shared);
+            lights.environments = new[] { new LightGroup { groupName = "front", shots = new BaseLightShotControl[] { front, members, shadows, feet, screen }, animates = new BaseLightAnimateControl[] { moving } } };
             lights.props = new[] { new LightGroup { groupName = "DEFAULT", shots = new BaseLightShotControl[0], animates = new BaseLightAnimateControl[0] } };
             lights.events.doResetLight.AddListener(front.ResetLight);
             lights.events.doResetLight.AddListener(members.ResetLight);
             lights.events.doResetLight.AddListener(shadows.ResetLight);
+            lights.events.doResetLight.AddListener(feet.ResetLight);
+            lights.events.doResetLight.AddListener(screen.ResetLight);
             area.events.OnCharacterSet.AddListener(members.OnCharacterSet);
             area.events.OnCharacterSet.AddListener(shadows.OnCharacterSet);
+            area.events.OnCharacterSet.AddListener(feet.OnCharacterSet);
             area.events.OnCharacterSet.AddListener(mouths.OnCharacterSet);
+            // The crowd is spawned from its pool when the song is readied and plays with it.
+            AudienceBlubGenerator crowd = Child<AudienceBlubGenerator>("Audience", root.transform);
+            crowd.transform.localPosition = new Vector3(0, 0, -4);
+            AudienceBlub blub = Authored(Engine.Prefab<AudienceBlub>("Audience Blub"));
+            ParticleSystem.MainModule authored = blub.particle.main;
+            authored.playOnAwake = false;
+            crowd.particles = new ObjectPools.BasePoolPrefab[] { Pool(blub) };
+            area.events.OnPrepareMusic.AddListener(crowd.Spawn);
+            area.events.OnPlayMusic.AddListener(crowd.PlayParticles);
         });
         return root;
     }
@@ -111,6 +142,21 @@ public static partial class SceneTable
             Inspector(root.AddComponent<Character.CharacterShadow>(), "partProvider", root.GetComponent<CharacterPartProvider>());
         });
         return root;
+    }
+
+    /// <summary>A component as its author added it in the editor, where adding it runs its Reset.</summary>
+    static T Authored<T>(T _component) where T : Component
+    {
+        _component.GetType().GetMethod("Reset", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null)?.Invoke(_component, null);
+        return _component;
+    }
+
+    /// <summary>A pool source asset of one prefab.</summary>
+    static ObjectPools.PoolPrefabScriptable Pool(ObjectPools.PoolableObject _prefab)
+    {
+        ObjectPools.PoolPrefabScriptable pool = ScriptableObject.CreateInstance<ObjectPools.PoolPrefabScriptable>();
+        Inspector(pool, "prefab", _prefab);
+        return pool;
     }
 
     /// <summary>Sets a private serialized field, as the inspector does.</summary>

@@ -42,8 +42,13 @@ public class StageTests : GameTest
         Engine.Step();
         Assert.Equal("stage_hall(Clone)", Object.FindObjectOfType<BaseStageArea>().name);
         Assert.Equal("CM vcam1", brain.ActiveVirtualCamera.name);
+        // The preview's dark clip puts out the screen's glow, on the side screen sharing its material too.
+        Assert.Equal(Color.clear, GameObject.Find("Screen Side").GetComponent<MeshRenderer>().sharedMaterial.GetColor("_EmissionColor"));
         Engine.Run(2.5f);
         Assert.Equal("CM vcam2", brain.ActiveVirtualCamera.name);
+        // The moving light circles the stage, aimed at it.
+        Transform spot = GameObject.Find("Moving Light").transform, stage = spot.parent;
+        Assert.True(spot.localPosition.x < -1 && Vector3.Angle(spot.forward, stage.position - spot.position) < 1);
 
         Assert.True(Engine.RunUntil(() => Playing() == "tl_sayhi", 3));
         Engine.Step();
@@ -51,6 +56,8 @@ public class StageTests : GameTest
         Assert.Equal("hi-1", member.transform.parent.name);
         Assert.Equal(MouthAnimateKey.Smile, member.CurrentMouthKey);
         Assert.Equal(2, member.GetComponentsInChildren<ShadowProjector>().Length);
+        // A pooled shadow plane per foot (this host has no GPU instancing).
+        Assert.Equal(2 * Object.FindObjectsOfType<EmoteCharacter>().Length, Object.FindObjectsOfType<ShadowPlane>().Length);
         Assert.Equal("CM vcam3", brain.ActiveVirtualCamera.name);
 
         Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<PlayableDirector>().playableAsset?.name == "tl_s1", 6));
@@ -58,6 +65,11 @@ public class StageTests : GameTest
         // The gameplay page starts the dance when its song starts.
         Run("call PagePreviewStage StartGameplay");
         Assert.Equal("tl_s1", Playing());
+        // The crowd, spawned from its pool for the song, plays and faces the camera.
+        Engine.Step();
+        AudienceBlub[] crowd = Object.FindObjectsOfType<AudienceBlub>();
+        Assert.NotEmpty(crowd);
+        Assert.All(crowd, b => Assert.True(b.particle.isPlaying && Vector3.Angle(b.transform.forward, Camera.main.transform.position - b.transform.position) < 1));
         Assert.True(Engine.RunUntil(() => Debug.Lines.Contains("OnDonePlay >>> tl_s1"), 12));
         // The gameplay page stops the timeline at the song's end, after the director has ended it.
         Run("call PagePreviewStage StopTimeline");

@@ -1,7 +1,7 @@
 // The stand-in's player loop: what Unity's engine does between the game's scripts. It keeps the
-// objects of the loaded scenes, sends the life-cycle messages (Awake, OnEnable, Start, Update,
-// LateUpdate, OnGUI, OnDisable, OnDestroy), steps coroutines and Invoke timers, destroys objects at
-// the end of a frame and advances a simulated clock by a fixed 1/60 s a frame.
+// objects of the loaded scenes, sends the life-cycle messages (Awake, OnEnable, Start, FixedUpdate
+// once a frame, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), steps coroutines and Invoke timers,
+// destroys objects at the end of a frame and advances a simulated clock by a fixed 1/60 s a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -271,6 +271,8 @@ namespace UnityEngine
             List<Component> live = SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => !(c is Transform)).ToList();
             foreach (Component c in live)
                 if (c.enabledState && !c.started && !c.destroyed) { c.started = true; CallMessage(c, "Start", null); }
+            foreach (Component c in live)
+                if (c.enabledState && !c.destroyed && c.started) CallMessage(c, "FixedUpdate", null);
             foreach (Component c in live)
                 if (c.enabledState && !c.destroyed && c.started) CallMessage(c, "Update", null);
             RunCoroutines(false);

@@ -78,7 +78,8 @@ namespace UnityEngine
                     return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).Replace("-", "").ToLowerInvariant();
             }
         }
-        public static bool supportsInstancing { get { return true; } }
+        /// <summary>No: nothing is drawn here, as on Unity's null graphics device.</summary>
+        public static bool supportsInstancing { get { return false; } }
     }
     public static class QualitySettings
     {

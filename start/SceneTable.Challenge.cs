@@ -6,7 +6,6 @@ public static partial class SceneTable
     /// <summary>SelectDance's challenge pages: the challenge list, its ranking and its reward table.</summary>
     static void PagesSelectDance_Challenge()
     {
-        GetItemPopup();
         Page<PageSelectChallenge, UIPageEvent>(EPage.PageSelectChallenge, (p, ui) =>
         {
             ui.OnSelectSpeed.AddListener(p.OnSelectSpeed);

@@ -97,12 +97,8 @@ public static partial class SceneTable
             ui.OnButtonConfirmClick.AddListener(p.OnClickConfirm);
             ui.OnButtonCancelClick.AddListener(p.OnClickCancel);
         });
-        Page<PopupConfirmResource, UIPopUpConfirmResource>(EPage.PopupConfirmResource, (p, ui) =>
-        {
-            ui.OnclickConfirm.AddListener(p.OnClickConfirm);
-            ui.OnclickCancel.AddListener(p.OnClickCancel);
-        });
-        Page<PopupGetItem, UIGetItem>(EPage.PopupGetItem, (p, ui) => ui.OnButtonOKClick.AddListener(p.OnClickOK));
+        ConfirmResourcePopup();
+        GetItemPopup();
     }
 
     /// <summary>A card of the reveal, its "NEW" mark a label as the scene's art shows it.</summary>

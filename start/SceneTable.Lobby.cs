@@ -65,21 +65,7 @@ public static partial class SceneTable
             ui.sliderGraphic.onValueChanged.AddListener(ui.HandleOnClickGraphic);
         }, false, false, true);
         Page<PageCredit, UIPageCredit>(EPage.PageCredit, null, false, false, true);
-        Page<PopupUseBottleEnergy, UIPopupUseBottleEnergy>(EPage.PopupUseBottleEnergy, (p, ui) =>
-        {
-            ui.OnButtonUseClick.AddListener(p.OnClickUseBottle);
-            ui.OnButtonBackClick.AddListener(p.OnClickBack);
-            ui.item = Engine.Prefab<ItemBarPrefab>("ItemBar");
-        });
-        Page<PopupConfirmUseEnergy, UIPopupConfirmUseEnergy>(EPage.PopupConfirmUseBottleEnergy, (p, ui) =>
-        {
-            ui.OnButtonConfirmClick.AddListener(p.OnClickConfirm);
-            ui.OnButtonCancelClick.AddListener(p.OnClickBack);
-        });
-        Page<PopupGetItem, UIGetItem>(EPage.PopupGetItem, (p, ui) =>
-        {
-            ui.OnButtonOKClick.AddListener(p.OnClickOK);
-            ui.item = Engine.Prefab<ItemPrefab>("Item");
-        });
+        EnergyPopups();
+        GetItemPopup();
     }
 }

@@ -60,30 +60,9 @@ public static partial class SceneTable
                 ui.ImgUpdateGate.Add(gate);
             }
         });
-        Page<PageSkillReward, UIPageSkillReward>(EPage.PageSkillReward, (p, ui) =>
-        {
-            ui.OnclickOk.AddListener(p.OnClickOk);
-            ui.spLevels = new Sprite[5];
-            ui.boxScore = ScoreAchievement("boxScore", ui.transform);
-            ui.boxCombo = ScoreAchievement("boxCombo", ui.transform);
-            ui.boxClear = ScoreAchievement("boxClear", ui.transform);
-        });
-        Page<PopupGetItem, UIGetItem>(EPage.PopupGetItem, (p, ui) =>
-        {
-            ui.OnButtonOKClick.AddListener(p.OnClickOK);
-            ui.item = Engine.Prefab<ItemPrefab>("ItemPrefab");
-            ui.scrollRect = Add<ScrollRect>("scrollRect", ui.transform);
-            ui.scrollRect.content = Add<RectTransform>("content", ui.scrollRect.transform);
-        });
-        Page<PopupRankingSongLevel, UI_PageRanking>(EPage.PopupRankingSongLevel, (p, ui) =>
-        {
-            ui.OnButtonBackClick.AddListener(p.HandleBack);
-            ui.prefabBoxRanking = Engine.Prefab<BoxRanking>("BoxRanking");
-            ui.prefabBoxRanking.frameRating = Items<Sprite>(6);
-            ui.prefabBoxRanking.colorRank = Items<Sprite>(4);
-            ui.scollRect = Add<ScrollRect>("scollRect", ui.transform);
-            ui.scollRect.content = Add<RectTransform>("content", ui.scollRect.transform);
-        });
+        SkillRewardPopup();
+        GetItemPopup();
+        RankingPopup();
         Page<PopupLevelUp, UIPopupLevelup>(EPage.PopupLevelUp, (p, ui) => ui.onClickBtnOk.AddListener(p.OnClickOkBtn));
         Page<PageUIDropCard, UIPageDropCard>(EPage.PopUpDropCard, (p, ui) =>
         {
@@ -99,20 +78,5 @@ public static partial class SceneTable
                 ui.uicardlist.Add(card.gameObject);
             }
         });
-    }
-
-    /// <summary>A score, combo or clear box with its four rank steps (C, B, A, S).</summary>
-    static BoxScoreAchievement ScoreAchievement(string _name, Transform _parent)
-    {
-        BoxScoreAchievement box = Add<BoxScoreAchievement>(_name, _parent);
-        box.spHeaders = new Sprite[3];
-        for (int i = 0; i < 4; i++)
-        {
-            ItemScoreAchievement item = Add<ItemScoreAchievement>("Rank" + i, box.transform);
-            item.spBg = new Sprite[2];
-            item.spRanks = new Sprite[4];
-            box.listItem.Add(item);
-        }
-        return box;
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using EPage = OrderPages.EPage;
@@ -7,24 +6,9 @@ using EPage = OrderPages.EPage;
 public static partial class SceneTable
 {
     /// <summary>True when the scene already lists the page (added by its owner's builder).</summary>
-    static bool Listed(EPage _page)
-    {
-        return orderPages.listPage.Any(d => d.page == _page);
-    }
-
-    /// <summary>The reward popup, unless the scene's builder or the named part that owns it adds it
-    /// (the lobby part adds it to Main).</summary>
-    static void GetItemPopup(string _ownerPart = null)
-    {
-        if (Listed(EPage.PopupGetItem)) return;
-        if (_ownerPart != null && typeof(SceneTable).GetMethod(_ownerPart, BindingFlags.Static | BindingFlags.NonPublic) != null) return;
-        Page<PopupGetItem, UIGetItem>(EPage.PopupGetItem, (p, ui) => ui.OnButtonOKClick.AddListener(p.OnClickOK));
-    }
-
     /// <summary>Main's reward pages: daily quests, gifts, inbox, achievements, login reward, crafting, codes.</summary>
     static void PagesMain_Rewards()
     {
-        GetItemPopup("PagesMain_Lobby");
         Page<PageDailyQuest, UIPageDailyQuest>(EPage.PageDailyQuest, (p, ui) =>
         {
             ui.OnClickCollect.AddListener(p.HandleOnClickCollect);

@@ -77,40 +77,9 @@ public static partial class SceneTable
             ui.item = Engine.Prefab<ItemBarCouponPrefab>("ItemBarCoupon");
         });
         // The popups of other parts that this scene's pages open.
-        Page<PopupUseBottleEnergy, UIPopupUseBottleEnergy>(EPage.PopupUseBottleEnergy, (p, ui) =>
-        {
-            ui.OnButtonUseClick.AddListener(p.OnClickUseBottle);
-            ui.OnButtonBackClick.AddListener(p.OnClickBack);
-            ui.item = Engine.Prefab<ItemBarPrefab>("ItemBar");
-        });
-        Page<PageSkillReward, UIPageSkillReward>(EPage.PageSkillReward, (p, ui) =>
-        {
-            ui.OnclickOk.AddListener(p.OnClickOk);
-            ui.spLevels = new Sprite[4];
-            foreach (string box in new[] { "boxScore", "boxCombo", "boxClear" })
-            {
-                BoxScoreAchievement b = Add<BoxScoreAchievement>(box, ui.transform);
-                b.spHeaders = new Sprite[3];
-                b.listItem = new System.Collections.Generic.List<ItemScoreAchievement>();
-                for (int i = 0; i < 4; i++)
-                {
-                    ItemScoreAchievement item = Add<ItemScoreAchievement>("item" + i, b.transform);
-                    item.spBg = new Sprite[2];
-                    item.spRanks = new Sprite[5];
-                    b.listItem.Add(item);
-                }
-                typeof(UIPageSkillReward).GetField(box).SetValue(ui, b);
-            }
-        });
-        Page<PopupGetItem, UIGetItem>(EPage.PopupGetItem, (p, ui) =>
-        {
-            ui.OnButtonOKClick.AddListener(p.OnClickOK);
-            ui.item = Engine.Prefab<ItemPrefab>("Item");
-        });
-        Page<PopupRankingSongLevel, UI_PageRanking>(EPage.PopupRankingSongLevel, (p, ui) =>
-        {
-            ui.OnButtonBackClick.AddListener(p.HandleBack);
-            ui.prefabBoxRanking = Engine.Prefab<BoxRanking>("BoxRanking");
-        });
+        EnergyPopups();
+        SkillRewardPopup();
+        GetItemPopup();
+        RankingPopup();
     }
 }

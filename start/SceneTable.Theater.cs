@@ -42,10 +42,6 @@ public static partial class SceneTable
             ui.backgroundSlot = Engine.Prefab<BackGroundSlot>("BackGroundSlot");
             ui.backgroundSlot.gameObject.AddComponent<Button>();
         });
-        Page<PopupConfirmResource, UIPopUpConfirmResource>(EPage.PopupConfirmResource, (p, ui) =>
-        {
-            ui.OnclickConfirm.AddListener(p.OnClickConfirm);
-            ui.OnclickCancel.AddListener(p.OnClickCancel);
-        });
+        ConfirmResourcePopup();
     }
 }

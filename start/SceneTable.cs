@@ -133,6 +133,83 @@ public static partial class SceneTable
         });
     }
 
+    // Popups several scenes hold, built alike in each.
+    static void GetItemPopup()
+    {
+        Page<PopupGetItem, UIGetItem>(EPage.PopupGetItem, (p, ui) =>
+        {
+            ui.OnButtonOKClick.AddListener(p.OnClickOK);
+            ui.item = Engine.Prefab<ItemPrefab>("ItemPrefab");
+            ui.scrollRect = Add<ScrollRect>("scrollRect", ui.transform);
+            ui.scrollRect.content = Add<RectTransform>("content", ui.scrollRect.transform);
+        });
+    }
+
+    /// <summary>The energy bottles and the confirm of using one.</summary>
+    static void EnergyPopups()
+    {
+        Page<PopupUseBottleEnergy, UIPopupUseBottleEnergy>(EPage.PopupUseBottleEnergy, (p, ui) =>
+        {
+            ui.OnButtonUseClick.AddListener(p.OnClickUseBottle);
+            ui.OnButtonBackClick.AddListener(p.OnClickBack);
+            ui.item = Engine.Prefab<ItemBarPrefab>("ItemBar");
+        });
+        Page<PopupConfirmUseEnergy, UIPopupConfirmUseEnergy>(EPage.PopupConfirmUseBottleEnergy, (p, ui) =>
+        {
+            ui.OnButtonConfirmClick.AddListener(p.OnClickConfirm);
+            ui.OnButtonCancelClick.AddListener(p.OnClickBack);
+        });
+    }
+
+    static void SkillRewardPopup()
+    {
+        Page<PageSkillReward, UIPageSkillReward>(EPage.PageSkillReward, (p, ui) =>
+        {
+            ui.OnclickOk.AddListener(p.OnClickOk);
+            ui.spLevels = new Sprite[5];
+            ui.boxScore = ScoreAchievement("boxScore", ui.transform);
+            ui.boxCombo = ScoreAchievement("boxCombo", ui.transform);
+            ui.boxClear = ScoreAchievement("boxClear", ui.transform);
+        });
+    }
+
+    static void RankingPopup()
+    {
+        Page<PopupRankingSongLevel, UI_PageRanking>(EPage.PopupRankingSongLevel, (p, ui) =>
+        {
+            ui.OnButtonBackClick.AddListener(p.HandleBack);
+            ui.prefabBoxRanking = Engine.Prefab<BoxRanking>("BoxRanking");
+            ui.prefabBoxRanking.frameRating = Items<Sprite>(6);
+            ui.prefabBoxRanking.colorRank = Items<Sprite>(4);
+            ui.scollRect = Add<ScrollRect>("scollRect", ui.transform);
+            ui.scollRect.content = Add<RectTransform>("content", ui.scollRect.transform);
+        });
+    }
+
+    static void ConfirmResourcePopup()
+    {
+        Page<PopupConfirmResource, UIPopUpConfirmResource>(EPage.PopupConfirmResource, (p, ui) =>
+        {
+            ui.OnclickConfirm.AddListener(p.OnClickConfirm);
+            ui.OnclickCancel.AddListener(p.OnClickCancel);
+        });
+    }
+
+    /// <summary>A score, combo or clear box with its four rank steps (C, B, A, S).</summary>
+    static BoxScoreAchievement ScoreAchievement(string _name, Transform _parent)
+    {
+        BoxScoreAchievement box = Add<BoxScoreAchievement>(_name, _parent);
+        box.spHeaders = new Sprite[3];
+        for (int i = 0; i < 4; i++)
+        {
+            ItemScoreAchievement item = Add<ItemScoreAchievement>("Rank" + i, box.transform);
+            item.spBg = new Sprite[2];
+            item.spRanks = new Sprite[4];
+            box.listItem.Add(item);
+        }
+        return box;
+    }
+
     /// <summary>The top bar, bottom tabs and back button, each a page of its own.</summary>
     static void Menu()
     {

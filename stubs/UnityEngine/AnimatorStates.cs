@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public AnimatorUpdateMode updateMode;
         readonly Dictionary<string, KeyValuePair<string, StateMachineBehaviour[]>> states = new Dictionary<string, KeyValuePair<string, StateMachineBehaviour[]>>();
-        string current;
         float enteredAt;
 
         float Clock { get { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time; } }
@@ -25,17 +24,16 @@ namespace UnityEngine
 
         partial void Entered(string stateName)
         {
-            current = stateName;
             enteredAt = Clock;
-            KeyValuePair<string, StateMachineBehaviour[]> state;
-            if (states.TryGetValue(stateName, out state))
-                foreach (StateMachineBehaviour behaviour in state.Value) behaviour.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
+            KeyValuePair<string, StateMachineBehaviour[]> entry;
+            if (states.TryGetValue(stateName, out entry))
+                foreach (StateMachineBehaviour behaviour in entry.Value) behaviour.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
         }
 
         void Update()
         {
-            KeyValuePair<string, StateMachineBehaviour[]> state;
-            if (current != null && states.TryGetValue(current, out state) && state.Key != null && Clock - enteredAt >= 1f) Play(state.Key);
+            KeyValuePair<string, StateMachineBehaviour[]> entry;
+            if (states.TryGetValue(state, out entry) && entry.Key != null && Clock - enteredAt >= 1f) Play(entry.Key);
         }
     }
 }

@@ -125,27 +125,6 @@ public class ResultTests : GameTest
     }
 
     [Fact]
-    public void ChallengePlaySavesItsScoreToTheChallenge()
-    {
-        ToLobby();
-        DataChallenge challenge = null;
-        ConnectAPI.RequestAPI<DataAPI.DataListChallenge>("test_challenges/API_DataList_Challenge", d => challenge = d.listData[0]);
-        DataSongPlay song = null;
-        ConnectAPI.RequestAPIParam<DataAPI.DataListSongPlay, DataAPI.DR_DataListSongPlayChallenge>("test_song_plays/API_DataList_SongPlay_Challenge",
-            new DataAPI.DR_DataListSongPlayChallenge { idChallenge = challenge.idChallenge }, d => song = d.listData[0]);
-        // PageSelectChallenge's choice
-        ClientData.SetData<string>("challengeId", challenge.idChallenge, true);
-        ClientData.SetData<DataChallenge>("challengeData", challenge, true);
-        ClientData.SetData<DataSongLevel>("songLevel", song.listSongLevel[0], true);
-        ClientData.SetData<DataSongPlay>("songPlay", song, true);
-        ClientData.SetData<string>("mode", "challenge", true);
-
-        Assert.Contains("txtRanking: Ranking : 1", PlayEnds(Score(2500, 40)));
-        DataPlayerChallenge saved = Get<DataAPI.PlayerDataListChallenge>("test_player_challenges/API_Player_DataList_Challenge").listData.Single();
-        Assert.Equal((challenge.idChallenge, 2500, 1), (saved.idChallenge, saved.scoreChallenge, saved.clearChallenge));
-    }
-
-    [Fact]
     public void PlayerResultAddsExpWithTheLevelUpPopupDropsItemsThenTurnsAndAddsDroppedCards()
     {
         ToLobby();

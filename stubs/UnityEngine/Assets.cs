@@ -54,7 +54,6 @@ namespace UnityEngine
         }
         public static T[] LoadAll<T>(string path) where T : Object { T one = Load<T>(path); return one == null ? new T[0] : new[] { one }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object asset) { }
     }
 
     public static class JsonUtility
@@ -123,41 +122,29 @@ namespace UnityEngine
     }
 
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
         public virtual int width { get; set; } = 2;
         public virtual int height { get; set; } = 2;
-        public FilterMode filterMode;
         public TextureWrapMode wrapMode;
     }
     public class Texture2D : Texture
     {
-        Color[] pixels;
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
-        Color[] Pixels { get { return pixels ?? (pixels = Enumerable.Repeat(Color.white, width * height).ToArray()); } }
-        public void SetPixel(int x, int y, Color c) { Pixels[y * width + x] = c; }
-        public Color GetPixel(int x, int y) { return Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
         public byte[] EncodeToPNG() { return new byte[0]; }
-        public byte[] EncodeToJPG() { return new byte[0]; }
         public void ReadPixels(Rect source, int destX, int destY) { }
-        public bool Resize(int w, int h) { width = w; height = h; pixels = null; return true; }
+        public bool Resize(int w, int h) { width = w; height = h; return true; }
     }
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
         public static RenderTexture active;
-        public void Release() { }
     }
     public sealed class Sprite : Object
     {
@@ -174,7 +161,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
     public class Material : Object
     {
@@ -185,8 +171,6 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; props = new Dictionary<string, object>(source.props); }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return Get("_MainTex_offset", Vector2.zero); } set { props["_MainTex_offset"] = value; } }
-        public int renderQueue;
         T Get<T>(string k, T def) { object v; return props.TryGetValue(k, out v) && v is T t ? t : def; }
         public void SetColor(string name, Color value) { props[name] = value; }
         public void SetColor(int id, Color value) { props[id.ToString()] = value; }
@@ -199,23 +183,16 @@ namespace UnityEngine
         public void SetInt(string name, int value) { props[name] = value; }
         public void SetVector(string name, Vector4 value) { props[name] = value; }
         public void SetVector(int id, Vector4 value) { props[id.ToString()] = value; }
-        public Vector4 GetVector(string name) { return Get(name, Vector4.zero); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
         public void SetTexture(int id, Texture value) { props[id.ToString()] = value; }
         public Texture GetTexture(string name) { return Get<Texture>(name, null); }
-        public bool HasProperty(string name) { return true; }
-        public void EnableKeyword(string keyword) { }
-        public void DisableKeyword(string keyword) { }
     }
     public sealed class Mesh : Object
     {
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
-        public Vector2[] uv = new Vector2[0];
         public Color[] colors = new Color[0];
         public Bounds bounds;
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; }
     }
     public sealed class Font : Object { }
@@ -224,7 +201,6 @@ namespace UnityEngine
         public float length;
         public int frequency = 44100;
         public int channels = 2;
-        public int samples { get { return (int)(length * frequency); } }
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             return new AudioClip { name = name, length = lengthSamples / (float)frequency, channels = channels, frequency = frequency };
@@ -236,8 +212,6 @@ namespace UnityEngine
     public sealed class AnimationClip : Motion
     {
         public float length = 1f;
-        public float frameRate = 30;
-        public bool legacy;
         public WrapMode wrapMode;
         public AnimationEvent[] events = new AnimationEvent[0];
         public void AddEvent(AnimationEvent evt) { events = events.Concat(new[] { evt }).ToArray(); }
@@ -245,14 +219,9 @@ namespace UnityEngine
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
     public sealed class AnimationEvent
     {
-        public string functionName = "";
-        public float time, floatParameter;
-        public int intParameter;
-        public string stringParameter = "";
     }
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips = new AnimationClip[0];
     }
     public sealed class Avatar : Object { }
 }

@@ -16,13 +16,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static float fixedTime { get { return time; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
-        static float levelLoadTime;
 
         internal static void Advance(float dt)
         {
@@ -32,8 +26,7 @@ namespace UnityEngine
             deltaTime = dt * timeScale;
             time += deltaTime;
         }
-        internal static void LevelLoaded() { levelLoadTime = time; }
-        internal static void Reset() { time = unscaledTime = deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; levelLoadTime = 0; }
+        internal static void Reset() { time = unscaledTime = deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
     }
 
     public static class Debug
@@ -48,25 +41,19 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write("Exception: " + exception); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
         public static void Break() { }
-        public static bool isDebugBuild { get { return true; } }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum SystemLanguage { English = 10, Thai = 36, Unknown = 43 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         // The game runs as an Android build: store product ids and asset bundle folders are per platform.
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static string persistentDataPath
         {
             get
@@ -78,13 +65,8 @@ namespace UnityEngine
             }
         }
         public static string dataPath { get { return persistentDataPath; } }
-        public static string streamingAssetsPath { get { return Path.Combine(persistentDataPath, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static int targetFrameRate = -1;
-        public static bool runInBackground;
         public static string version { get { return "1.0"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static bool Quitting { get; private set; }
         public static void Quit() { Quitting = true; Debug.Log("Application.Quit"); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
@@ -118,8 +100,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
         public static void DeleteAll() { Prefs.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, Newtonsoft.Json.JsonConvert.SerializeObject(Prefs)); }
         /// <summary>Forgets the in-memory copy, so the next read comes from the file of the current setting.</summary>
@@ -175,10 +155,8 @@ namespace UnityEngine
         internal float progressValue;
         public bool isDone { get { return doneWhen(); } }
         public float progress { get { return isDone ? 1f : progressValue; } }
-        public bool allowSceneActivation = true;
         public int priority;
         public event Action<AsyncOperation> completed;
-        internal void RaiseCompleted() { completed?.Invoke(this); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

@@ -20,7 +20,6 @@ namespace UnityEngine.Events
         protected void Add(Delegate d) { if (d != null) (Engine.IsBuilding ? persistent : listeners).Add(d); }
         protected void Remove(Delegate d) { listeners.Remove(d); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return persistent.Count; }
         protected void Call(params object[] args)
         {
             foreach (Delegate d in persistent.Concat(listeners).ToArray()) Engine.Guard(() => d.DynamicInvoke(args));

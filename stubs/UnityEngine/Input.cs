@@ -93,7 +93,6 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-        public static int NameToLayer(string layerName) { return -1; }
         public static int GetMask(params string[] layerNames) { return 0; }
     }
     public struct RaycastHit

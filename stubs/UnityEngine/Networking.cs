@@ -35,7 +35,6 @@ namespace UnityEngine.Networking
         public int timeout;
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-        public bool disposeDownloadHandlerOnDispose = true, disposeUploadHandlerOnDispose = true;
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get { return !finished ? Result.InProgress : error == null ? Result.Success : responseCode >= 400 ? Result.ProtocolError : Result.ConnectionError; } }
@@ -43,8 +42,6 @@ namespace UnityEngine.Networking
         public bool isHttpError { get { return result == Result.ProtocolError; } }
         public bool isDone { get { CheckDisposed(); return finished; } }
         public float downloadProgress { get { CheckDisposed(); return finished ? 1f : body == null || body.Length == 0 ? 0f : shown / (float)body.Length; } }
-        public float uploadProgress { get { return sent ? 1f : 0f; } }
-        public ulong downloadedBytes { get { return (ulong)shown; } }
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
@@ -62,21 +59,13 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
         }
         public static UnityWebRequest Put(string uri, string bodyData) { return Put(uri, Encoding.UTF8.GetBytes(bodyData)); }
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            UnityWebRequest r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData)));
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
 
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
-        public string GetRequestHeader(string name) { string v; return headers.TryGetValue(name, out v) ? v : null; }
         public string GetResponseHeader(string name)
         {
             string v;
             return responseHeaders.TryGetValue(name.ToLowerInvariant(), out v) ? v : null;
         }
-        public Dictionary<string, string> GetResponseHeaders() { return new Dictionary<string, string>(responseHeaders); }
 
         void CheckDisposed() { if (disposed) throw new ArgumentNullException("UnityWebRequest has already been destroyed"); }
 
@@ -135,7 +124,6 @@ namespace UnityEngine.Networking
             finished = true;
         }
 
-        public void Abort() { if (!finished) { error = "Request aborted"; finished = true; Engine.OnFrame -= Pump; } }
         public void Dispose() { disposed = true; Engine.OnFrame -= Pump; }
     }
 
@@ -283,7 +271,6 @@ namespace UnityEngine
                 c.GetType().GetMethod("Reset", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(c, null);
         }
         public void Unload(bool unloadAllLoadedObjects) { }
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) { }
     }
 
     public static class Caching

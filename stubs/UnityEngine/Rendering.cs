@@ -13,11 +13,9 @@ namespace UnityEngine
         public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
         public Bounds bounds;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
     public sealed class MeshRenderer : Renderer { }
-    public sealed class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh { get { return mesh; } set { mesh = value; } } }
-    public class Collider : Component { public bool enabled = true; public bool isTrigger; }
+    public sealed class MeshFilter : Component { public Mesh mesh = new Mesh(); }
+    public class Collider : Component { public bool enabled = true; }
     public sealed class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
 }

@@ -15,10 +15,6 @@ namespace UnityEngine.SceneManagement
         internal int handle;
         internal Scene(int handle) { this.handle = handle; }
         public string name { get { string n; return SceneManager.names.TryGetValue(handle, out n) ? n : ""; } }
-        public bool isLoaded { get { return SceneManager.names.ContainsKey(handle); } }
-        public int buildIndex { get { return SceneManager.BuildIndex(name); } }
-        public bool IsValid() { return isLoaded; }
-        public GameObject[] GetRootGameObjects() { return Engine.RootsOfScene(handle).ToArray(); }
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
@@ -35,14 +31,8 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
-        public static int sceneCount { get { return names.Keys.Count(h => h > 0); } }
-        public static int sceneCountInBuildSettings { get { return Builders.Count; } }
 
-        internal static int BuildIndex(string name) { return Builders.Keys.ToList().IndexOf(name); }
         public static Scene GetActiveScene() { return new Scene(Engine.ActiveSceneHandle); }
-        public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; Engine.ActiveSceneHandle = scene.handle; return true; }
-        public static Scene GetSceneByName(string name) { return new Scene(names.FirstOrDefault(p => p.Value == name && p.Key > 0).Key); }
-        public static Scene GetSceneAt(int index) { return new Scene(names.Keys.Where(h => h > 0).ElementAt(index)); }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(int sceneBuildIndex) { LoadScene(Builders.Keys.ElementAt(sceneBuildIndex)); }
@@ -96,7 +86,6 @@ namespace UnityEngine.SceneManagement
             names[handle] = sceneName;
             int previous = mode == LoadSceneMode.Single || Engine.ActiveSceneHandle <= 1 ? handle : Engine.ActiveSceneHandle;
             Engine.ActiveSceneHandle = handle;
-            Time.LevelLoaded();
             Engine.Build(Builders[sceneName]);
             if (mode == LoadSceneMode.Additive) Engine.ActiveSceneHandle = previous;
             sceneLoaded?.Invoke(new Scene(handle), mode);

@@ -80,7 +80,6 @@ namespace UnityEngine.Playables
             state = PlayState.Paused;
             paused?.Invoke(this);
         }
-        public void Resume() { if (pending != null) state = PlayState.Playing; }
         public void Stop()
         {
             if (pending == null) return;

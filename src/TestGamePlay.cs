@@ -244,7 +244,7 @@ public class TestGamePlay : PageBase
     {
         OpenPageDance();
         // Invoke finds the method by name on this object, so renaming StartSong breaks it
-        // silently. The same applies to CheckFullCombo.
+        // silently. The same applies to PlayScream and CheckFullCombo.
         Invoke("StartSong", 6f);
     }
 
@@ -252,8 +252,14 @@ public class TestGamePlay : PageBase
     {
         animCamera.Play("Camera");
         animStage.Play("AnimStageShow");
+        Invoke("PlayScream", 1);
 
         stageAll.SetActive(true);
+    }
+
+    public void PlayScream()
+    {
+        SoundControlScript.PlaySound("cheering");
     }
 
     public void StartSong()

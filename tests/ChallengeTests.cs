@@ -27,8 +27,8 @@ public class ChallengeTests : GameTest
         // The chart's first note, in lane 3, tapped on the hit line.
         Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<MovetoPointA>().Any(m => m.isActive && m.laneNote == 3
             && m.timeNote >= Object.FindObjectOfType<TestScript>().delayMove), 15));
-        host.Command("call UIGamePlay SendHandleDown 3");
-        host.Command("call UIGamePlay SebdHandleExit 3");
+        Command("call UIGamePlay SendHandleDown 3");
+        Command("call UIGamePlay SebdHandleExit 3");
         Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
         Engine.Run(2);
         Assert.Contains("txtRanking: Ranking : 1", host.Show());

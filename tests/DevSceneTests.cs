@@ -18,6 +18,9 @@ public class DevSceneTests : GameTest
         GamePlayScore score = Object.FindObjectOfType<GamePlayScore>();
         Engine.Run(1);
         Assert.Equal((40f, 500f), (Object.FindObjectOfType<TestScript>().speedNote, score.maxHpPlayer));
+        // The crowd cheers one second into the stage show, before the song starts.
+        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<SoundPlayScript>().Any(s => s.idSoundPlay == "cheering" && s.audioSource.isPlaying), 5));
+        Assert.DoesNotContain(Object.FindObjectsOfType<SoundPlayScript>(), s => s.idSoundPlay == "start");
         // Untouched, every note is missed: a tap costs damage level 1's 30 HP.
         Assert.True(Engine.RunUntil(() => score.scoreAllGamePlay.miss == 1, 12));
         Assert.Equal(470, score.hpCurrentPlayer);
@@ -40,19 +43,19 @@ public class DevSceneTests : GameTest
 
         int from = Debug.Lines.Count;
         host.Boot("StageTest");
-        host.Command("key Q press");
-        host.Command("key W press");
+        Command("key Q press");
+        Command("key W press");
         Assert.True(Engine.RunUntil(() => Logged("Say hi done!", from), 12));
-        host.Command("key R press");
-        host.Command("key A press");
+        Command("key R press");
+        Command("key A press");
         Assert.Equal(PlayState.Playing, Object.FindObjectOfType<PlayableDirector>().state);
         Assert.Equal(5, In("dance_s1"));
         Assert.All(Object.FindObjectsOfType<EmoteCharacter>(), m => Assert.StartsWith("dance-", m.transform.parent.name));
 
         from = Debug.Lines.Count;
         host.Boot("StageFlowGamePlay");
-        host.Command("key O press");
-        host.Command("key P press");
+        Command("key O press");
+        Command("key P press");
         Assert.True(Engine.RunUntil(() => Logged("OnDonePlay >>> tl_s1", from), 25));
         Assert.Empty(Engine.Errors);
     }

@@ -102,7 +102,7 @@ public class GachaTests : GameTest
         List<string> owned = new List<string>(Player.listIdCollectionCard);
         Run("call GachaCard OnClickTen", "call UIPopUpConfirmResource HandleOnclickConfirm");
         // Skipped within 0.3 s of the skip button showing, before the first card turns.
-        host.Command("call UIPopUpOpenCard OnClickToGetCard");
+        Command("call UIPopUpOpenCard OnClickToGetCard");
         Engine.Run(0.6f);
         Engine.Errors.Clear();
         string shown = Run("call UIPopUpOpenCard OnClickSkipBtn");

@@ -20,9 +20,17 @@ public abstract class GameTest : IDisposable
     /// <summary>Runs the commands, then two seconds of frames, and returns what is shown.</summary>
     protected string Run(params string[] _commands)
     {
-        foreach (string command in _commands) Assert.DoesNotContain("error", host.Command(command));
+        foreach (string command in _commands) Command(command);
         Engine.Run(2);
         return host.Show();
+    }
+
+    /// <summary>Runs one command, which must reach its target and not fail.</summary>
+    protected string Command(string _command)
+    {
+        string output = host.Command(_command);
+        Assert.DoesNotMatch("^(no |unknown )|error", output);
+        return output;
     }
 
     protected string SignInAsGuest()

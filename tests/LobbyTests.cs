@@ -18,14 +18,18 @@ public class LobbyTests : GameTest
     /// <summary>What the claim-code page sends: the code's rewards go to the player.</summary>
     static void Claim(string _code)
     {
+        DataAPI.DataListItemReward got = null;
         ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemReward, DataAPI.DR_ActionClaimCode>("test_players/API_Player_Action_ClaimCode", "p1",
-            new DataAPI.DR_ActionClaimCode { codeClaim = _code }, d => Assert.NotEmpty(d.listData));
+            new DataAPI.DR_ActionClaimCode { codeClaim = _code }, d => got = d);
+        Assert.NotEmpty(got.listData);
     }
 
     /// <summary>What the shop sends for a deal.</summary>
     static void Buy(string _api, string _deal)
     {
-        ConnectAPI.RequestAPIAction("test_item_deals/" + _api, "p1", new DataAPI.DataActionBuyItem { idItemDeal = _deal }, Assert.True);
+        bool? done = null;
+        ConnectAPI.RequestAPIAction("test_item_deals/" + _api, "p1", new DataAPI.DataActionBuyItem { idItemDeal = _deal }, ok => done = ok);
+        Assert.True(done, _api);
     }
 
     [Fact]
@@ -43,7 +47,7 @@ public class LobbyTests : GameTest
         Assert.Contains("txtName: Hello line", Run("call UIPageLobby _OnClickVoice"));
         EmoteCharacter nara = Object.FindObjectOfType<EmoteCharacter>();
         Assert.Equal("nara_uniform(Clone)", nara.name);
-        host.Command("call UIListCollection HandleOnclickCollection vo2");
+        Command("call UIListCollection HandleOnclickCollection vo2");
         Engine.Run(1);
         Assert.Contains(nara.CurrentMouthKey, new[] { Character.Animate.MouthAnimateKey.Talk, Character.Animate.MouthAnimateKey.SmileTalk });
         Engine.Run(2);

@@ -37,7 +37,7 @@ public class MemberTests : GameTest
         Run("call UiPageDetailMember HandleOnclick3DMode");
         Assert.False(ui.cardFull.gameObject.activeSelf);
         Assert.Contains("txtName: Wave", Run("call UiPageDetailMember HandleOnclickEmotiond"));
-        host.Command("call UIListCollection HandleOnclickCollection em2");
+        Command("call UIListCollection HandleOnclickCollection em2");
         Assert.True(Plays("Wave"));
 
         Run("call UiPageDetailMember HandleOnclickLockMember");
@@ -64,7 +64,7 @@ public class MemberTests : GameTest
         Run("call UIPageARMember HandleOnOnclickSize 200");
         Assert.Equal(0.2f, model.transform.localScale.x, 3);
         Assert.Contains("txtName: Wave", Run("call UIPageARMember HandleOnclickBtnEmotion"));
-        host.Command("call UIListCollection HandleOnclickCollection em2");
+        Command("call UIListCollection HandleOnclickCollection em2");
         Assert.True(Plays("Wave"));
 
         Run("call TrackableBehaviour ReportStatus NO_POSE");

@@ -26,7 +26,12 @@ public class PlayTests : GameTest
         return got;
     }
 
-    static void Act<T>(string _api, T _data) { ConnectAPI.RequestAPIAction(_api, "p1", _data, ok => Assert.True(ok, _api)); }
+    static void Act<T>(string _api, T _data)
+    {
+        bool? done = null;
+        ConnectAPI.RequestAPIAction(_api, "p1", _data, ok => done = ok);
+        Assert.True(done, _api);
+    }
 
     /// <summary>A score for the first song's easy level, as a finished play posts it: the album opens.</summary>
     string OpenAlbum()
@@ -80,8 +85,8 @@ public class PlayTests : GameTest
         Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<MovetoPointA>().Any(m => m.isActive && m.laneNote == _lane && m.timeNote >= _play.testScript.delayMove + _offset), 15), "no note in lane " + _lane);
     }
 
-    void Down(int _lane) { host.Command("call UIGamePlay SendHandleDown " + _lane); }
-    void Up(int _lane) { host.Command("call UIGamePlay SebdHandleExit " + _lane); }
+    void Down(int _lane) { Command("call UIGamePlay SendHandleDown " + _lane); }
+    void Up(int _lane) { Command("call UIGamePlay SebdHandleExit " + _lane); }
     void Tap(int _lane) { Down(_lane); Up(_lane); }
 
     [Fact]
@@ -156,7 +161,7 @@ public class PlayTests : GameTest
         Engine.Step();
         Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(560, 100) });
         Up(4);
-        At(play, 1, 0); host.Command("call ControllerbtnCanvas HandleBtnNoteSwipeLeft 1");
+        At(play, 1, 0); Command("call ControllerbtnCanvas HandleBtnNoteSwipeLeft 1");
         At(play, 0, -0.02f); Down(0); Down(5); Up(0); Up(5);
         GamePlayScore.DataScorePlay data = score.scoreAllGamePlay;
         Assert.Equal((1, 3, 2, 3, 1), (data.miss, data.greenHoldScore, data.blueSwipeScore, data.redTapScore, data.dualScore));
@@ -280,7 +285,7 @@ public class PlayTests : GameTest
         Assert.Equal(100, judge.baseScoreGame);
         At(play, 3, 0); Tap(3);
         Assert.Equal(2 * b, play.gamePlayScore.scorePlayer);
-        At(play, 4, -0.06f); host.Command("call ControllerbtnCanvas HandleBtnNoteSwipeRight 4");
+        At(play, 4, -0.06f); Command("call ControllerbtnCanvas HandleBtnNoteSwipeRight 4");
         Assert.Equal(2 * b + 4 * (int)(b * 0.9f), play.gamePlayScore.scorePlayer);
         At(play, 0, -0.02f); Down(0); Down(5); Up(0); Up(5);
         Assert.Equal(2 * b + 4 * (int)(b * 0.9f) + 2 * b + (2 * b * 2 + 2 * b), play.gamePlayScore.scorePlayer);

@@ -22,7 +22,9 @@ public class ResultTests : GameTest
 
     static void Act<T>(string _api, T _action)
     {
-        ConnectAPI.RequestAPIAction<T>(_api, "p1", _action, ok => Assert.True(ok));
+        bool? done = null;
+        ConnectAPI.RequestAPIAction<T>(_api, "p1", _action, ok => done = ok);
+        Assert.True(done, _api);
     }
 
     static DataPlayerAlbumPlay PlayerAlbum => Get<DataAPI.PlayerDataListAlbumPlay>("test_player_album_plays/API_Player_DataList_AlbumPlay").listData[0];
@@ -110,8 +112,8 @@ public class ResultTests : GameTest
         // The chart's first note, a tap in lane 3, on the hit line; the rest are missed.
         Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<MovetoPointA>().Any(m => m.isActive && m.laneNote == 3
             && m.timeNote >= Object.FindObjectOfType<TestScript>().delayMove), 15));
-        host.Command("call UIGamePlay SendHandleDown 3");
-        host.Command("call UIGamePlay SebdHandleExit 3");
+        Command("call UIGamePlay SendHandleDown 3");
+        Command("call UIGamePlay SebdHandleExit 3");
         Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
         Engine.Run(2);
         GamePlayScore.DataScorePlay score = ClientData.GetData(new GamePlayScore.DataScorePlay());
@@ -167,8 +169,10 @@ public class ResultTests : GameTest
         // The team: a card an earlier play dropped as centre, and an SR card from a code
         Random.InitState(5);
         string dropped = Get<DataAPI.PlayerDataListMemberCard>("test_player_member_cards/API_Player_Check_Drop_Card").listData[0].idPlayerMemberCard;
+        DataAPI.DataListItemReward claimed = null;
         ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemReward, DataAPI.DR_ActionClaimCode>("test_players/API_Player_Action_ClaimCode", "p1",
-            new DataAPI.DR_ActionClaimCode { codeClaim = "LUMI" }, d => { });
+            new DataAPI.DR_ActionClaimCode { codeClaim = "LUMI" }, d => claimed = d);
+        Assert.NotNull(claimed);
         string idTeam = Team.idPlayerTeam;
         Act("test_player_teams/API_Action_Switch_Member_Team", new DataAPI.DataActionSwitchMemberTeam { idTeamSwitch = idTeam, idMemberInTeam = Team.listPlayerMemberCard[0].idPlayerMemberCard, idMemberInStore = dropped });
         Act("test_player_teams/API_Action_Switch_Member_Team", new DataAPI.DataActionSwitchMemberTeam { idTeamSwitch = idTeam,

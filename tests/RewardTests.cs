@@ -18,7 +18,7 @@ public class RewardTests : GameTest
         string shown = "";
         foreach (string command in _commands)
         {
-            Assert.DoesNotMatch("^(no |error)", host.Command(command));
+            Command(command);
             Engine.Run(2);
             shown = host.Show();
         }
@@ -36,12 +36,15 @@ public class RewardTests : GameTest
     /// <summary>What the result page sends for a play: the challenge score and the quest points.</summary>
     static void Play(string _challenge, int _score, params DataStruct.DataQuest[] _quests)
     {
+        bool? challenge = _challenge == null, done = null;
         if (_challenge != null)
             Bank.ConnectAPI.RequestAPIAction("test_player_challenges/API_Action_Add_ScoreChallenge", "p1", new DataAPI.DataActionAddScoreChallenge
-            { idChallenge = _challenge, idSongPlay = "sp1", idSongLevel = "sl1_0", score = _score, combo = 40 }, ok => Assert.True(ok));
+            { idChallenge = _challenge, idSongPlay = "sp1", idSongLevel = "sl1_0", score = _score, combo = 40 }, ok => challenge = ok);
         DataAPI.DataActionAddPointDailyQuest points = new DataAPI.DataActionAddPointDailyQuest();
         points.listData.AddRange(_quests.Select(q => new DataStruct.DataPointDailyQuest { idQuest = q.idQuest, pointQuest = q.pointQuest }));
-        Bank.ConnectAPI.RequestAPIAction("test_player_daily_quests/API_Action_Add_Point_DailyQuest", "p1", points, ok => Assert.True(ok));
+        Bank.ConnectAPI.RequestAPIAction("test_player_daily_quests/API_Action_Add_Point_DailyQuest", "p1", points, ok => done = ok);
+        Assert.True(challenge);
+        Assert.True(done);
     }
 
     [Fact]
@@ -97,7 +100,7 @@ public class RewardTests : GameTest
         Lobby();
         Tap("call PageLobby OnClickGift", "call UIPageGift HandleclickCollectAll", "call UIGetItem HandleOnClickOK",
             "call BackPage HandleBackPage", "call PageLobby OnClickQuest");
-        host.Command("gui SAVE");
+        Command("gui SAVE");
         Engine.Run(0.1f);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "p1/player_gifts/API_Player_DataList_Gift.json")));
 
@@ -111,7 +114,7 @@ public class RewardTests : GameTest
         Tap("call BackPage HandleBackPage");
 
         Tap("call PageLobby OnClickQuest");
-        host.Command("gui CLEAR SAVE");
+        Command("gui CLEAR SAVE");
         Engine.Run(0.1f);
         Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "p1")));
     }
@@ -184,7 +187,7 @@ public class RewardTests : GameTest
         Assert.Contains("txtItemCount: x 16", Tap("call UIPageCaftItem HandleClickItem p1ev1"));
 
         Tap("call UIPageCaftItem HandleClickChooseItem", "call UI_PopUpItemCraft HandleClickChooseItem item_ev2");
-        for (int i = 0; i < 16; i++) host.Command("call UIPageCaftItem HandleClickItem p1ev1");
+        for (int i = 0; i < 16; i++) Command("call UIPageCaftItem HandleClickItem p1ev1");
         Assert.Contains("txtMoney: 400", host.Show());
         Assert.Contains("txtPlayerMoneyAfter: 30,600", Tap("call UIPageCaftItem OnClickCraftBtn"));
         Assert.Contains("popup PopupGetItem", Tap("call UI_PopUpCraftItem OnClickCraftBtn"));

@@ -29,7 +29,9 @@ public class StageTests : GameTest
         ConnectAPI.RequestAPIParam<DataAPI.DataListSongPlay, DataAPI.DR_DataListSongPlay>("test_song_plays/API_DataList_SongPlay", new DataAPI.DR_DataListSongPlay { idAlbumPlay = "al1" }, d => songs = d);
         DataAPI.PlayerDataListTeam teams = null;
         ConnectAPI.RequestAPIPlayer<DataAPI.PlayerDataListTeam>("test_player_teams/API_Player_DataList_Team", "p1", d => teams = d);
-        ConnectAPI.RequestAPIAction("test_players/API_Action_Change_Dub", "p1", new DataAPI.DataActionChangeDub { idDub = "dub_chp" }, ok => { });
+        bool? dub = null;
+        ConnectAPI.RequestAPIAction("test_players/API_Action_Change_Dub", "p1", new DataAPI.DataActionChangeDub { idDub = "dub_chp" }, ok => dub = ok);
+        Assert.True(dub);
         ClientData.SetData("songPlay", songs.listData[0]);
         ClientData.SetData("songLevel", songs.listData[0].listSongLevel[0]);
         ClientData.SetData("mode", "dance");

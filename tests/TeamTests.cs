@@ -106,7 +106,9 @@ public class TeamTests : GameTest
         // The gifts hold three of the first star's item (PageGift's claim).
         DataAPI.DataActionGiftGetItem gifts = new DataAPI.DataActionGiftGetItem();
         gifts.listIdPlayerGift.AddRange(new[] { "p1gift1", "p1gift2" });
-        ConnectAPI.RequestAPIAction("test_player_gifts/API_Action_Gift_GetItem", "p1", gifts, ok => Assert.True(ok));
+        bool? claimed = null;
+        ConnectAPI.RequestAPIAction("test_player_gifts/API_Action_Gift_GetItem", "p1", gifts, ok => claimed = ok);
+        Assert.True(claimed);
         Run("call UIPageMemberEvolution _OnClickBack");
         Run("call UIPageManageTeam HandleOnClickUpgradeStar");
         Run("call UIPageMemberEvolution HandleOnclickNonCard");

@@ -13,8 +13,12 @@ public class TheaterTests : GameTest
     {
         ToLobby();
         if (_code != null)
+        {
+            DataAPI.DataListItemReward claimed = null;
             ConnectAPI.RequestAPIParamPlayer<DataAPI.DataListItemReward, DataAPI.DR_ActionClaimCode>("test_players/API_Player_Action_ClaimCode", "p1",
-                new DataAPI.DR_ActionClaimCode { codeClaim = _code }, d => { });
+                new DataAPI.DR_ActionClaimCode { codeClaim = _code }, d => claimed = d);
+            Assert.NotNull(claimed);
+        }
         Run("call PopupMessage OnClickConfirm", "call PageLobby HandleOnClickLetDance");
         Run("call PopupMessage OnClickConfirm", "call PageDance SetSelectMusic 0 sp1");
         return Run("call UIPage_SelectTeamDance HandleOnclickTeather");

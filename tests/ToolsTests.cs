@@ -16,13 +16,13 @@ public class ToolsTests : GameTest
     {
         Run("call inputBpm:InputField set_text 120", "call btnPlay:Button OnPointerClick");
         Engine.Run(_lead);
-        host.Command("key Space press");
+        Command("key Space press");
         Engine.Run(0.6f);
-        host.Command("key LeftShift press");
+        Command("key LeftShift press");
         Engine.Run(0.6f);
-        host.Command("key LeftShift down");
+        Command("key LeftShift down");
         Engine.Run(1.6f);
-        host.Command("key LeftShift up");
+        Command("key LeftShift up");
         Run("call btnStopSave:Button OnPointerClick");
     }
 
@@ -83,12 +83,12 @@ public class ToolsTests : GameTest
     {
         host.Boot("TestSoundScript");
         Func<string, bool> playing = id => UnityEngine.Object.FindObjectsOfType<SoundPlayScript>().Any(s => s.idSoundPlay == id && s.audioSource.isPlaying);
-        host.Command("key P press");
+        Command("key P press");
         Assert.True(playing("S1"));
-        host.Command("key O press");
+        Command("key O press");
         Assert.False(playing("S1"));
-        host.Command("key A press");
-        host.Command("key S press");
+        Command("key A press");
+        Command("key S press");
         Assert.True(playing("H1"));
         Assert.Contains("txtFps: ", Run());
     }

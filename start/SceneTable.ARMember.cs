@@ -50,6 +50,7 @@ public static partial class SceneTable
             p.parentModel = new GameObject("Model");
             p.parentModel.transform.SetParent(target.transform, false);
         }, false, false, true);
+        EnergyPopups();
     }
 
     /// <summary>The voice/emotion list; an item's tap is the list's HandleOnclickCollection.</summary>

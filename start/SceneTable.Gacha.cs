@@ -99,6 +99,7 @@ public static partial class SceneTable
         });
         ConfirmResourcePopup();
         GetItemPopup();
+        EnergyPopups();
     }
 
     /// <summary>A card of the reveal, its "NEW" mark a label as the scene's art shows it.</summary>

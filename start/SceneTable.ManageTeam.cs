@@ -158,6 +158,7 @@ public static partial class SceneTable
             ui.OnclickConfirm.AddListener(p.OnClickConfirm);
             ui.OnclickCancle.AddListener(p.OnClickCancel);
         });
+        EnergyPopups();
     }
 
     /// <summary>A member picker: its grid builds each card from the card-tile prefab.</summary>

@@ -176,4 +176,20 @@ public class LobbyTests : GameTest
         Assert.Contains("tCurrentEnergy: 40/30", shown);
         Assert.Empty(Get<DataAPI.PlayerDataListItem>("test_player_items/API_Player_DataList_Item_Energy").listData);
     }
+
+    [Fact]
+    public void EnergyBottlesAreUsedFromTheTopBarOfTheGachaTeamAndMemberScenes()
+    {
+        ToLobby();
+        Run("call PopupMessage OnClickConfirm"); // the first album's unlock
+        for (int i = 0; i < 3; i++) Buy("API_Action_Buy_Energy", "d_en1");
+        int energy = 30;
+        foreach (string scene in new[] { "Gacha UIBottomBarMenu _OnClickGacha", "ManageTeam UIBottomBarMenu _OnClickTeam", "ARMember UIPageManageTeam HandleOnClickDetailMember" })
+        {
+            Assert.Contains("scene: " + scene.Split(' ')[0], Run("call " + scene.Substring(scene.IndexOf(' ') + 1)));
+            Assert.Contains("itemNameTxt: Energy Drink S", Run("call UITopBarMenu _OnClickEnergy"));
+            Run("call ItemBarPrefab HandleOnUseClick");
+            Assert.Contains("tCurrentEnergy: " + (energy += 10) + "/30", Run("call UIPopupConfirmUseEnergy HandleOnConfirmClick"));
+        }
+    }
 }

@@ -12,7 +12,8 @@ using EScene = OrderPages.EScene;
 /// <summary>
 /// The game's scenes: a builder for each, registered by the scene's name, that creates what the
 /// Unity scene holds. References a builder leaves unset are filled by the stand-in's serializer
-/// with placeholders, as the scene would have assigned something there.
+/// with placeholders, as the scene would have assigned something there, unless the builder says the
+/// scene leaves them empty.
 /// </summary>
 public static partial class SceneTable
 {
@@ -118,6 +119,8 @@ public static partial class SceneTable
         SoundControlScript sound = Add<SoundControlScript>("SoundControlScript");
         sound.listsIdSound = soundIds.ToList();
         sound.listsAudioClips = soundIds.Select(id => new AudioClip { name = id, length = id.StartsWith("bgMusic") ? 120f : 1f }).ToList();
+        // The music player is the code's own, made when first needed and kept across scenes.
+        Engine.LeaveEmpty(sound, "audioBackGround");
         Add<BackgroundPopup>("BackgroundPopup");
         Add<Camera>("Main Camera").gameObject.tag = "MainCamera";
         canvas.transform.Find("Main Camera").gameObject.AddComponent<AudioListener>();

@@ -102,6 +102,24 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void TheLobbysMusicPlaysOnThroughDesignTeamAndGacha()
+    {
+        int from = Debug.Lines.Count;
+        ToLobby();
+        Run("call PopupMessage OnClickConfirm"); // the first album's unlock
+        AudioSource music = GameObject.Find("AudioBgNa").GetComponent<AudioSource>();
+        float time = music.time;
+        foreach (string tap in new[] { "UIPageLobby _OnClickDress", "UIBackPage HandleBack", "UIBottomBarMenu _OnClickTeam", "UIBottomBarMenu _OnClickGacha" })
+        {
+            Run("call " + tap);
+            Assert.True(music.isPlaying && music.time > time, tap);
+            time = music.time;
+        }
+        Assert.Contains("scene: Gacha", host.Show());
+        Assert.DoesNotContain(Debug.Lines.Skip(from), l => l.Contains("DontDestroyOnLoad"));
+    }
+
+    [Fact]
     public void OtherMenuOpensItsPagesAndLogoutReturnsToPageLogin()
     {
         ToLobby();

@@ -73,6 +73,10 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>A reference the scene leaves empty: the serializer makes no placeholder for
+        /// that field of the component being built.</summary>
+        public static void LeaveEmpty(Component c, string field) { Serializer.leftEmpty.Add(new KeyValuePair<object, string>(c, field)); }
+
         /// <summary>Builds objects without life-cycle messages; at the end the references a scene
         /// would have assigned are filled and the new objects are woken as a loaded scene is.</summary>
         public static void Build(Action build)
@@ -89,6 +93,7 @@ namespace UnityEngine
             foreach (GameObject go in made)
                 foreach (Component c in go.components.ToArray())
                     if (!(c is Transform)) Serializer.FillReferences(c, 0);
+            Serializer.leftEmpty.Clear();
             foreach (GameObject go in made.Where(g => g.transform.parent == null || before.Contains(g.transform.parent.gameObject)))
                 Refresh(go);
         }

@@ -1,7 +1,8 @@
 // Stand-in for Unity's serializer as the scripts meet it: serialized fields (public, or
 // [SerializeField], not [NonSerialized]) hold strings, lists, arrays, UnityEvents and
 // [Serializable] classes (also inside [Serializable] structs) that are never null; a reference the
-// scene would have assigned becomes a placeholder object carrying what the field asks for;
+// scene would have assigned becomes a placeholder object carrying what the field asks for (unless
+// the builder says the scene leaves it empty);
 // Instantiate copies serialized fields and points references inside the copy into the copy (a
 // UnityEvent keeps the listeners that sit inside the copy).
 using System;
@@ -18,6 +19,8 @@ namespace UnityEngine
         static readonly Assembly stubs = typeof(Object).Assembly;
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
+        /// <summary>The (component, field) references the scene being built leaves empty.</summary>
+        internal static readonly HashSet<KeyValuePair<object, string>> leftEmpty = new HashSet<KeyValuePair<object, string>>();
 
         internal static bool IsSerialized(FieldInfo f)
         {
@@ -93,7 +96,7 @@ namespace UnityEngine
                 object v = f.GetValue(obj);
                 if (typeof(Object).IsAssignableFrom(t))
                 {
-                    if ((Object)v == null)
+                    if ((Object)v == null && !leftEmpty.Contains(new KeyValuePair<object, string>(obj, f.Name)))
                     {
                         Object p = Placeholder(t, f.Name, owner, depth);
                         if (p != null) f.SetValue(obj, p);

@@ -18,7 +18,7 @@ public static partial class SceneTable
             ui.OnClick.AddListener(p.OnClickMemberCard);
             ui.OnClickSort.AddListener(p.HandleSortCard);
             ui.OnClickBack.AddListener(p.OnClickBack);
-            ui.prefaCard = CardMember(Engine.Prefab<UICardMember>("CardMember")).gameObject;
+            Picker(ui);
         }, true, true, true);
         Page<PageDetailMember, UiPageDetailMember>(EPage.PageMemberDetail, (p, ui) =>
         {

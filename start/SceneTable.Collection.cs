@@ -11,6 +11,8 @@ public static partial class SceneTable
             ui.prefaCard = CardFull().gameObject;
             ui.OnClick.AddListener(p.HandleOnClickCard);
             ui.OnClickSort.AddListener(p.HandleSortCard);
+            ui.sort = Add<UnityEngine.UI.Dropdown>("sort", ui.transform);
+            ui.sort.onValueChanged.AddListener(ui.HandleValueSort);
             ui.onClickBackBtn.AddListener(p.OnClikBack);
         }, true, false, true);
         Page<PagePopUpCardFull, UIPopUpCardFull>(EPage.PopUpCardFull, (p, ui) =>

@@ -161,10 +161,13 @@ public static partial class SceneTable
         EnergyPopups();
     }
 
-    /// <summary>A member picker: its grid builds each card from the card-tile prefab.</summary>
+    /// <summary>A member picker: its grid builds each card from the card-tile prefab; its sort
+    /// dropdown sends the chosen sort.</summary>
     static UIPopUpSelectMember Picker(UIPopUpSelectMember _picker)
     {
         _picker.prefaCard = CardMember(Engine.Prefab<UICardMember>("CardMember")).gameObject;
+        _picker.sort = Add<UnityEngine.UI.Dropdown>("sort", _picker.transform);
+        _picker.sort.onValueChanged.AddListener(_picker.HandleValueSort);
         return _picker;
     }
 }

@@ -173,4 +173,31 @@ public class TeamTests : GameTest
         Assert.DoesNotContain("PagePopUpCardFull", Run("call UIPopUpCardFull HandleClickCardFull"));
         // Picking the profile card through this page as a popup: LobbyTests' profile test.
     }
+
+    [Fact]
+    public void AChosenSortReordersThePickersAndTheCollection()
+    {
+        string[] own = LobbyWith(("mc01", 1, 1), ("mc06", 5, 1));
+        // The pickers of team setting, level up (its feed cards) and sell: by name, then by level, highest first.
+        foreach (string[] open in new[] { new[] { "TeamSetting", "call UiSelectTeam HandleOclickNonCard" },
+            new[] { "UpgradeLevel", "call UIPageUpgradeLevel HandleOnclickNonCard", "call PopupSelectMember OnClickMemberCard " + Starter }, new[] { "SellMember" } })
+        {
+            ToManageTeam(open[0]);
+            foreach (string command in open.Skip(1)) Run(command);
+            Run("call sort:Dropdown set_value 1");
+            Assert.NotEqual(own[1], Object.FindObjectsOfType<UIPopUpSelectMember>().Last().data.listDataCard[0].IdCard);
+            Run("call sort:Dropdown set_value 2");
+            Assert.Equal(own[1], Object.FindObjectsOfType<UIPopUpSelectMember>().Last().data.listDataCard[0].IdCard);
+            if (open[0] == "TeamSetting") Run("call PopupSelectMember OnClickBack");
+            Run("call UIBackPage HandleBack");
+        }
+        // The collection, by name at first, then by rarity, highest first.
+        Run("call BottomBarMenu HandleClickBtnOther");
+        Run("call UIPageOther HandleOnButtonCollectionClick");
+        List<UI_CardFull.Data> cards = Object.FindObjectOfType<UIPopUpCollection>().data.listDataCard;
+        Assert.NotEqual(cards.Max(c => c.RareRityCard), cards[0].RareRityCard);
+        Run("call sort:Dropdown set_value 1");
+        cards = Object.FindObjectOfType<UIPopUpCollection>().data.listDataCard;
+        Assert.Equal(cards.Max(c => c.RareRityCard), cards[0].RareRityCard);
+    }
 }

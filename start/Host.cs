@@ -108,7 +108,8 @@ public sealed class Host : IDisposable
     }
 
     /// <summary>Calls a public method on the active component of that type, as a wired button would;
-    /// "name:Type" picks the one on the object of that name, "Type#n" the n-th (from 0) in scene order.</summary>
+    /// "name:Type" picks the one on the object of that name, "Type#n" the n-th (from 0) in scene order,
+    /// "name:Type#n" the n-th of those on objects of that name.</summary>
     public string Call(string _component, string _method, params string[] _args)
     {
         string name = _component.Contains(':') ? _component.Split(':')[0] : null;

@@ -23,7 +23,7 @@ public static partial class SceneTable
             ui.listTabPink = Items<GameObject>(3);
             ui.listTabWhite = Items<GameObject>(3);
             ui.ItemBox = Engine.Prefab<ItemBoxSetUpLobby>("ItemBox");
-            ui.ItemBox.gameObject.AddComponent<Button>();
+            ui.ItemBox.gameObject.AddComponent<Button>().onClick.AddListener(ui.ItemBox.HandleOnClick);
         }, false, false, true);
         Page<PopupLobbySelectMember, UIPopupLobbySelectMember>(EPage.PopupLobbySelectMember, (p, ui) =>
         {
@@ -32,7 +32,7 @@ public static partial class SceneTable
             ui.OnClickBackBtn.AddListener(p.HandleBack);
             // Counts of voices, emotions and victory poses, each icon with its two sprites.
             ui.memberSlot = Engine.Prefab<MemberSlot>("MemberSlot");
-            ui.memberSlot.gameObject.AddComponent<Button>();
+            ui.memberSlot.gameObject.AddComponent<Button>().onClick.AddListener(ui.memberSlot._HandleOnClick);
             ui.memberSlot.txtAssets = new Text[3];
             ui.memberSlot.iconAssets = new RawImage[4];
             ui.memberSlot.spVoices = new Sprite[2];
@@ -45,8 +45,7 @@ public static partial class SceneTable
             ui.OnClickBackGroundItemSlotUnlock.AddListener(p.HandleSelectBackground);
             ui.OnClickBackGroundItemSlotLock.AddListener(p.HandleBuyBackground);
             ui.onClickBackBtn.AddListener(p.HandleBack);
-            ui.backgroundSlot = Engine.Prefab<BackGroundSlot>("BackGroundSlot");
-            ui.backgroundSlot.gameObject.AddComponent<Button>();
+            ui.backgroundSlot = BackgroundSlot();
         });
         Page<PopupConfirmPurchase, UIPopupConfirmPurchase>(EPage.PopupConfirmPurchase, (p, ui) =>
         {
@@ -54,5 +53,16 @@ public static partial class SceneTable
             ui.onClickCancel.AddListener(p.HandleCancel);
             ui.onClickBackBtn.AddListener(p.HandleCancel);
         });
+    }
+
+    /// <summary>A background or stage tile: its tap selects it, its lock picture's asks to buy it.</summary>
+    static BackGroundSlot BackgroundSlot()
+    {
+        BackGroundSlot slot = Engine.Prefab<BackGroundSlot>("BackGroundSlot");
+        slot.gameObject.AddComponent<Button>().onClick.AddListener(slot._HandleOnClickUnlock);
+        Button locked = Add<Button>("lockImg", slot.transform);
+        locked.onClick.AddListener(slot._HandleOnClickLock);
+        slot.lockImg = locked.gameObject;
+        return slot;
     }
 }

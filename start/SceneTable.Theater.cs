@@ -18,7 +18,7 @@ public static partial class SceneTable
             ui.onClickAlphaStage.AddListener(p.HandleSelectStage);
             ui.onClickItemBoxVictory.AddListener(p.HandleSelectVictoryPose);
             ui.itemboxTheater = Engine.Prefab<ItemboxTheater>("ItemboxTheater");
-            ui.itemboxTheater.gameObject.AddComponent<Button>();
+            ui.itemboxTheater.gameObject.AddComponent<Button>().onClick.AddListener(ui.itemboxTheater.HandleOnClickItem);
             StreamingVideo video = Add<StreamingVideo>("StreamingVideo", ui.transform);
             video.videoPlayer = video.gameObject.AddComponent<VideoPlayer>();
             video.rawImage = video.gameObject.AddComponent<RawImage>();
@@ -32,15 +32,17 @@ public static partial class SceneTable
             ui.dubItemDefault = Add<DubItemDefault>("DubItemDefault", ui.transform);
             ui.dubItemDefault.OnSelectItem.AddListener(p.HandleSelectDub);
             ui.dubMemberSlot = Engine.Prefab<DubMemberSlot>("DubMemberSlot");
-            ui.dubMemberSlot.gameObject.AddComponent<Button>();
+            ui.dubMemberSlot.gameObject.AddComponent<Button>().onClick.AddListener(ui.dubMemberSlot._HandleOnClickPicture);
+            Button unlock = Add<Button>("unlockBtn", ui.dubMemberSlot.transform);
+            unlock.onClick.AddListener(ui.dubMemberSlot._HandleOnClickUnlock);
+            ui.dubMemberSlot.unlockBtn = unlock.gameObject;
         });
         Page<PopupSelectStagePlay, UIPopupSelectBackGround>(EPage.PopupSelectStagePlay, (p, ui) =>
         {
             ui.OnClickBackGroundItemSlotUnlock.AddListener(p.HandleSelectBackground);
             ui.OnClickBackGroundItemSlotLock.AddListener(p.HandleBuyStagePlay);
             ui.onClickBackBtn.AddListener(p.HandleBack);
-            ui.backgroundSlot = Engine.Prefab<BackGroundSlot>("BackGroundSlot");
-            ui.backgroundSlot.gameObject.AddComponent<Button>();
+            ui.backgroundSlot = BackgroundSlot();
         });
         ConfirmResourcePopup();
     }

@@ -77,10 +77,13 @@ public static partial class SceneTable
         return page;
     }
 
-    /// <summary>The full card view, with a sprite for each rarity and colour and five stars.</summary>
+    /// <summary>The full card view, with a sprite for each rarity and colour, five stars and the
+    /// button of an unlocked card.</summary>
     static UI_CardFull CardFull()
     {
         UI_CardFull card = Engine.Prefab<UI_CardFull>("CardFull");
+        card.btnCard = Add<Button>("btnCard", card.transform);
+        card.btnCard.onClick.AddListener(card.OnClickCard);
         card.SrenteTecrerity = Items<Sprite>(4);
         card.SpriteColorCard = Items<Sprite>(3);
         card.imgStar = Items<Image>(5);

@@ -91,14 +91,36 @@ public class LobbyTests : GameTest
         for (int i = 0; i < 29; i++) Buy("API_Action_Buy_Coin", "d_coin3"); // 2,900 diamonds spent
         Run("call UIPageLobby _OnClickDress");
         Assert.Contains("tUnLockPrice: 80", Run("call UIPageSetUpLobby _HandleOnClickAlphaBackground"));
-        Assert.Contains("tLeftDiamond: 50", Run("call UIPopupSelectBackGround _HandleOnClickBackGroundItemSlotLock bg1"));
+        // A tap on a locked tile's lock asks to buy it (bg1, then bg2); on an owned tile, selects it.
+        Run("call BackGroundSlot(Clone):Button#1 OnPointerClick");
+        Assert.Contains("tLeftDiamond: 50", Run("call lockImg:Button#0 OnPointerClick"));
         Run("call UIPopupConfirmPurchase _HandleOnClickConfirm");
-        Assert.DoesNotContain("PopupConfirmPurchase", Run("call UIPopupSelectBackGround _HandleOnClickBackGroundItemSlotLock bg2"));
+        Assert.DoesNotContain("PopupConfirmPurchase", Run("call lockImg:Button#0 OnPointerClick"));
         Assert.Equal(50, Player.diamond);
-        string shown = Run("call UIPopupSelectBackGround _HandleOnClickBackGroundItemSlotUnlock bg1");
+        string shown = Run("call BackGroundSlot(Clone):Button#1 OnPointerClick");
         Assert.DoesNotContain("popup", shown);
         Assert.Contains("selectBackgroundName: City Night", shown);
         Assert.Equal("bg1", Player.idBackgroundLobby);
+    }
+
+    [Fact]
+    public void DesignsLockedMemberAndCostumeTilesIgnoreATapAndOwnedOnesAnswerIt()
+    {
+        ToLobby();
+        Claim("NARA"); // Nara's Wave emotion
+        Run("call PopupMessage OnClickConfirm", "call UIPageLobby _OnClickDress");
+        Run("call UIPageSetUpLobby _HandleOnClickAlphaCharacter");
+        // Koa, Lumi, Nara, Rin, Sui: only Nara is owned.
+        Assert.Contains("popup PopupLobbySelectMember", Run("call MemberSlot(Clone):Button#1 OnPointerClick"));
+        Assert.DoesNotContain("popup", Run("call MemberSlot(Clone):Button#2 OnPointerClick"));
+        Assert.Equal("c2", Player.idCharacter);
+        // Costumes: the school uniform is owned, the stage dress locked.
+        Run("call ItemBox(Clone):Button#1 OnPointerClick");
+        EmoteCharacter nara = Object.FindObjectOfType<EmoteCharacter>();
+        Assert.Equal("nara_uniform(Clone)", nara.name);
+        Run("call UIPageSetUpLobby _HandleOnClickMode 1");
+        Command("call ItemBox(Clone):Button#0 OnPointerClick");
+        Assert.True(nara.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Wave"));
     }
 
     [Fact]

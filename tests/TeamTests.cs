@@ -168,8 +168,9 @@ public class TeamTests : GameTest
         Assert.Contains("page PageCollection", Run("call UIPageOther HandleOnButtonCollectionClick"));
         List<UI_CardFull> cards = Object.FindObjectsOfType<UI_CardFull>().ToList();
         Assert.Equal(14, cards.Count);
-        Assert.Equal(new[] { "mc02" }, cards.Where(c => !c.data.isLock).Select(c => c.data.IdCard));
-        Assert.Contains("popup PagePopUpCardFull", Run("call UIPopUpCollection HandleSelect mc02"));
+        // Only an owned card has its button to tap.
+        Assert.Equal(new[] { "mc02" }, cards.Where(c => c.btnCard.gameObject.activeInHierarchy).Select(c => c.data.IdCard));
+        Assert.Contains("popup PagePopUpCardFull", Run("call btnCard:Button OnPointerClick"));
         Assert.DoesNotContain("PagePopUpCardFull", Run("call UIPopUpCardFull HandleClickCardFull"));
         // Picking the profile card through this page as a popup: LobbyTests' profile test.
     }

@@ -31,7 +31,7 @@ public class TheaterTests : GameTest
         EmoteCharacter lead = GameObject.Find("nara_uniform(Clone)").GetComponent<EmoteCharacter>();
         Assert.True(lead.isActiveAndEnabled);
         Assert.True(Object.FindObjectOfType<ItemboxTheater>().GetComponent<UnityEngine.UI.Button>().interactable);
-        Run("call ItemboxTheater HandleOnClickItem");
+        Run("call ItemboxTheater(Clone):Button OnPointerClick");
         Assert.True(lead.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Jump"));
         Assert.Contains("page PageSelectTeamDance", Run("call PageTheater BackPageMenu"));
         Assert.Equal("vp2", MemoryData.LoadDataString("nara_victory"));
@@ -39,14 +39,27 @@ public class TheaterTests : GameTest
     }
 
     [Fact]
+    public void LockedPoseDubAndStageTilesIgnoreATap()
+    {
+        ToTheater();
+        Run("call ItemboxTheater(Clone):Button OnPointerClick");
+        Assert.False(GameObject.Find("nara_uniform(Clone)").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Jump"));
+        Run("call UIPageTheater _HandleOnClickAlphaDub");
+        Assert.Contains("popup PopupDubGameplay", Run("call DubMemberSlot(Clone):Button#1 OnPointerClick"));
+        Run("call UIPopupDubGamePlay _HandleOnClickBackBtn", "call UIPageTheater _HandleOnClickAlphaStage");
+        Assert.Contains("popup PopupSelectStagePlay", Run("call BackGroundSlot(Clone):Button#1 OnPointerClick"));
+        Assert.Equal(("", "st_1"), (Player.idDub, Player.idStagePlay));
+    }
+
+    [Fact]
     public void ADubVoiceIsBoughtWithDiamondsThenChosenAndSaved()
     {
         ToTheater();
         Run("call UIPageTheater _HandleOnClickAlphaDub");
-        Assert.Contains("txtPrice: 80", Run("call DubMemberSlot#1 _HandleOnClickUnlock"));
+        Assert.Contains("txtPrice: 80", Run("call unlockBtn:Button OnPointerClick"));
         Run("call UIPopUpConfirmResource HandleOnclickConfirm");
         Assert.Equal(3000 - 80, Player.diamond);
-        Assert.DoesNotContain("popup", Run("call DubMemberSlot#1 _HandleOnClickPicture"));
+        Assert.DoesNotContain("popup", Run("call DubMemberSlot(Clone):Button#1 OnPointerClick"));
         Assert.Equal("dub_2", Player.idDub);
         Assert.Empty(Engine.Errors);
     }
@@ -56,10 +69,10 @@ public class TheaterTests : GameTest
     {
         ToTheater();
         Run("call UIPageTheater _HandleOnClickAlphaStage");
-        Assert.Contains("popup PopupConfirmPurchase", Run("call BackGroundSlot#1 _HandleOnClickLock"));
+        Assert.Contains("popup PopupConfirmPurchase", Run("call lockImg:Button OnPointerClick"));
         Run("call UIPopupConfirmPurchase _HandleOnClickConfirm");
         Assert.Equal(3000 - 150, Player.diamond);
-        Assert.DoesNotContain("popup", Run("call BackGroundSlot#1 _HandleOnClickUnlock"));
+        Assert.DoesNotContain("popup", Run("call BackGroundSlot(Clone):Button#1 OnPointerClick"));
         Assert.Equal("st_2", Player.idStagePlay);
         Assert.Empty(Engine.Errors);
     }
@@ -72,7 +85,7 @@ public class TheaterTests : GameTest
         player.data.diamond = 100;
         ClientData.SetData("players/API_Player_Data_Player", player, true);
         Run("call UIPageTheater _HandleOnClickAlphaStage");
-        Assert.DoesNotContain("PopupConfirmPurchase", Run("call BackGroundSlot#1 _HandleOnClickLock"));
+        Assert.DoesNotContain("PopupConfirmPurchase", Run("call lockImg:Button OnPointerClick"));
         Assert.Equal(100, Player.diamond);
         Assert.True(Object.FindObjectsOfType<BackGroundSlot>()[1].data.LockOn);
     }

@@ -61,6 +61,10 @@ public sealed class Host : IDisposable
                 case "show": return Show();
                 case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
                 case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words[2]); Engine.Step(); return "";
+                case "touch":
+                    Finger(int.Parse(words[1]), (TouchPhase)Enum.Parse(typeof(TouchPhase), words[2]),
+                        new Vector2(float.Parse(words[3], CultureInfo.InvariantCulture), float.Parse(words[4], CultureInfo.InvariantCulture)));
+                    Engine.Step(); return "";
                 case "gui": GUI.Press(string.Join(" ", words.Skip(1))); Engine.Step(); return "";
                 case "call": string result = Call(words[1], words[2], words.Skip(3).ToArray()); Engine.Step(); return result;
                 default: return "unknown command: " + words[0];
@@ -105,6 +109,16 @@ public sealed class Host : IDisposable
     {
         if (_how == "press") Input.PressKey(_key);
         else Input.SetKey(_key, _how == "down");
+    }
+
+    /// <summary>A finger's touch (the n-th, from 0) in the next frame; the other fingers down stay where they are.</summary>
+    static void Finger(int _finger, TouchPhase _phase, Vector2 _position)
+    {
+        Touch[] touches = Input.touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
+            .Select(t => new Touch { position = t.position, phase = TouchPhase.Stationary }).ToArray();
+        if (touches.Length <= _finger) Array.Resize(ref touches, _finger + 1);
+        touches[_finger] = new Touch { phase = _phase, position = _position };
+        Input.SetTouches(touches);
     }
 
     /// <summary>Calls a public method on the active component of that type, as a wired button would;

@@ -172,6 +172,21 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void AFlickIsPlayedWithAFingersMove()
+    {
+        ToTeam(0, 2);
+        MainGameplay play = Play(Chart((0, 4, ETypeNote.flickLeft)));
+        At(play, 4, -0.04f);
+        Down(4);
+        Command("touch 0 Began 500 100");
+        Command("touch 0 Moved 440 100");
+        Command("touch 0 Ended 440 100");
+        Up(4);
+        GamePlayScore.DataScorePlay data = play.gamePlayScore.scoreAllGamePlay;
+        Assert.Equal((1, 0, 1), (data.blueSwipeScore, data.miss, data.combo));
+    }
+
+    [Fact]
     public void AtZeroHpThePlayFailsBackToSongSelection()
     {
         ToTeam(3, 2);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -62,5 +63,13 @@ public class StartTests : GameTest
         string shown = host.Show();
         Assert.Contains("scene: Main", shown);
         Assert.Contains("page PageLobby", shown);
+    }
+
+    [Fact]
+    public void TheFirstRunFindsEveryPictureItShows()
+    {
+        int from = Debug.Lines.Count;
+        Assert.Contains("popup PageLoginReward", ToLobby(true));
+        Assert.DoesNotContain(Debug.Lines.Skip(from), l => l.Contains("404"));
     }
 }

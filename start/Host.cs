@@ -61,6 +61,10 @@ public sealed class Host : IDisposable
                 case "show": return Show();
                 case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
                 case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words[2]); Engine.Step(); return "";
+                case "touch":
+                    Finger(int.Parse(words[1]), (TouchPhase)Enum.Parse(typeof(TouchPhase), words[2]),
+                        new Vector2(float.Parse(words[3], CultureInfo.InvariantCulture), float.Parse(words[4], CultureInfo.InvariantCulture)));
+                    Engine.Step(); return "";
                 case "gui": GUI.Press(string.Join(" ", words.Skip(1))); Engine.Step(); return "";
                 case "call": string result = Call(words[1], words[2], words.Skip(3).ToArray()); Engine.Step(); return result;
                 default: return "unknown command: " + words[0];
@@ -107,8 +111,19 @@ public sealed class Host : IDisposable
         else Input.SetKey(_key, _how == "down");
     }
 
+    /// <summary>A finger's touch (the n-th, from 0) in the next frame; the other fingers down stay where they are.</summary>
+    static void Finger(int _finger, TouchPhase _phase, Vector2 _position)
+    {
+        Touch[] touches = Input.touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
+            .Select(t => new Touch { position = t.position, phase = TouchPhase.Stationary }).ToArray();
+        if (touches.Length <= _finger) Array.Resize(ref touches, _finger + 1);
+        touches[_finger] = new Touch { phase = _phase, position = _position };
+        Input.SetTouches(touches);
+    }
+
     /// <summary>Calls a public method on the active component of that type, as a wired button would;
-    /// "name:Type" picks the one on the object of that name, "Type#n" the n-th (from 0) in scene order.</summary>
+    /// "name:Type" picks the one on the object of that name, "Type#n" the n-th (from 0) in scene order,
+    /// "name:Type#n" the n-th of those on objects of that name.</summary>
     public string Call(string _component, string _method, params string[] _args)
     {
         string name = _component.Contains(':') ? _component.Split(':')[0] : null;

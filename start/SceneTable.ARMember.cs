@@ -18,7 +18,7 @@ public static partial class SceneTable
             ui.OnClick.AddListener(p.OnClickMemberCard);
             ui.OnClickSort.AddListener(p.HandleSortCard);
             ui.OnClickBack.AddListener(p.OnClickBack);
-            ui.prefaCard = CardMember(Engine.Prefab<UICardMember>("CardMember")).gameObject;
+            Picker(ui);
         }, true, true, true);
         Page<PageDetailMember, UiPageDetailMember>(EPage.PageMemberDetail, (p, ui) =>
         {
@@ -50,6 +50,7 @@ public static partial class SceneTable
             p.parentModel = new GameObject("Model");
             p.parentModel.transform.SetParent(target.transform, false);
         }, false, false, true);
+        EnergyPopups();
     }
 
     /// <summary>The voice/emotion list; an item's tap is the list's HandleOnclickCollection.</summary>

@@ -158,12 +158,16 @@ public static partial class SceneTable
             ui.OnclickConfirm.AddListener(p.OnClickConfirm);
             ui.OnclickCancle.AddListener(p.OnClickCancel);
         });
+        EnergyPopups();
     }
 
-    /// <summary>A member picker: its grid builds each card from the card-tile prefab.</summary>
+    /// <summary>A member picker: its grid builds each card from the card-tile prefab; its sort
+    /// dropdown sends the chosen sort.</summary>
     static UIPopUpSelectMember Picker(UIPopUpSelectMember _picker)
     {
         _picker.prefaCard = CardMember(Engine.Prefab<UICardMember>("CardMember")).gameObject;
+        _picker.sort = Add<UnityEngine.UI.Dropdown>("sort", _picker.transform);
+        _picker.sort.onValueChanged.AddListener(_picker.HandleValueSort);
         return _picker;
     }
 }

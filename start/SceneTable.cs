@@ -12,7 +12,8 @@ using EScene = OrderPages.EScene;
 /// <summary>
 /// The game's scenes: a builder for each, registered by the scene's name, that creates what the
 /// Unity scene holds. References a builder leaves unset are filled by the stand-in's serializer
-/// with placeholders, as the scene would have assigned something there.
+/// with placeholders, as the scene would have assigned something there, unless the builder says the
+/// scene leaves them empty.
 /// </summary>
 public static partial class SceneTable
 {
@@ -76,10 +77,13 @@ public static partial class SceneTable
         return page;
     }
 
-    /// <summary>The full card view, with a sprite for each rarity and colour and five stars.</summary>
+    /// <summary>The full card view, with a sprite for each rarity and colour, five stars and the
+    /// button of an unlocked card.</summary>
     static UI_CardFull CardFull()
     {
         UI_CardFull card = Engine.Prefab<UI_CardFull>("CardFull");
+        card.btnCard = Add<Button>("btnCard", card.transform);
+        card.btnCard.onClick.AddListener(card.OnClickCard);
         card.SrenteTecrerity = Items<Sprite>(4);
         card.SpriteColorCard = Items<Sprite>(3);
         card.imgStar = Items<Image>(5);
@@ -118,6 +122,8 @@ public static partial class SceneTable
         SoundControlScript sound = Add<SoundControlScript>("SoundControlScript");
         sound.listsIdSound = soundIds.ToList();
         sound.listsAudioClips = soundIds.Select(id => new AudioClip { name = id, length = id.StartsWith("bgMusic") ? 120f : 1f }).ToList();
+        // The music player is the code's own, made when first needed and kept across scenes.
+        Engine.LeaveEmpty(sound, "audioBackGround");
         Add<BackgroundPopup>("BackgroundPopup");
         Add<Camera>("Main Camera").gameObject.tag = "MainCamera";
         canvas.transform.Find("Main Camera").gameObject.AddComponent<AudioListener>();

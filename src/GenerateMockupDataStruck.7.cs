@@ -538,7 +538,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Voice items (type 8) whose voice belongs to the character.
+    /// Voice items (type 8) whose voice belongs to the character; an empty character id gives all of
+    /// them.
     /// </summary>
     private List<DataItemVoiceMember> GetDataListItemVoiceMember(DR_DataListItemVoiceMember _data)
     {
@@ -547,7 +548,7 @@ public partial class GenerateMockupDataStruck
         for (int i = 0; i < listItem.Count; i++)
         {
             DataVoice dataVoice = GetDataVoice(listItem[i].idLink);
-            if (dataVoice.idCharacter == _data.idCharacter)
+            if (string.IsNullOrEmpty(_data.idCharacter) || dataVoice.idCharacter == _data.idCharacter)
             {
                 dataList.Add(new DataItemVoiceMember { dataItem = listItem[i], dataVoice = dataVoice });
             }
@@ -556,7 +557,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Emotion items (type 9) whose emotion belongs to the character.
+    /// Emotion items (type 9) whose emotion belongs to the character; an empty character id gives all
+    /// of them.
     /// </summary>
     private List<DataItemEmotionMember> GetDataListItemEmotionMember(DR_DataListItemEmotionMember _data)
     {
@@ -565,7 +567,7 @@ public partial class GenerateMockupDataStruck
         for (int i = 0; i < listItem.Count; i++)
         {
             DataEmotion dataEmotion = GetDataEmotion(listItem[i].idLink);
-            if (dataEmotion.idCharacter == _data.idCharacter)
+            if (string.IsNullOrEmpty(_data.idCharacter) || dataEmotion.idCharacter == _data.idCharacter)
             {
                 dataList.Add(new DataItemEmotionMember { dataItem = listItem[i], dataEmotion = dataEmotion });
             }
@@ -574,7 +576,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Victory pose items (type 13) whose pose belongs to the character.
+    /// Victory pose items (type 13) whose pose belongs to the character; an empty character id gives
+    /// all of them.
     /// </summary>
     private List<DataItemVictoryPoseMember> GetDataListItemVictoryPoseMember(DR_DataListItemVictoryPoseMember _data)
     {
@@ -583,7 +586,7 @@ public partial class GenerateMockupDataStruck
         for (int i = 0; i < listItem.Count; i++)
         {
             DataVictoryPose dataVictoryPose = GetDataVictoryPose(listItem[i].idLink);
-            if (dataVictoryPose.idCharacter == _data.idCharacter)
+            if (string.IsNullOrEmpty(_data.idCharacter) || dataVictoryPose.idCharacter == _data.idCharacter)
             {
                 dataList.Add(new DataItemVictoryPoseMember { dataItem = listItem[i], dataVictoryPose = dataVictoryPose });
             }

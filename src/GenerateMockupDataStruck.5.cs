@@ -96,6 +96,12 @@ public partial class GenerateMockupDataStruck
         dataPlayerMemerCard.dataMemberCard = GetDataMemberCard(_item.idLink);
         dataList.listData.Add(dataPlayerMemerCard);
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataList);
+        PlayerDataPlayer dataUser = _GetDataTablePlayer<PlayerDataPlayer>("players/API_Player_Data_Player", _idPlayer);
+        if (!dataUser.data.listIdCollectionCard.Contains(dataPlayerMemerCard.dataMemberCard.idMemberCard))
+        {
+            dataUser.data.listIdCollectionCard.Add(dataPlayerMemerCard.dataMemberCard.idMemberCard);
+        }
+        SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataUser);
     }
 
     private void AddItemVoicePlayer(DataItem _item, int _amount, string _idPlayer)

@@ -173,4 +173,17 @@ public class TeamTests : GameTest
         Assert.DoesNotContain("PagePopUpCardFull", Run("call UIPopUpCardFull HandleClickCardFull"));
         // Picking the profile card through this page as a popup: LobbyTests' profile test.
     }
+
+    [Fact]
+    public void ACardACodeGivesIsOpenInTheCollection()
+    {
+        ToLobby();
+        Run("call PopupMessage OnClickConfirm"); // the first album's unlock
+        Run("call PageLobby ClosePage PageClaimCode");
+        Run("call InputField set_text LUMI", "call UIPageClaimCode HandleOnButtonOkClick", "call UIGetItem HandleOnClickOK", "call UIBackPage HandleBack");
+        Run("call BottomBarMenu HandleClickBtnOther");
+        Run("call UIPageOther HandleOnButtonCollectionClick");
+        // Rin's Summer Festival card beside the starter.
+        Assert.Equal(new[] { "mc02", "mc09" }, Object.FindObjectsOfType<UI_CardFull>().Where(c => !c.data.isLock).Select(c => c.data.IdCard).OrderBy(id => id));
+    }
 }

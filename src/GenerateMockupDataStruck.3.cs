@@ -261,6 +261,7 @@ public partial class GenerateMockupDataStruck
         // rarity index 2 costs 300 × 3 × coinUpgrade. Coin is not checked first, so it can go
         // negative.
         dataPlayerPlayer.data.coin -= coinUse * (dataPlayerMemberCardTemp.dataMemberCard.GetIndexRarity+1) * tableDataConstantValue.coinUpgrade;
+        dataPlayerPlayer.data.currentCard = dataPlayerListMemberCard.listData.Count;
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard",dataPlayerListMemberCard);
         SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataPlayerPlayer);
         return true;
@@ -309,6 +310,7 @@ public partial class GenerateMockupDataStruck
             isSuccess = true;
         }
         dataPlayerPlayer.data.coin -= coinUse;
+        dataPlayerPlayer.data.currentCard = dataPlayerListMemberCard.listData.Count;
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataPlayerListMemberCard);
         SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataPlayerPlayer);
         return isSuccess;
@@ -388,6 +390,7 @@ public partial class GenerateMockupDataStruck
             }
         }
         dataPlayerPlayer.data.coin += coinGet;
+        dataPlayerPlayer.data.currentCard = dataPlayerListMemberCard.listData.Count;
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataPlayerListMemberCard);
         SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataPlayerPlayer);
         return true;
@@ -617,6 +620,7 @@ public partial class GenerateMockupDataStruck
         dataPlayerMemberCard.isTeam = true;
         dataPlayerListMemberCard.listData.Add(dataPlayerMemberCard);
 
+        dataPlayerPlayer.data.currentCard = dataPlayerListMemberCard.listData.Count;
         dataPlayerPlayer.data.dataMemberCard = dataMemberCard;
         dataPlayerPlayer.data.idCharacter = dataMemberCard.dataCharacter.idCharacter;
         dataPlayerPlayer.data.idCardCostume = dataMemberCard.dataCardCostume.idCardCostume;

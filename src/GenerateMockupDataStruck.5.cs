@@ -101,6 +101,7 @@ public partial class GenerateMockupDataStruck
         {
             dataUser.data.listIdCollectionCard.Add(dataPlayerMemerCard.dataMemberCard.idMemberCard);
         }
+        dataUser.data.currentCard = dataList.listData.Count;
         SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataUser);
     }
 
@@ -398,6 +399,9 @@ public partial class GenerateMockupDataStruck
             dataList.Add(item);
         }
 
+        PlayerDataPlayer dataUser = _GetDataTablePlayer<PlayerDataPlayer>("players/API_Player_Data_Player", _id);
+        dataUser.data.currentCard = dataListMemberCard.listData.Count;
+        SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataUser);
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataListMemberCard);
         return dataList;
     }

@@ -1021,6 +1021,7 @@ public partial class GenerateMockupDataStruck
             dataList.Add(dataPlayerMemberCard);
         }
 
+        dataPlayer.data.currentCard = dataListMemberCard.listData.Count;
         SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataPlayer);
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataListMemberCard);
         return dataList;

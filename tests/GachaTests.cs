@@ -121,6 +121,35 @@ public class GachaTests : GameTest
     }
 
     [Fact]
+    public void OverTheCardLimitADrawAndALiveAreRefusedUntilCardsAreSold()
+    {
+        ToGacha("g_coin");
+        for (int i = 0; i < 3; i++)     // 33 cards and the starter against 30 slots
+        {
+            Run("call GachaCard OnClickTen", "call UIPopUpConfirmResource HandleOnclickConfirm");
+            Run("call UIPopUpOpenCard OnCLickPress");
+            Run("call UIPopUpOpenCard OnCLickPress");
+        }
+        Assert.Contains("txtMessageBox: Players' cards are over limit.", Run("call GachaCard OnClickOne"));
+        Run("call UIPopupMessageBox HandleOnclickConfirm", "call BottomBarMenu HandleClickBtnLobby");
+        Run("call PageLobby HandleOnClickLetDance", "call PopupMessage OnClickConfirm");
+        Run("call PageDance SetSelectMusic 0 sp1");
+        Assert.Contains("txtMessageBox: Players' cards are over limit.", Run("call UIPage_SelectTeamDance HandleOnclickLiveBtn"));
+
+        Run("call UIPopupMessageBox HandleOnclickConfirm", "call BackPage HandleBackPage");
+        Run("call BackPage HandleBackPage");
+        Run("call UIBottomBarMenu _OnClickTeam");
+        Run("call UIPageManageTeam HandleOnClickSellMember");
+        foreach (DataPlayerMemberCard card in Bank.ClientData.GetData<DataAPI.PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard").listData.Where(c => !c.isTeam).Take(4))
+            Command("call UIPageSellMember HandleOnclickCard " + card.idPlayerMemberCard);
+        Run("call UIPageSellMember HandleOnclickSell");
+        Run("call UI_PopUpConfirmUpgradeMember HandleOnclickConfirm");
+        Assert.Equal(30, Player.currentCard);
+        Run("call BottomBarMenu HandleClickBtnGacha");
+        Assert.Contains("popup PopupConfirmResource", Run("call UIPageGacha HandleSelectAlbum g_coin", "call GachaCard OnClickOne"));
+    }
+
+    [Fact]
     public void DropRatesListTheBannersCards()
     {
         ToGacha("g_dia");

@@ -767,6 +767,7 @@ public partial class GenerateMockupDataStruck
         if (string.IsNullOrEmpty(player.idPlayer))
         {
             player.idPlayer = _id;
+            player.producerId = _id;
             tableData.listData.Add(player);
             SetDataClient<DataListPlayer>("GetDataListPlayer", tableData);
         }
@@ -800,6 +801,7 @@ public partial class GenerateMockupDataStruck
         if (string.IsNullOrEmpty(player.idPlayer))
         {
             player.idPlayer = _id;
+            player.producerId = _id;
             tableData.listData.Add(player);
             SetDataClient<DataListPlayer>("GetDataListPlayer", tableData);
         }

@@ -141,6 +141,7 @@ public class LobbyTests : GameTest
         Run("call PopupMessage OnClickConfirm"); // the first album's unlock
         Run("call BottomBarMenu HandleClickBtnOther");
         string shown = Run("call UIPageOther HandleOnButtonProfileClick");
+        Assert.Contains("producerId [p1]", shown);
         Assert.Contains("producerBarName: Beginner Producer", shown);
         Assert.Contains("nickNames: Mali", shown);
         Assert.Contains("level: 1", shown);

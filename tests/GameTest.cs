@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using ETypeNote = PatternNote.DataNote.ETypeNote;
 
 /// <summary>A started game, driven as the start drives it: the scene table, frames and the
 /// handlers a user's taps call. Each test has its own data folder.</summary>
@@ -52,5 +54,36 @@ public abstract class GameTest : IDisposable
         Run("call BoxDialog OnBoxDialogClick");
         Engine.Run(4);
         return host.Show();
+    }
+
+    /// <summary>A good play of the chart the live has loaded: each note taken on the hit line,
+    /// taps and a hold's first note pressed on their lanes, a hold let go after its last note,
+    /// flicks swiped. Returns once the last note is taken.</summary>
+    protected void PlayWell()
+    {
+        PatternNote chart = Bank.ClientData.GetData("patternNote", new PatternNote());
+        int taken = 0;
+        foreach (PatternNote.BeatNotes beat in chart.listBeatNotes)
+        {
+            PatternNote.DataNote note = beat.listDataNote[0];
+            taken += beat.listDataNote.Count;
+            if (note.typeNote == ETypeNote.hold) continue;
+            if (note.typeNote == ETypeNote.holdLast)
+            {
+                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<GamePlayScore>().scoreAllGamePlay.combo >= taken, 5));
+                Command("call UIGamePlay SebdHandleExit " + note.laneNote);
+                continue;
+            }
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<MovetoPointA>().Any(m => m.isActive && m.laneNote == note.laneNote
+                && m.timeNote >= UnityEngine.Object.FindObjectOfType<TestScript>().delayMove - 0.02f), 15), "no note in lane " + note.laneNote);
+            if (note.typeNote == ETypeNote.flickLeft) Command("call ControllerbtnCanvas HandleBtnNoteSwipeLeft " + note.laneNote);
+            else if (note.typeNote == ETypeNote.flickRight) Command("call ControllerbtnCanvas HandleBtnNoteSwipeRight " + note.laneNote);
+            else
+            {
+                foreach (PatternNote.DataNote n in beat.listDataNote) Command("call UIGamePlay SendHandleDown " + n.laneNote);
+                if (note.typeNote == ETypeNote.tap)
+                    foreach (PatternNote.DataNote n in beat.listDataNote) Command("call UIGamePlay SebdHandleExit " + n.laneNote);
+            }
+        }
     }
 }

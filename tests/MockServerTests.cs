@@ -323,7 +323,7 @@ public class MockServerTests
         Assert.True(unlock.isUnlock);
         string idPlayerAlbum = Get<DataAPI.PlayerDataListAlbumPlay>("test_player_album_plays/API_Player_DataList_AlbumPlay").listData.Single().idPlayerAlbumPlay;
         DataSongPlay song = unlock.dataAlbumPlay.listSongPlay[0];
-        DataSongLevel level = song.listSongLevel.First(l => l.conditionClear == 3);
+        DataSongLevel level = song.listSongLevel.First(l => l.conditionClear == 1);
         Func<int, int, int> play = (score, combo) =>
         {
             Assert.True(Act("test_player_song_plays/API_Action_Add_ScorePlay", new DataAPI.DataActionAddScorePlay
@@ -333,9 +333,9 @@ public class MockServerTests
             return Player.star;
         };
 
-        Assert.Equal(1, play(level.conditionScore, 0));     // the score goal
-        Assert.Equal(1, play(level.conditionScore, 0));     // the same goal again adds nothing
-        Assert.Equal(3, play(0, level.conditionCombo));     // the combo goal and the third clear
+        Assert.Equal(2, play(level.conditionScore, 0));     // the score goal and the first clear
+        Assert.Equal(2, play(level.conditionScore, 0));     // the same goals again add nothing
+        Assert.Equal(3, play(0, level.conditionCombo));     // the combo goal
     }
 
     [Fact]

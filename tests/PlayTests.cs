@@ -172,6 +172,21 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void AGoodPlayEarnsTheLevelsScoreAndComboStars()
+    {
+        ToTeam(1, 2);
+        Run("call UIPage_SelectTeamDance HandleOnclickLiveBtn");
+        PlayWell();
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
+        // Normal asks 3,000 and a combo of 8: the play's 3,631 and 13 earn both stars, and the
+        // first clear the third.
+        Assert.Contains("txtScore: 3,631", host.Show());
+        DataPlayerSongLevel saved = Get<DataAPI.PlayerDataListAlbumPlay>("test_player_album_plays/API_Player_DataList_AlbumPlay").listData[0]
+            .listPlayerSongPlay[0].listPlayerSongLevel.Single(l => l.idSongLevel == "sl1_1");
+        Assert.Equal((3631, 13, 3), (saved.heightScore, saved.heightCombo, saved.star));
+    }
+
+    [Fact]
     public void AtZeroHpThePlayFailsBackToSongSelection()
     {
         ToTeam(3, 2);

@@ -85,11 +85,11 @@ public class ResultTests : GameTest
         string shown = PlayEnds(Score(level.conditionScore, level.maxNotes));
 
         Assert.Contains("page PageResultScene", shown);
-        Assert.Contains("txtScore: 3,000", shown);
+        Assert.Contains("txtScore: 2,000", shown);
         DataPlayerSongLevel saved = PlayerAlbum.listPlayerSongPlay[0].listPlayerSongLevel.Single();
-        Assert.Equal((3000, 60, 1, 2), (saved.heightScore, saved.heightCombo, saved.heightClear, saved.star));
-        Assert.Equal((2, 4), (saved.indexRankScore, saved.indexRankCombo));   // B score, S combo
-        Assert.Equal(2, Player.star);
+        Assert.Equal((2000, 9, 1, 3), (saved.heightScore, saved.heightCombo, saved.heightClear, saved.star));
+        Assert.Equal((1, 0), (saved.indexRankScore, saved.indexRankCombo));   // C score, no combo rank
+        Assert.Equal(3, Player.star);
         // The day's quests this play counts for: a play, an Easy clear, its 20 red notes, a full
         // combo, this song; not a member the team lacks.
         DataPlayerDailyQuest quests = Get<DataAPI.PlayerDataDailyQuest>("test_player_daily_quests/API_Player_Data_DailyQuest").data;
@@ -202,7 +202,7 @@ public class ResultTests : GameTest
     {
         ToLobby();
         DataSongLevel level = Song(0);
-        PlayEnds(Score(level.conditionScore, level.maxNotes));
+        PlayEnds(Score(level.dataAchievementSong.scoreB, level.dataAchievementSong.comboS));
         ToTeamResult();
         int coin = Player.coin, diamond = Player.diamond;
         string shown = Run("call UIPageResultExpTeam OnClickOkDown");
@@ -214,7 +214,7 @@ public class ResultTests : GameTest
         Assert.Contains("scene: SelectDance", Run("call UIPageSkillReward HandleOnclickOk ok"));
 
         Song(0);
-        PlayEnds(Score(level.conditionScore, level.maxNotes));
+        PlayEnds(Score(level.dataAchievementSong.scoreB, level.dataAchievementSong.comboS));
         ToTeamResult();
         coin = Player.coin;
         Assert.Contains("scene: SelectDance", Run("call UIPageResultExpTeam OnClickOkDown"));

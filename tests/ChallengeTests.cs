@@ -9,6 +9,8 @@ using Object = UnityEngine.Object;
 /// challenge's condition, the live, preview and play, the results and back to the challenges.</summary>
 public class ChallengeTests : GameTest
 {
+    static DataPlayer Player => ClientData.GetData<DataAPI.PlayerDataPlayer>("players/API_Player_Data_Player", true).data;
+
     [Fact]
     public void ChallengePlayFromTheLobbyIsCheckedPlayedSavedAndReturnsToTheChallenges()
     {
@@ -31,7 +33,7 @@ public class ChallengeTests : GameTest
         Command("call UIGamePlay SebdHandleExit 3");
         Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
         Engine.Run(2);
-        Assert.Contains("txtRanking: Ranking : 1", host.Show());
+        Assert.Contains("txtRanking: Ranking : 4", host.Show());     // below the other three players
         int score = ClientData.GetData(new GamePlayScore.DataScorePlay()).TotalScore;
         Assert.True(score > 1);
         DataPlayerChallenge saved = null;
@@ -45,5 +47,39 @@ public class ChallengeTests : GameTest
         Assert.Contains("page PageSelectChallenge", Run("call UIPageResultExpTeam OnClickOkDown"));
         Assert.Contains("txtScore: " + score.ToString("n0"), Run("call UIPageEvent HandleSelectAlbum ch2"));
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AGoodPlayClearsTheChallengeWhoseRewardsAreCollectedOnceAndWhoseRankingHoldsThePlayersPlace()
+    {
+        ToLobby();
+        Run("call PopupMessage OnClickConfirm");
+        Run("call PageLobby HandleOnClickChallenge");
+        Run("call UIPageEvent HandleSelectAlbum ch2", "call UIPageEvent HandleSelectSong 0 sp2");
+        Run("call PageSelectTeamDance HandleOnClickBtn3D", "call UIPage_SelectTeamDance HandleOnclickLiveBtn");
+        PlayWell();
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
+        Run("call UIPageResultScene OnClickOkDown");
+        Random.InitState(1);
+        Run("call UIPageResultUser OnClickOkDown");
+        Engine.Run(18);
+        Run("call UIPageResultExpTeam OnClickOkDown");
+        Assert.Contains("txtScore: 2,531", Run("call UIPageEvent HandleSelectAlbum ch2"));
+        Assert.True(Object.FindObjectOfType<UISelectSongEvent>().btnGetRewards.gameObject.activeSelf);
+
+        // 2,531 of a good play: below Aoi's 4,600, above Kenta's 2,300 and Sora's 1,100.
+        string shown = Run("call UIPageEvent HandleSelectRanking");
+        Assert.Contains("txtRanking: Ranking : 2", shown);
+        Assert.Equal(new[] { "Aoi", "Mali", "Kenta", "Sora" }, shown.Split('\n').Where(l => l.Contains("txtname: ")).Select(l => l.Split(": ")[1]));
+        Run("call BackPage HandleBackPage");
+        Assert.Contains("textRank: 2  -  10", Run("call UIPageEvent HandleClickReward"));
+        Run("call BackPage HandleBackPage");
+        // The clear's 3,000 coins and the 100 diamonds of places 2 to 10, once.
+        DataPlayer player = Player;
+        Assert.Contains("popup PopupGetItem", Run("call UIPageEvent HandleClickGetRewards"));
+        Assert.Equal((player.coin + 3000, player.diamond + 100), (Player.coin, Player.diamond));
+        Run("call UIGetItem HandleOnClickOK");
+        Assert.DoesNotContain("popup", Run("call UIPageEvent HandleClickGetRewards"));
+        Assert.Equal((player.coin + 3000, player.diamond + 100), (Player.coin, Player.diamond));
     }
 }

@@ -33,17 +33,13 @@ public class RewardTests : GameTest
         return Tap("call UIPopupMessageBox HandleOnclickConfirm");
     }
 
-    /// <summary>What the result page sends for a play: the challenge score and the quest points.</summary>
-    static void Play(string _challenge, int _score, params DataStruct.DataQuest[] _quests)
+    /// <summary>What the result page sends for a play: the quest points.</summary>
+    static void Play(params DataStruct.DataQuest[] _quests)
     {
-        bool? challenge = _challenge == null, done = null;
-        if (_challenge != null)
-            Bank.ConnectAPI.RequestAPIAction("test_player_challenges/API_Action_Add_ScoreChallenge", "p1", new DataAPI.DataActionAddScoreChallenge
-            { idChallenge = _challenge, idSongPlay = "sp1", idSongLevel = "sl1_0", score = _score, combo = 40 }, ok => challenge = ok);
+        bool? done = null;
         DataAPI.DataActionAddPointDailyQuest points = new DataAPI.DataActionAddPointDailyQuest();
         points.listData.AddRange(_quests.Select(q => new DataStruct.DataPointDailyQuest { idQuest = q.idQuest, pointQuest = q.pointQuest }));
         Bank.ConnectAPI.RequestAPIAction("test_player_daily_quests/API_Action_Add_Point_DailyQuest", "p1", points, ok => done = ok);
-        Assert.True(challenge);
         Assert.True(done);
     }
 
@@ -78,7 +74,7 @@ public class RewardTests : GameTest
         Assert.Contains("maxQuest: /3", shown);
         DataStruct.DataPlayerDailyQuest quests = Object.FindObjectOfType<PageDailyQuest>().playerDailyQ;
 
-        Play(null, 0, quests.listQuest.ToArray());
+        Play(quests.listQuest.ToArray());
         Tap("call BackPage HandleBackPage", "call PageLobby OnClickQuest");
         int diamond = Player.diamond;
         foreach (DataStruct.DataQuest quest in quests.listQuest)
@@ -236,35 +232,5 @@ public class RewardTests : GameTest
         Assert.Equal("challenge", Bank.ClientData.GetData("mode", ""));
         Assert.Equal("cc4", Bank.ClientData.GetData<DataStruct.DataConditionChallenge>("conditionData", true).idConditionChallenge);
         Assert.Equal(1, Bank.ClientData.GetData<DataStruct.DataSongLevel>("songLevel", true).indexLevel);
-    }
-
-    [Fact]
-    public void ChallengeRankingAndRewardTableShowThePlayersPlace()
-    {
-        Lobby();
-        Play("ch1", 3500);
-        Assert.Contains("txtScore: 3,500", Tap("call PageLobby HandleOnClickChallenge"));
-        string shown = Tap("call UIPageEvent HandleSelectRanking");
-        Assert.Contains("txtRanking: Ranking : 1", shown);
-        Assert.Contains("txtname: Mali", shown);
-        Tap("call BackPage HandleBackPage");
-        shown = Tap("call UIPageEvent HandleClickReward");
-        Assert.Contains("nameTop: Red Festival", shown);
-        Assert.Contains("textRank: 2  -  10", shown);
-    }
-
-    [Fact]
-    public void ChallengeRewardIsCollectedOnceWhenCleared()
-    {
-        Lobby();
-        for (int i = 0; i < 3; i++) Play("ch1", 3500);
-        Tap("call PageLobby HandleOnClickChallenge");
-        int diamond = Player.diamond;
-        Assert.Contains("popup PopupGetItem", Tap("call UIPageEvent HandleClickGetRewards"));
-        Assert.Equal(diamond + 50 + 300, Player.diamond);
-        Tap("call UIGetItem HandleOnClickOK");
-        Assert.False(Object.FindObjectOfType<UISelectSongEvent>().btnGetRewards.interactable);
-        Assert.DoesNotContain("popup", Tap("call UIPageEvent HandleClickGetRewards"));
-        Assert.Equal(diamond + 350, Player.diamond);
     }
 }

@@ -40,11 +40,14 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void ProducerNameIsRefusedWhenEmptyAndKeptWhenFree()
+    public void ProducerNameIsRefusedWhenEmptyOrAnotherPlayersAndKeptWhenFree()
     {
         SignInAsGuest();
         Assert.Contains("page PageCreateProducerName", Run("call UIPopupLanguage HandleSelectEN", "call UIPopupLanguage HandleOnClickConfirm"));
         Assert.Contains("page PageCreateProducerName", Run("call UICreateProducerName HanedleClickConfirm"));
+        string shown = Run("call InputField set_text Aoi", "call UICreateProducerName HanedleClickConfirm");
+        Assert.Contains("page PageCreateProducerName", shown);
+        Assert.Contains("txtWarning: already has this player name", shown);
         Assert.Contains("page PageSelectStartMember", Run("call InputField set_text Mali", "call UICreateProducerName HanedleClickConfirm"));
     }
 

@@ -309,10 +309,9 @@ public partial class GenerateMockupDataStruck
         // Data player_song_levels
         else if (_nameAPI == "player_song_levels/API_DataList_RankingPlayerSongLevel")
         {
-            // For this call listData is never filled, so the client caches and receives an empty
-            // DataListRankingPlayerChallenge-style container with whatever default the type gives
-            // its list.
-            var _data = new DataAPI.DataListRankingPlayerSongLevel();
+            // Every player's record of the song level, best score first, with the asking player's
+            // place in rankingPlayer.
+            var _data = GetDataListRankingPlayerSongLevel((DataAPI.DR_DataListRankingPlayerSongLevel)(object)_dataRequest);
 
             return SetDataClient<T>(_nameAPI, (T)(object)_data);
         }

@@ -688,6 +688,55 @@ public partial class GenerateMockupDataStruck
         return _data2.dataPlayerChallenge.scoreChallenge.CompareTo(_data1.dataPlayerChallenge.scoreChallenge);
     }
 
+    /// <summary>
+    /// Every player's record of the song level, best score first, with the player's name, level and
+    /// profile card: the asking player's (whose token the request carries) from its album plays,
+    /// the other players' from the player song level table. rankingPlayer is the asking player's
+    /// 1-based place, 0 without a record.
+    /// </summary>
+    private DataListRankingPlayerSongLevel GetDataListRankingPlayerSongLevel(DR_DataListRankingPlayerSongLevel _data)
+    {
+        DataListRankingPlayerSongLevel dataRanking = new DataListRankingPlayerSongLevel();
+        string idPlayer = Bank.ClientData.GetData<DataStruct.DataLogin>("dataLogin", new DataStruct.DataLogin(), true).idToken;
+        List<DataPlayerSongLevel> listSongLevel = new List<DataPlayerSongLevel>(tableDataPlayerSongLevel);
+        listSongLevel.Add(GetPlayerSongLevel(_GetDataTablePlayer<PlayerDataListAlbumPlay>("player_album_plays/API_Player_DataList_AlbumPlay", idPlayer), _data.idSongLevel));
+        DataListPlayer dataListPlayer = GetDataListPlayer();
+        for (int i = 0; i < listSongLevel.Count; i++)
+        {
+            if (listSongLevel[i].idSongLevel == _data.idSongLevel)
+            {
+                DataRankingPlayerSongLevel dataRankingPlayer = new DataRankingPlayerSongLevel();
+                dataRankingPlayer.dataPlayerSongLevel = listSongLevel[i];
+                for (int j = 0; j < dataListPlayer.listData.Count; j++)
+                {
+                    if (dataListPlayer.listData[j].idPlayer == listSongLevel[i].idPlayer)
+                    {
+                        dataRankingPlayer.namePlayer = dataListPlayer.listData[j].namePlayer;
+                        dataRankingPlayer.levelPlayer = dataListPlayer.listData[j].levelPlayer;
+                        dataRankingPlayer.dataMemberCard = GetDataMemberCard(dataListPlayer.listData[j].dataMemberCard.idMemberCard);
+                        break;
+                    }
+                }
+                dataRanking.listData.Add(dataRankingPlayer);
+            }
+        }
+        dataRanking.listData.Sort(SortByScoreSongLevel);
+        for (int i = 0; i < dataRanking.listData.Count; i++)
+        {
+            if (dataRanking.listData[i].dataPlayerSongLevel.idPlayer == idPlayer)
+            {
+                dataRanking.rankingPlayer = i + 1;
+                break;
+            }
+        }
+        return dataRanking;
+    }
+
+    int SortByScoreSongLevel(DataRankingPlayerSongLevel _data1, DataRankingPlayerSongLevel _data2)
+    {
+        return _data2.dataPlayerSongLevel.heightScore.CompareTo(_data1.dataPlayerSongLevel.heightScore);
+    }
+
     // ================================
     // Player readers
     // ================================

@@ -100,7 +100,10 @@ public class PlayTests : GameTest
         Assert.Contains("TxtNameMusic: Neon Steps", Run("call UIPageDance HandleSelectAlbum al1"));
         Assert.Contains("popup PageSkillReward", Run("call UIPageDance HandleClickAm 1 sp1"));
         Run("call UIPageSkillReward HandleOnclickOk \"\"");
-        Assert.Contains("popup PopupRankingSongLevel", Run("call UIPageDance HandleClickRanking 1 sp1"));
+        shown = Run("call UIPageDance HandleClickRanking 1 sp1");
+        Assert.Contains("popup PopupRankingSongLevel", shown);
+        // Normal's other players, best first; the player has no record of it yet.
+        Assert.Equal(new[] { "Aoi", "Kenta" }, shown.Split('\n').Where(l => l.Contains("txtname: ")).Select(l => l.Split(": ")[1]));
         Run("call UI_PageRanking HandleOnBackClick");
         Run("call UIPageDance HandleSelectLevel 1 sp1", "call UI_SelectSpeed HandleSliderSpeed 2");
         shown = Run("call UIPageDance HandleSelectSong 1 sp1");

@@ -127,6 +127,25 @@ public class ResultTests : GameTest
     }
 
     [Fact]
+    public void AfterAGoodPlayTheResultAndTheLevelsRankingListItsPlayersBestFirstWithThePlayersPlace()
+    {
+        ToLobby();
+        Run("call PageLobby HandleOnClickLetDance", "call PopupMessage OnClickConfirm");
+        Run("call PageDance SetSelectMusic 0 sp1");
+        Run("call PageSelectTeamDance HandleOnClickBtn3D", "call UIPage_SelectTeamDance HandleOnclickLiveBtn");
+        PlayWell();
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
+        Engine.Run(2);
+        // 2,531 of a good play: below Aoi's 3,200, above Kenta's 2,400 and Sora's 1,200.
+        Assert.Contains("txtRanking: Ranking : 2", host.Show());
+        string shown = Run("call UIPageResultScene HandleClickRanking");
+        Assert.Contains("popup PopupRankingSongLevel", shown);
+        Assert.Contains("txtRanking: Ranking : 2", shown.Substring(shown.IndexOf("popup PopupRankingSongLevel")));
+        Assert.Equal(new[] { "Aoi", "Mali", "Kenta", "Sora" }, shown.Split('\n').Where(l => l.Contains("txtname: ")).Select(l => l.Split(": ")[1]));
+        Assert.Contains("txtScore: 2,531", shown);
+    }
+
+    [Fact]
     public void PlayerResultAddsExpWithTheLevelUpPopupDropsItemsThenTurnsAndAddsDroppedCards()
     {
         ToLobby();

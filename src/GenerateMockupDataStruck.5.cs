@@ -96,6 +96,13 @@ public partial class GenerateMockupDataStruck
         dataPlayerMemerCard.dataMemberCard = GetDataMemberCard(_item.idLink);
         dataList.listData.Add(dataPlayerMemerCard);
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataList);
+        PlayerDataPlayer dataUser = _GetDataTablePlayer<PlayerDataPlayer>("players/API_Player_Data_Player", _idPlayer);
+        if (!dataUser.data.listIdCollectionCard.Contains(dataPlayerMemerCard.dataMemberCard.idMemberCard))
+        {
+            dataUser.data.listIdCollectionCard.Add(dataPlayerMemerCard.dataMemberCard.idMemberCard);
+        }
+        dataUser.data.currentCard = dataList.listData.Count;
+        SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataUser);
     }
 
     private void AddItemVoicePlayer(DataItem _item, int _amount, string _idPlayer)
@@ -392,6 +399,9 @@ public partial class GenerateMockupDataStruck
             dataList.Add(item);
         }
 
+        PlayerDataPlayer dataUser = _GetDataTablePlayer<PlayerDataPlayer>("players/API_Player_Data_Player", _id);
+        dataUser.data.currentCard = dataListMemberCard.listData.Count;
+        SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataUser);
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataListMemberCard);
         return dataList;
     }
@@ -757,6 +767,7 @@ public partial class GenerateMockupDataStruck
         if (string.IsNullOrEmpty(player.idPlayer))
         {
             player.idPlayer = _id;
+            player.producerId = _id;
             tableData.listData.Add(player);
             SetDataClient<DataListPlayer>("GetDataListPlayer", tableData);
         }
@@ -790,6 +801,7 @@ public partial class GenerateMockupDataStruck
         if (string.IsNullOrEmpty(player.idPlayer))
         {
             player.idPlayer = _id;
+            player.producerId = _id;
             tableData.listData.Add(player);
             SetDataClient<DataListPlayer>("GetDataListPlayer", tableData);
         }

@@ -538,7 +538,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Voice items (type 8) whose voice belongs to the character.
+    /// Voice items (type 8) whose voice belongs to the character; an empty character id gives all of
+    /// them.
     /// </summary>
     private List<DataItemVoiceMember> GetDataListItemVoiceMember(DR_DataListItemVoiceMember _data)
     {
@@ -547,7 +548,7 @@ public partial class GenerateMockupDataStruck
         for (int i = 0; i < listItem.Count; i++)
         {
             DataVoice dataVoice = GetDataVoice(listItem[i].idLink);
-            if (dataVoice.idCharacter == _data.idCharacter)
+            if (string.IsNullOrEmpty(_data.idCharacter) || dataVoice.idCharacter == _data.idCharacter)
             {
                 dataList.Add(new DataItemVoiceMember { dataItem = listItem[i], dataVoice = dataVoice });
             }
@@ -556,7 +557,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Emotion items (type 9) whose emotion belongs to the character.
+    /// Emotion items (type 9) whose emotion belongs to the character; an empty character id gives all
+    /// of them.
     /// </summary>
     private List<DataItemEmotionMember> GetDataListItemEmotionMember(DR_DataListItemEmotionMember _data)
     {
@@ -565,7 +567,7 @@ public partial class GenerateMockupDataStruck
         for (int i = 0; i < listItem.Count; i++)
         {
             DataEmotion dataEmotion = GetDataEmotion(listItem[i].idLink);
-            if (dataEmotion.idCharacter == _data.idCharacter)
+            if (string.IsNullOrEmpty(_data.idCharacter) || dataEmotion.idCharacter == _data.idCharacter)
             {
                 dataList.Add(new DataItemEmotionMember { dataItem = listItem[i], dataEmotion = dataEmotion });
             }
@@ -574,7 +576,8 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Victory pose items (type 13) whose pose belongs to the character.
+    /// Victory pose items (type 13) whose pose belongs to the character; an empty character id gives
+    /// all of them.
     /// </summary>
     private List<DataItemVictoryPoseMember> GetDataListItemVictoryPoseMember(DR_DataListItemVictoryPoseMember _data)
     {
@@ -583,7 +586,7 @@ public partial class GenerateMockupDataStruck
         for (int i = 0; i < listItem.Count; i++)
         {
             DataVictoryPose dataVictoryPose = GetDataVictoryPose(listItem[i].idLink);
-            if (dataVictoryPose.idCharacter == _data.idCharacter)
+            if (string.IsNullOrEmpty(_data.idCharacter) || dataVictoryPose.idCharacter == _data.idCharacter)
             {
                 dataList.Add(new DataItemVictoryPoseMember { dataItem = listItem[i], dataVictoryPose = dataVictoryPose });
             }
@@ -683,6 +686,55 @@ public partial class GenerateMockupDataStruck
     int SortByScoreChallenge(DataRankingPlayerChallenge _data1, DataRankingPlayerChallenge _data2)
     {
         return _data2.dataPlayerChallenge.scoreChallenge.CompareTo(_data1.dataPlayerChallenge.scoreChallenge);
+    }
+
+    /// <summary>
+    /// Every player's record of the song level, best score first, with the player's name, level and
+    /// profile card: the asking player's (whose token the request carries) from its album plays,
+    /// the other players' from the player song level table. rankingPlayer is the asking player's
+    /// 1-based place, 0 without a record.
+    /// </summary>
+    private DataListRankingPlayerSongLevel GetDataListRankingPlayerSongLevel(DR_DataListRankingPlayerSongLevel _data)
+    {
+        DataListRankingPlayerSongLevel dataRanking = new DataListRankingPlayerSongLevel();
+        string idPlayer = Bank.ClientData.GetData<DataStruct.DataLogin>("dataLogin", new DataStruct.DataLogin(), true).idToken;
+        List<DataPlayerSongLevel> listSongLevel = new List<DataPlayerSongLevel>(tableDataPlayerSongLevel);
+        listSongLevel.Add(GetPlayerSongLevel(_GetDataTablePlayer<PlayerDataListAlbumPlay>("player_album_plays/API_Player_DataList_AlbumPlay", idPlayer), _data.idSongLevel));
+        DataListPlayer dataListPlayer = GetDataListPlayer();
+        for (int i = 0; i < listSongLevel.Count; i++)
+        {
+            if (listSongLevel[i].idSongLevel == _data.idSongLevel)
+            {
+                DataRankingPlayerSongLevel dataRankingPlayer = new DataRankingPlayerSongLevel();
+                dataRankingPlayer.dataPlayerSongLevel = listSongLevel[i];
+                for (int j = 0; j < dataListPlayer.listData.Count; j++)
+                {
+                    if (dataListPlayer.listData[j].idPlayer == listSongLevel[i].idPlayer)
+                    {
+                        dataRankingPlayer.namePlayer = dataListPlayer.listData[j].namePlayer;
+                        dataRankingPlayer.levelPlayer = dataListPlayer.listData[j].levelPlayer;
+                        dataRankingPlayer.dataMemberCard = GetDataMemberCard(dataListPlayer.listData[j].dataMemberCard.idMemberCard);
+                        break;
+                    }
+                }
+                dataRanking.listData.Add(dataRankingPlayer);
+            }
+        }
+        dataRanking.listData.Sort(SortByScoreSongLevel);
+        for (int i = 0; i < dataRanking.listData.Count; i++)
+        {
+            if (dataRanking.listData[i].dataPlayerSongLevel.idPlayer == idPlayer)
+            {
+                dataRanking.rankingPlayer = i + 1;
+                break;
+            }
+        }
+        return dataRanking;
+    }
+
+    int SortByScoreSongLevel(DataRankingPlayerSongLevel _data1, DataRankingPlayerSongLevel _data2)
+    {
+        return _data2.dataPlayerSongLevel.heightScore.CompareTo(_data1.dataPlayerSongLevel.heightScore);
     }
 
     // ================================
@@ -1018,6 +1070,7 @@ public partial class GenerateMockupDataStruck
             dataList.Add(dataPlayerMemberCard);
         }
 
+        dataPlayer.data.currentCard = dataListMemberCard.listData.Count;
         SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataPlayer);
         SetDataClient<PlayerDataListMemberCard>("player_member_cards/API_Player_DataList_MemberCard", dataListMemberCard);
         return dataList;

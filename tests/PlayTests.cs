@@ -100,7 +100,10 @@ public class PlayTests : GameTest
         Assert.Contains("TxtNameMusic: Neon Steps", Run("call UIPageDance HandleSelectAlbum al1"));
         Assert.Contains("popup PageSkillReward", Run("call UIPageDance HandleClickAm 1 sp1"));
         Run("call UIPageSkillReward HandleOnclickOk \"\"");
-        Assert.Contains("popup PopupRankingSongLevel", Run("call UIPageDance HandleClickRanking 1 sp1"));
+        shown = Run("call UIPageDance HandleClickRanking 1 sp1");
+        Assert.Contains("popup PopupRankingSongLevel", shown);
+        // Normal's other players, best first; the player has no record of it yet.
+        Assert.Equal(new[] { "Aoi", "Kenta" }, shown.Split('\n').Where(l => l.Contains("txtname: ")).Select(l => l.Split(": ")[1]));
         Run("call UI_PageRanking HandleOnBackClick");
         Run("call UIPageDance HandleSelectLevel 1 sp1", "call UI_SelectSpeed HandleSliderSpeed 2");
         shown = Run("call UIPageDance HandleSelectSong 1 sp1");
@@ -184,6 +187,21 @@ public class PlayTests : GameTest
         Up(4);
         GamePlayScore.DataScorePlay data = play.gamePlayScore.scoreAllGamePlay;
         Assert.Equal((1, 0, 1), (data.blueSwipeScore, data.miss, data.combo));
+    }
+
+    [Fact]
+    public void AGoodPlayEarnsTheLevelsScoreAndComboStars()
+    {
+        ToTeam(1, 2);
+        Run("call UIPage_SelectTeamDance HandleOnclickLiveBtn");
+        PlayWell();
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("page PageResultScene"), 20));
+        // Normal asks 3,000 and a combo of 8: the play's 3,631 and 13 earn both stars, and the
+        // first clear the third.
+        Assert.Contains("txtScore: 3,631", host.Show());
+        DataPlayerSongLevel saved = Get<DataAPI.PlayerDataListAlbumPlay>("test_player_album_plays/API_Player_DataList_AlbumPlay").listData[0]
+            .listPlayerSongPlay[0].listPlayerSongLevel.Single(l => l.idSongLevel == "sl1_1");
+        Assert.Equal((3631, 13, 3), (saved.heightScore, saved.heightCombo, saved.star));
     }
 
     [Fact]

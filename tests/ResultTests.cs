@@ -88,7 +88,7 @@ public class ResultTests : GameTest
         Assert.Contains("txtScore: 2,000", shown);
         DataPlayerSongLevel saved = PlayerAlbum.listPlayerSongPlay[0].listPlayerSongLevel.Single();
         Assert.Equal((2000, 9, 1, 3), (saved.heightScore, saved.heightCombo, saved.heightClear, saved.star));
-        Assert.Equal((1, 0), (saved.indexRankScore, saved.indexRankCombo));   // C score, no combo rank
+        Assert.Equal((2, 4), (saved.indexRankScore, saved.indexRankCombo));   // B score, S combo
         Assert.Equal(3, Player.star);
         // The day's quests this play counts for: a play, an Easy clear, its 20 red notes, a full
         // combo, this song; not a member the team lacks.
@@ -221,7 +221,7 @@ public class ResultTests : GameTest
     {
         ToLobby();
         DataSongLevel level = Song(0);
-        PlayEnds(Score(level.dataAchievementSong.scoreB, level.dataAchievementSong.comboS));
+        PlayEnds(Score(level.conditionScore, level.maxNotes));
         ToTeamResult();
         int coin = Player.coin, diamond = Player.diamond;
         string shown = Run("call UIPageResultExpTeam OnClickOkDown");
@@ -233,7 +233,7 @@ public class ResultTests : GameTest
         Assert.Contains("scene: SelectDance", Run("call UIPageSkillReward HandleOnclickOk ok"));
 
         Song(0);
-        PlayEnds(Score(level.dataAchievementSong.scoreB, level.dataAchievementSong.comboS));
+        PlayEnds(Score(level.conditionScore, level.maxNotes));
         ToTeamResult();
         coin = Player.coin;
         Assert.Contains("scene: SelectDance", Run("call UIPageResultExpTeam OnClickOkDown"));

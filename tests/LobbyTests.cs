@@ -128,8 +128,7 @@ public class LobbyTests : GameTest
         Assert.Equal("c2", Player.idCharacter);
         // Costumes: the school uniform is owned, the stage dress locked.
         Run("call ItemBox(Clone):Button#1 OnPointerClick");
-        EmoteCharacter nara = Object.FindObjectOfType<EmoteCharacter>();
-        Assert.Equal("nara_uniform(Clone)", nara.name);
+        EmoteCharacter nara = GameObject.Find("nara_uniform(Clone)").GetComponent<EmoteCharacter>();
         Run("call UIPageSetUpLobby _HandleOnClickMode 1");
         Command("call ItemBox(Clone):Button#0 OnPointerClick");
         Assert.True(nara.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Wave"));

@@ -999,9 +999,9 @@ public partial class GenerateMockupDataStruck
     }
 
     /// <summary>
-    /// Pays the chosen price, then draws receiveGacha + bonusGacha cards, or one card per ticket
-    /// used on a ticket banner. Each card is a pick over the banner's rate table weighted by
-    /// listAmountCard, the rates PopupRateGacha shows. A promotion banner uses its own choices and
+    /// Pays the chosen price, then draws receiveGacha + bonusGacha cards, or one card of the ticket's
+    /// rarity per ticket used on a ticket banner. Each card is a pick over the banner's rate table
+    /// weighted by listAmountCard, the rates PopupRateGacha shows. A promotion banner uses its own choices and
     /// rate table. New cards join the owned list and the collection.
     /// </summary>
     private List<DataPlayerMemberCard> GetActionCardGachaMember(string _idPlayer, DR_ActionGachaCardMember _data)
@@ -1049,6 +1049,18 @@ public partial class GenerateMockupDataStruck
                 }
             }
             SetDataClient<PlayerDataListItem>("player_items/API_Player_DataList_Item_Ticket", dataListTicket);
+            // The ticket's pointItem is the rarity it draws: the banner's weights among those cards, evenly where it has none
+            DataRateCardsGacha dataRateTicket = new DataRateCardsGacha();
+            foreach (DataMemberCard dataMemberCard in GetDataListMemberCardByRarity(dataChoice.dataItem.pointItem))
+            {
+                dataRateTicket.listIdMemberCard.Add(dataMemberCard.idMemberCard);
+                dataRateTicket.listAmountCard.Add(dataRate.GetAmountCard(dataMemberCard.idMemberCard));
+            }
+            if (!dataRateTicket.listAmountCard.Exists(x => x > 0))
+            {
+                dataRateTicket.listAmountCard = dataRateTicket.listIdMemberCard.ConvertAll(x => 1);
+            }
+            dataRate = dataRateTicket;
         }
         else// DIAMOND OR SPECIAL: the spend also fills the free ticket gate
         {

@@ -84,7 +84,7 @@ public class GachaTests : GameTest
     }
 
     [Fact]
-    public void AFullDiamondCollectionGivesAFreeSRTicket()
+    public void AFullDiamondCollectionGivesAFreeSRTicketThatDrawsAnSRCard()
     {
         ToLobby();
         SetPlayer(p => p.diamondCollection = 3000);
@@ -93,6 +93,10 @@ public class GachaTests : GameTest
         Run("call UIGetItem HandleOnClickOK");
         Assert.Equal(0, Player.diamondCollection);
         Assert.Contains("txtBtnSR: x1", Run("call UIPageGacha HandleSelectAlbum g_tk"));
+        Run("call ExtraTicket OnClickTwelve");
+        Assert.Contains("page PageOpenCard", Run("call UIPopupTicket HandleOnConfirmClick"));
+        Assert.Equal(2, Reveal.data.listdataUICardFull.Single().RareRityCard);
+        Assert.Empty(Bank.ClientData.GetData<DataAPI.PlayerDataListItem>("player_items/API_Player_DataList_Item_Ticket").listData);
     }
 
     [Fact]

@@ -1001,8 +1001,8 @@ public partial class GenerateMockupDataStruck
     /// <summary>
     /// Pays the chosen price, then draws receiveGacha + bonusGacha cards, or one card of the ticket's
     /// rarity per ticket used on a ticket banner. Each card is a pick over the banner's rate table
-    /// weighted by listAmountCard, the rates PopupRateGacha shows. A promotion banner uses its own choices and
-    /// rate table. New cards join the owned list and the collection.
+    /// weighted by listAmountCard, the rates PopupRateGacha shows. A promotion banner uses its own
+    /// choices and rate table. New cards join the owned list and the collection.
     /// </summary>
     private List<DataPlayerMemberCard> GetActionCardGachaMember(string _idPlayer, DR_ActionGachaCardMember _data)
     {

@@ -56,6 +56,13 @@ public abstract class GameTest : IDisposable
         return host.Show();
     }
 
+    /// <summary>Redeems a code on the lobby's claim-code page and takes its reward.</summary>
+    protected void ClaimCode(string _code)
+    {
+        Run("call PageLobby ClosePage PageClaimCode");
+        Run("call InputField set_text " + _code, "call UIPageClaimCode HandleOnButtonOkClick", "call UIGetItem HandleOnClickOK", "call UIBackPage HandleBack");
+    }
+
     /// <summary>A good play of the chart the live has loaded: each note taken on the hit line,
     /// taps and a hold's first note pressed on their lanes, a hold let go after its last note,
     /// flicks swiped. Returns once the last note is taken.</summary>

@@ -89,8 +89,7 @@ public class LobbyTests : GameTest
     {
         ToLobby();
         Run("call PopupMessage OnClickConfirm"); // the first album's unlock
-        Run("call PageLobby ClosePage PageClaimCode");
-        Run("call InputField set_text NARA", "call UIPageClaimCode HandleOnButtonOkClick", "call UIGetItem HandleOnClickOK", "call UIBackPage HandleBack");
+        ClaimCode("NARA");
         Run("call UIPageLobby _OnClickDress");
         // NARA gives Nara a voice and an emotion; voices, emotions and poses in that order.
         Assert.Contains("memberName: Nara\n  txtAssets0: 1\n  txtAssets1: 1\n  txtAssets2: -", Run("call UIPageSetUpLobby _HandleOnClickAlphaCharacter"));

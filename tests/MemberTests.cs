@@ -11,8 +11,7 @@ public class MemberTests : GameTest
     string ToMembers()
     {
         ToLobby();
-        Run("call PageLobby ClosePage PageClaimCode");
-        Run("call InputField set_text NARA", "call UIPageClaimCode HandleOnButtonOkClick", "call UIGetItem HandleOnClickOK", "call UIBackPage HandleBack");
+        ClaimCode("NARA");
         Run("call UIBottomBarMenu _OnClickTeam");
         return Run("call UIPageManageTeam HandleOnClickDetailMember");
     }

@@ -207,8 +207,7 @@ public class TeamTests : GameTest
     {
         ToLobby();
         Run("call PopupMessage OnClickConfirm"); // the first album's unlock
-        Run("call PageLobby ClosePage PageClaimCode");
-        Run("call InputField set_text LUMI", "call UIPageClaimCode HandleOnButtonOkClick", "call UIGetItem HandleOnClickOK", "call UIBackPage HandleBack");
+        ClaimCode("LUMI");
         Run("call BottomBarMenu HandleClickBtnOther");
         Run("call UIPageOther HandleOnButtonCollectionClick");
         // Rin's Summer Festival card beside the starter.

@@ -105,6 +105,13 @@ namespace Bank
             string getParam = ((DataAPI.BaseSendData)(object)_data).GetPath;
             if (string.IsNullOrEmpty(getParam))
             {
+                // A pending request on this endpoint with a different payload is replaced rather
+                // than merged, so each payload is sent with its own callback.
+                if (dicDataApiRequest.ContainsKey(pathRequest) && Encoding.UTF8.GetString(dicDataApiRequest[pathRequest].aryByte) != JSON.Create<S>(_data))
+                {
+                    dicDataApiRequest[pathRequest].CancelRequest();
+                    dicDataApiRequest.Remove(pathRequest);
+                }
                 if (CheckReturnRequest<T>(pathRequest, _actionCallback)) return;
 
                 StartCoroutine(Upload(CheckDataApiRequestPost<T, S>(pathRequest, _nameAPI, _data, _actionCallback), _actionFail));
@@ -349,10 +356,9 @@ namespace Bank
                 if (firstChart == "[") this._strWebRequest = "{\"listData\":" + this._strWebRequest + "}";
 
                 DataCallback callback = JsonUtility.FromJson<DataCallback>(this._strWebRequest);
-                // The lookup key is the request's final URL, which matches the dictionary key only
-                // when that key was the exact URL the request was built from; if the entry was
+                // The lookup key is the path the request was stored under; if the entry was
                 // cancelled or replaced meanwhile, the response is dropped.
-                var keyCheck = _dataApiRequest.webRequest.url;
+                var keyCheck = _dataApiRequest.pathRequest;
                 if (dicDataApiRequest.ContainsKey(keyCheck))
                 {
                     Action<bool> callbackApi = (Action<bool>)dicDataApiRequest[keyCheck].callbackData;
@@ -394,9 +400,9 @@ namespace Bank
                 if (firstChart == "[") this._strWebRequest = "{\"listData\":" + this._strWebRequest + "}";
 
                 T callback = JsonUtility.FromJson<T>(this._strWebRequest);
-                // The key is the request's final URL; a request cancelled, replaced or cleared
-                // while in flight has no entry, so its response is parsed but no callback runs.
-                var keyCheck = _dataApiRequest.webRequest.url;
+                // The key is the path the request was stored under; a request cancelled, replaced or
+                // cleared while in flight has no entry, so its response is parsed but no callback runs.
+                var keyCheck = _dataApiRequest.pathRequest;
                 if (dicDataApiRequest.ContainsKey(keyCheck))
                 {
                     // Only entries built with the save flag are cached, under nameAPI rather than

@@ -69,4 +69,15 @@ public class ConnectApiTests : IDisposable
         Assert.Contains("500", error);
         Assert.EndsWith("errorCode_iBC", error);
     }
+
+    [Fact]
+    public void ABundleThatFailedLoadsAgainAfterItsRequestIsCancelled()
+    {
+        int fails = 0;
+        ConnectAssetBundles.LoadAssetBundle<GameObject>("model_character", "lumi", "lumi_uniform", 1, null, null, (e, d, t) => fails++);
+        Assert.True(Engine.RunUntil(() => fails == 1, 5));
+        ConnectAssetBundles.CancelAssetRequest();   // as a page closing does
+        ConnectAssetBundles.LoadAssetBundle<GameObject>("model_character", "lumi", "lumi_uniform", 1, null, null, (e, d, t) => fails++);
+        Assert.True(Engine.RunUntil(() => fails == 2, 5));
+    }
 }

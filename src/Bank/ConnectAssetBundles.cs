@@ -154,7 +154,12 @@ namespace Bank
             _dataAssetRequest.callbackProgress = _actionProgress;
             _dataAssetRequest.callbackData = _actionComplete;
             _dataAssetRequest.webRequest = UnityWebRequestAssetBundle.GetAssetBundle(_dataAsset.pathRequest, (uint)_dataAsset.versionAsset, 0);
-            dicDataAssetRequest.Add(_dataAsset.GetKeyAsset, _dataAssetRequest);
+            DataAssetBundleRequest _oldRequest;
+            if (dicDataAssetRequest.TryGetValue(_dataAsset.GetKeyAsset, out _oldRequest))
+            {
+                _oldRequest.CancelRequest();
+            }
+            dicDataAssetRequest[_dataAsset.GetKeyAsset] = _dataAssetRequest;
 
             return _dataAssetRequest;
         }
@@ -219,6 +224,12 @@ namespace Bank
             _dataAssetRequest.webRequest.SendWebRequest();
 
             yield return StartCoroutine(ShowDownloadProgress(_dataAssetRequest.webRequest, _dataAssetRequest.dataAsset.GetKeyAsset));
+
+            DataAssetBundleRequest _currentRequest;
+            if (!dicDataAssetRequest.TryGetValue(_dataAssetRequest.dataAsset.GetKeyAsset, out _currentRequest) || _currentRequest != _dataAssetRequest)
+            {
+                yield break;
+            }
 
             if (_dataAssetRequest.webRequest.isNetworkError || _dataAssetRequest.webRequest.isHttpError)
             {
@@ -288,7 +299,8 @@ namespace Bank
 
         public IEnumerator ShowDownloadProgress(UnityWebRequest www, string _key)
         {
-            while (!www.isDone)
+            DataAssetBundleRequest _request;
+            while (dicDataAssetRequest.TryGetValue(_key, out _request) && _request.webRequest == www && !www.isDone)
             {
                 if (dicDataAssetRequest[_key].callbackProgress != null)
                 {
@@ -312,12 +324,14 @@ namespace Bank
                 {
                     _dic.Value.CancelRequest();
                 }
+                dicDataAssetRequest.Clear();
             }
             else
             {
                 if (dicDataAssetRequest.ContainsKey(_key))
                 {
                     dicDataAssetRequest[_key].CancelRequest();
+                    dicDataAssetRequest.Remove(_key);
                 }
             }
         }

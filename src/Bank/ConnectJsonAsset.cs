@@ -62,8 +62,9 @@ namespace Bank
                     {
                         dicDataAssetRequest[_path].callbackData = (System.Action<T>)dicDataAssetRequest[_path].callbackData + _actionComplete;
                     }
+                    dicDataAssetRequest[_path].callbackFail = (System.Action<string>)dicDataAssetRequest[_path].callbackFail + _actionFail;
                 }
-                else
+                else if (_actionComplete != null)
                 {
                     _actionComplete((T)dicDataAssetRequest[_path].jsonAsset);
                 }
@@ -75,7 +76,9 @@ namespace Bank
                 DataJsonAssetRequest _dataJsonAssetRequest = new DataJsonAssetRequest();
                 _dataJsonAssetRequest.pathRequest = _key;
                 _dataJsonAssetRequest.callbackData = _actionComplete;
+                _dataJsonAssetRequest.callbackFail = _actionFail;
                 _dataJsonAssetRequest.webRequest = UnityWebRequest.Get(_path);
+                _dataJsonAssetRequest.webRequest.timeout = 10;
                 dicDataAssetRequest.Add(_key, _dataJsonAssetRequest);
 
                 yield return _dataJsonAssetRequest.webRequest.SendWebRequest();
@@ -103,18 +106,34 @@ namespace Bank
                         dicDataAssetRequest.Remove(_dataJsonAssetRequest.pathRequest);
                     }
 
-                    if (_actionFail != null)
+                    System.Action<string> _failBack = (System.Action<string>)_dataJsonAssetRequest.callbackFail;
+                    if (_failBack != null)
                     {
-                        _actionFail(_strWebRequest);
+                        _failBack(_strWebRequest);
                     }
                 }
                 else
                 {
                     _strWebRequest = _dataJsonAssetRequest.webRequest.downloadHandler.text;
 
-                    T _tempJson = JsonUtility.FromJson<T>(_strWebRequest);
+                    T _tempJson;
+                    try
+                    {
+                        _tempJson = JsonUtility.FromJson<T>(_strWebRequest);
+                    }
+                    catch (System.Exception _e)
+                    {
+                        dicDataAssetRequest.Remove(_dataJsonAssetRequest.pathRequest);
+                        _dataJsonAssetRequest.DisposeRequest();
+                        System.Action<string> _failJson = (System.Action<string>)_dataJsonAssetRequest.callbackFail;
+                        if (_failJson != null)
+                        {
+                            _failJson(_e.Message);
+                        }
+                        yield break;
+                    }
 
-                    string _url = _dataJsonAssetRequest.webRequest.url;
+                    string _url = _dataJsonAssetRequest.pathRequest;
                     if (dicDataAssetRequest.ContainsKey(_url))
                     {
                         dicDataAssetRequest[_url].jsonAsset = _tempJson;
@@ -173,6 +192,7 @@ namespace Bank
 
             public object jsonAsset;
             public object callbackData;
+            public object callbackFail;
             public UnityWebRequest webRequest;
 
             public DataJsonAssetRequest()

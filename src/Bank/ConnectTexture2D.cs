@@ -71,10 +71,14 @@ namespace Bank
                     {
                         dicDataAssetRequest[_path].callbackData += _actionComplete;
                     }
+                    dicDataAssetRequest[_path].callbackFail += _actionFail;
                 }
                 else
                 {
-                    _actionComplete(dicDataAssetRequest[_path].texture2D);
+                    if (_actionComplete != null)
+                    {
+                        _actionComplete(dicDataAssetRequest[_path].texture2D);
+                    }
                 }
 
                 yield break;
@@ -84,6 +88,7 @@ namespace Bank
                 DataTexture2DRequest _dataTexture2DRequest = new DataTexture2DRequest();
                 _dataTexture2DRequest.pathRequest = _key;
                 _dataTexture2DRequest.callbackData = _actionComplete;
+                _dataTexture2DRequest.callbackFail = _actionFail;
                 _dataTexture2DRequest.webRequest = UnityWebRequestTexture.GetTexture(_path);
                 dicDataAssetRequest.Add(_key, _dataTexture2DRequest);
 
@@ -118,9 +123,9 @@ namespace Bank
                         dicDataAssetRequest.Remove(_dataTexture2DRequest.pathRequest);
                     }
 
-                    if (_actionFail != null)
+                    if (_dataTexture2DRequest.callbackFail != null)
                     {
-                        _actionFail(_strWebRequest);
+                        _dataTexture2DRequest.callbackFail(_strWebRequest);
                     }
                 }
                 else
@@ -129,7 +134,7 @@ namespace Bank
                     Texture2D _tempRes = _handler.texture;
                     _handler.Dispose();
 
-                    string _url = _dataTexture2DRequest.webRequest.url;
+                    string _url = _dataTexture2DRequest.pathRequest;
                     if (dicDataAssetRequest.ContainsKey(_url))
                     {
                         dicDataAssetRequest[_url].texture2D = _tempRes;
@@ -188,6 +193,7 @@ namespace Bank
 
             public Texture2D texture2D;
             public System.Action<Texture2D> callbackData;
+            public System.Action<string> callbackFail;
             public UnityWebRequest webRequest;
 
             public DataTexture2DRequest()

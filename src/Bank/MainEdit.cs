@@ -401,6 +401,10 @@ namespace Bank
                         dataNote.typeNote = PatternNote.DataNote.ETypeNote.flickLeft;
                     }
                     dataNote.laneNote = lane;
+                    if (itemSelect.patternNote.listBeatNotes[i].listDataNote.Count > 1)
+                    {
+                        itemSelect.patternNote.listBeatNotes[i].listDataNote.RemoveRange(1, itemSelect.patternNote.listBeatNotes[i].listDataNote.Count - 1);
+                    }
                     itemSelect.patternNote.listBeatNotes[i].listDataNote.Add(dataNote);
                 }
             }

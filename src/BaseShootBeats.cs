@@ -59,7 +59,7 @@ public class BaseShootBeats : MonoBehaviour
             {
                 indexBeat = value;
                 audioSong.time = listTimeBeats[indexBeat];
-                nextBeat = audioSong.time + timeDelaySong;
+                nextBeat = audioSong.time + timeDelaySong + timeBeat;
                 currentTime = audioSong.time + timeDelaySong;
             }
         }
@@ -83,7 +83,7 @@ public class BaseShootBeats : MonoBehaviour
                     {                        
                         indexBeat = i;
                         audioSong.time = listTimeBeats[indexBeat];
-                        nextBeat = audioSong.time + timeDelaySong;
+                        nextBeat = audioSong.time + timeDelaySong + timeBeat;
                         currentTime = audioSong.time + timeDelaySong;
                         break;
                     }

@@ -85,7 +85,7 @@ public class BaseStageFlow : MonoBehaviour, IStageFlow
         // Earlier characters are cleared before the array is replaced.
         if (currentCharacters != null)
             foreach (var item in currentCharacters)
-                Destroy(item);
+                if (item != null) Destroy(item.gameObject);
 
         // One instance per prefab in order; an empty prefab array gives the stage an empty cast.
         currentCharacters = new EmoteCharacter[CharacterPrefabs.Length];

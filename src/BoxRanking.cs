@@ -82,9 +82,8 @@ public class BoxRanking : UIBase
             imgrating.gameObject.SetActive(true);
             imgrating.sprite = frameRating[5];
         }
-        // Ranks 1 to 3 get their own colour and every other rank gets index 3; a rank of zero or
-        // below gives a negative index.
-        if (data._ranking < 4)
+        // Ranks 1 to 3 get their own colour and every other rank gets index 3.
+        if (data._ranking >= 1 && data._ranking < 4)
         {
             imgRank.gameObject.SetActive(true);
             imgRank.sprite = colorRank[(data._ranking - 1)];

@@ -147,12 +147,14 @@ public class EmoteCharacter : UnityEngine.MonoBehaviour, IEmoCharacter
     {
         this.CurrentMouthKey = animateKey;
         this.MouthSpeed = speed;
+        this.CancelInvoke("ReturnNoTalk");
     }
 
     public void PlayMouthTime(MouthAnimateKey animateKey, float speed = 1, float _timeEnd = 0)
     {
         this.CurrentMouthKey = animateKey;
         this.MouthSpeed = speed;
+        this.CancelInvoke("ReturnNoTalk");
         // Zero means keep the mouth key until it is changed.
         if (_timeEnd != 0)
         {

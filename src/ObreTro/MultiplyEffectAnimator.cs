@@ -19,9 +19,14 @@ namespace ObreTro
         public bool createIfNotExist = true;
         public bool realtimeColorRatio = true;
 
+        static int activeAnimatorCount;
+        bool counted;
+
 
         void Start()
         {
+            activeAnimatorCount++;
+            counted = true;
             if (createIfNotExist)
                 MultiplyImageEffect.CreateOrGetInstance(material, baseColor, colorRatio);
         }
@@ -80,8 +85,9 @@ namespace ObreTro
 
         void OnDestroy()
         {
-            // Destroys the shared effect, which other animators may still use.
-            MultiplyImageEffect.DestroyInstance();
+            // Destroys the shared effect once the last animator using it is gone.
+            if (counted && --activeAnimatorCount == 0)
+                MultiplyImageEffect.DestroyInstance();
         }
 
     }

@@ -309,6 +309,7 @@ public class PageBase : MonoBehaviour
         }
         else
         { 
+            AssetLoading.CloseLoading();
             LostConnect();
         }
     }

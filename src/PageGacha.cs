@@ -204,8 +204,16 @@ public class PageGacha : PageBase
     {
         DR_DataPromotionGacha dr_dataPromotionGacha = new DR_DataPromotionGacha();
         dr_dataPromotionGacha.idPromotionGacha = _id;
+        string _requestedIdGacha = gachaSelectedData.idGacha;
         Bank.ConnectAPI.RequestAPIParam<DataPromotionGacha, DR_DataPromotionGacha>("test_promotion_gachas/API_Data_Promotion_Gacha",
-            dr_dataPromotionGacha, HandleDataPromotionGacha, HandleFail<DataPromotionGacha>);
+            dr_dataPromotionGacha, _data =>
+            {
+                // Responses for a banner that is no longer selected are ignored.
+                if (_requestedIdGacha == gachaSelectedData.idGacha)
+                {
+                    HandleDataPromotionGacha(_data);
+                }
+            }, HandleFail<DataPromotionGacha>);
     }
 
     private void HandleDataPromotionGacha(DataPromotionGacha _data)

@@ -100,7 +100,19 @@ public class PageGachaItem : PageBase
                 ItemPrefab.Data _itemData = new ItemPrefab.Data();
                 // Center greetings are matched on idLink against the greeting id, not on the item
                 // id.
-                bool isNew = CheckCenterGreeting(_item.dataItem.idLink);
+                bool isNew = true;
+                for (int j = 0; j < dataUI.listItemdata.Count; j++)
+                {
+                    if (dataUI.listItemdata[j].id == _item.dataItem.idItem)
+                    {
+                        isNew = false;
+                        break;
+                    }
+                }
+                if (isNew)
+                {
+                    isNew = CheckCenterGreeting(_item.dataItem.idLink);
+                }
                 if (isNew)
                 {
                     _itemData.id = _item.dataItem.idItem;

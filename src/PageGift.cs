@@ -15,8 +15,8 @@ public class PageGift : PageBase
     public List<DataItemReward> listRewards;
 
     /// <summary>
-    /// Ids sent in the collect request; kept in step with listRewards and cleared only when the
-    /// reward popup closes.
+    /// Ids sent in the collect request; kept in step with listRewards and cleared when the
+    /// reward popup closes or the collect is not completed.
     /// </summary>
     List<string> listIdPlayerGift;
 
@@ -98,6 +98,13 @@ public class PageGift : PageBase
 
     void HandleCompleteGetItem(bool _isComplete){
         AssetLoading.CloseLoading();
+
+        if(!_isComplete){
+            listRewards.Clear();
+            listIdPlayerGift.Clear();
+            HandleFail("Collect gift not completed");
+            return;
+        }
 
         SoundControlScript.PlaySound("pressbtn");
 

@@ -558,6 +558,10 @@ public class PageLobby : PageBase
 
     public void OnClickVoice()
     {
+        // Voices move the model's mouth, so they are blocked until it has loaded.
+        if (this.emoteCharacter == null)
+            return;
+
         if (this.listVoice.Count == 0)
             return;
 

@@ -168,6 +168,7 @@ public class PagePreviewStage : PageBase {
 
     void HandleLoadTex(Texture2D tex2D) {
         Texture2DTest = tex2D;
+        uiPagePreviewStage.Init(Texture2DTest, dataSongLevel.indexLevel, modeDance , dataSongPlay.dataSong.nameSong.Get);
     }
 
     void HandleTexture2DFail(string _error) {

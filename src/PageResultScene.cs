@@ -325,7 +325,7 @@ public class PageResultScene : PageBase
         }
 
         // The first team card is the lead character. With an empty team a placeholder card is
-        // built, and dataPLayerMemberCard stays unset even though LoadModel later reads its star.
+        // built, and dataPLayerMemberCard stays unset, so no star is applied to the model.
         if (dataPlayerTeam.listPlayerMemberCard.Count > 0)
         {
             dataMemberCard = dataPlayerTeam.listPlayerMemberCard[0].dataMemberCard;
@@ -489,7 +489,7 @@ public class PageResultScene : PageBase
         emoteCharacter.gameObject.transform.eulerAngles = new Vector3(0, 180, 0);
         emoteCharacter.CharacterSize = 0.7f;
         emoteCharacter.SetRarityModel(dataMemberCard.GetIndexRarity, -1);
-        emoteCharacter.SetStarModel(dataPLayerMemberCard.star, -1);
+        if (dataPLayerMemberCard != null) emoteCharacter.SetStarModel(dataPLayerMemberCard.star, -1);
         emoteCharacter.gameObject.SetActive(true);
 
         if (isVictoryPose)

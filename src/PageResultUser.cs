@@ -115,6 +115,12 @@ public class PageResultUser : PageBase
             expPlus = constantValue.expPlayerExpert;
         }
 
+        // Players at max level were granted no experience.
+        if (dataPlayer.levelPlayer >= constantValue.maxLevelPlayer)
+        {
+            expPlus = 0;
+        }
+
         maxExp = constantValue.maxExpPlayer;
 
         dataUI.NameAlbum = dataSongPlay.dataSong.nameSong.Get;

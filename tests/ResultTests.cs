@@ -146,6 +146,19 @@ public class ResultTests : GameTest
     }
 
     [Fact]
+    public void APlayerAtTheTopLevelIsShownNoExpGained()
+    {
+        ToLobby();
+        DataAPI.PlayerDataPlayer top = ClientData.GetData<DataAPI.PlayerDataPlayer>("players/API_Player_Data_Player", true);
+        top.data.levelPlayer = 60;
+        ClientData.SetData("players/API_Player_Data_Player", top, true);
+        DataSongLevel level = Song(3);
+        PlayEnds(Score(level.conditionScore, level.maxNotes));
+        Assert.Contains("txtExpPlus: + 0", Run("call UIPageResultScene OnClickOkDown"));
+        Assert.Equal((60, 0), (Player.levelPlayer, Player.currentExp));
+    }
+
+    [Fact]
     public void PlayerResultAddsExpWithTheLevelUpPopupDropsItemsThenTurnsAndAddsDroppedCards()
     {
         ToLobby();

@@ -129,12 +129,12 @@ public class PageSetUpLobby : PageBase
         SetBackgroundLobby(idBackgroundLobby);
     }
     /// <summary>
-    /// An empty id shows the built-in background and loads no asset bundle. Any other id needs
+    /// An empty id or "default" shows the built-in background and loads no asset bundle. Any other id needs
     /// dataItemBackgroundLobby to be set already.
     /// </summary>
     void SetBackgroundLobby(string _id)
     {
-        if (string.IsNullOrEmpty(_id))
+        if (string.IsNullOrEmpty(_id) || _id == "default")
         {
             backgroundLobby.SetBackgroundLobby();
         }

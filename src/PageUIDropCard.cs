@@ -43,9 +43,9 @@ public class PageUIDropCard : PageBase
     {
         countLoadPic = countLoadPic + 1;
 
-        // Counts only successful loads. Each failure calls SetUI directly instead, so the UI may
-        // be built more than once.
-        if (countLoadPic >= listCards.Count)
+        // Counts finished preloads, successful or failed, so the UI is built once when the last
+        // one finishes.
+        if (countLoadPic == listCards.Count)
         {
             SetUI();
         }
@@ -79,7 +79,7 @@ public class PageUIDropCard : PageBase
 
     void HandleFail(string _error)
     {
-        SetUI();
+        HandleCheckLoadPicCard(null);
     }
 
     public void ClosePopUpDropCard()

@@ -80,6 +80,8 @@ public class PageUpgradeLevel : PageBase
 				if (cards.idPlayerMemberCard == dataPlayerCardMember.idPlayerMemberCard)
 				{
 					dataPlayerCardMember = cards;
+					Bank.ClientData.SetData<DataPlayerMemberCard>("playerMemberCardSelected", cards);
+					dataPlayerCardMember2 = Bank.ClientData.GetData<DataPlayerMemberCard>("playerMemberCardSelected", new DataPlayerMemberCard());
 					break;
 				}
 			}

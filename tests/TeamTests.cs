@@ -93,6 +93,20 @@ public class TeamTests : GameTest
     }
 
     [Fact]
+    public void AnUpgradeWithoutALevelUpKeepsTheTargetAndPreviewsTheNextFeederFromItsNewExp()
+    {
+        string[] own = LobbyWith(("mc01", 1, 1), ("mc03", 1, 1));
+        ToManageTeam("UpgradeLevel");
+        Run("call UIPageUpgradeLevel HandleOnclickNonCard", "call PopupSelectMember OnClickMemberCard " + Starter);
+        Run("call UIPageUpgradeLevel HandleOnclickCard " + own[0], "call UIPageUpgradeLevel HandleOnclickUpgrad");
+        // 10 of the 20 exp of level 1: the page reloads with the target still picked.
+        Assert.Contains("currentExp: 10 / 20", Run("call UI_PopUpConfirmUpgradeMember HandleOnclickConfirm"));
+        string shown = Run("call UIPageUpgradeLevel HandleOnclickCard " + own[1]);
+        Assert.Contains("level: 2 / 30", shown);
+        Assert.Contains("nextPower: 110", shown);
+    }
+
+    [Fact]
     public void StarEvolutionIsRefusedWithoutItemsAndSpendsThemWhenHeld()
     {
         string[] own = LobbyWith(("mc01", 10, 1));

@@ -207,7 +207,8 @@ public class PopupLobbySelectMember : PageBase
 
     /// <summary>
     /// Counts the player's owned items that belong to character _id, per category. Item types are
-    /// matched by indexType: 8 is voice, 9 is emotion, 13 is victory pose, 11 is greeting. For
+    /// matched by indexType: 8 is voice, 9 is emotion, 13 is victory pose; greetings (11) are
+    /// counted from the player's center greeting list for the character. For
     /// example, two owned voice items both linked to the character give assetVoice = 2.
     /// </summary>
     DataAsset CheckAsset(string _id)
@@ -242,13 +243,16 @@ public class PopupLobbySelectMember : PageBase
                     }
                     break;
                 case 11:
-                    // Unlike the other cases, this ignores the item id. Every owned type-11 item
-                    // adds one when the character has any center greeting.
-                    if (CheckGreeting(_id))
-                    {
-                        _dataAsset.assetGreeting += 1;
-                    }
+                    // Greetings are counted from the player's center greeting list below.
                     break;
+            }
+        }
+
+        for (int g = 0; g < listPlayerCenterGreeting.Count; g++)
+        {
+            if (listPlayerCenterGreeting[g].idCharacter == _id)
+            {
+                _dataAsset.assetGreeting += 1;
             }
         }
 

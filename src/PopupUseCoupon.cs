@@ -112,6 +112,14 @@ public class PopupUseCoupon : PageBase
         {
             if (data.idPlayerItem == _itemId)
             {
+                if (!isSelect && (data.dataItem.pointItem == 1 || data.dataItem.pointItem == 2))
+                {
+                    foreach (var other in playerDataListItem)
+                    {
+                        if (other.idPlayerItem != _itemId && other.dataItem.pointItem == data.dataItem.pointItem)
+                            uiPopupUseCoupon.SetUseButton(other.idPlayerItem, false);
+                    }
+                }
                 OnLoadConfirmUseCoupon(data, !isSelect);
                 uiPopupUseCoupon.SetUseButton(_itemId, !isSelect);
                 break;

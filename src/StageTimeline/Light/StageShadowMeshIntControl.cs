@@ -56,7 +56,7 @@ namespace StageTimeline.Light
         MaterialPropertyBlock opacityBlock;
         bool isActive;
 
-        Transform[] lookdownPoints;
+        Transform[] lookdownPoints = new Transform[0];
 
         void Start()
         {

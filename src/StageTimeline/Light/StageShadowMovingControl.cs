@@ -54,7 +54,7 @@ namespace StageTimeline.Light
         }
         bool isActive;
 
-        Transform[] lookdownPoints;
+        Transform[] lookdownPoints = new Transform[0];
         List<ShadowPlane> shadows = new List<ShadowPlane>();
 
         /// <summary>

@@ -63,7 +63,7 @@ public class TapController : MonoBehaviour
                 CheckLaneControl(Input.GetTouch(0).position);
                 isTouchMoveLane = true;
             }
-            else if(Input.GetTouch(0).phase == TouchPhase.Ended)
+            else if(Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
             {
                 isTouchMoveLane = false;
                 // Velocity is the last frame's move measured in units of 1% of screen width, with

@@ -121,6 +121,11 @@ public class TestScript : MonoBehaviour
     {
         if (!isPlaySong)
         {
+            if (isCheckDelaySong)
+            {
+                delayDps = (float)AudioSettings.dspTime;
+                isCheckDelaySong = false;
+            }
             if (audioSources.time > 0)
             {
                 audioSources.Stop();
@@ -129,11 +134,6 @@ public class TestScript : MonoBehaviour
                 // timedelaySong is 0.08 s.
                 timedelaySong = (float)AudioSettings.dspTime - delayDps;
                 
-            }
-            if (isCheckDelaySong)
-            {
-                delayDps = (float)AudioSettings.dspTime;
-                isCheckDelaySong = false;
             }
         }
     }
@@ -195,6 +195,7 @@ public class TestScript : MonoBehaviour
     public void Unpause()
     {
         blockPause.SetActive(false);
+        Time.timeScale = 1;
         baseShootBeats.IsPause = false;
         isUnPause = false;
         isPause = false;

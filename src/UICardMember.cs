@@ -187,11 +187,11 @@ public class UICardMember : UIBase
     }
 
     /// <summary>
-    /// Uses the passive skill sprite list, not listSpCenterSkill, for the center skill frame.
+    /// Uses the center skill sprite list, listSpCenterSkill, for the center skill frame.
     /// </summary>
     private void SetCenterSkill(int _index)
     {
-        imgColorCard.sprite = listSpSkill[_index];
+        imgColorCard.sprite = listSpCenterSkill[_index];
     }
     public void HandleTexture2D(Texture2D _texture)
     {

@@ -99,6 +99,11 @@ public class UILobbySnap : MonoBehaviour
                 this._CreatePinkDot();
             }
         }
+
+        for (int i = this.data.listDataPromotion.Count; i < this.listPinkdot.Count; i++)
+        {
+            this.listPinkdot[i].gameObject.SetActive(false);
+        }
     }
 
     private void Update()
@@ -139,7 +144,7 @@ public class UILobbySnap : MonoBehaviour
         {
             for (int i = 0; i < listPromotion.Count; i++)
             {
-                this.distance[i] = Mathf.Abs(center.transform.position.x - listPromotion[i].transform.position.x);
+                this.distance[i] = listPromotion[i].gameObject.activeSelf ? Mathf.Abs(center.transform.position.x - listPromotion[i].transform.position.x) : float.MaxValue;
             }
 
             float checkMin = Mathf.Min(this.distance);

@@ -158,7 +158,7 @@ public class UILobbySnapControl : UIBase
             // The container is widened on every pass to fit the pages so far; 3 pages 600 wide
             // with 20 spacing gives 1860.
             float widthPage = promoList.Count * this._promoObj.GetComponent<RectTransform>().sizeDelta.x + promoList.Count * panel.GetComponent<HorizontalLayoutGroup>().spacing;
-            parentContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(widthPage, parentContainer.position.y);
+            parentContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(widthPage, parentContainer.GetComponent<RectTransform>().sizeDelta.y);
 
             // Indexing by i assumes a page was created on this pass, which needs _promoObj to be
             // set.
@@ -178,7 +178,7 @@ public class UILobbySnapControl : UIBase
     IEnumerator _DelayToGetPos()
     {
         yield return new WaitForEndOfFrame();
-        this.parentContainer.transform.position = new Vector2(this.promoList[0].GetComponent<RectTransform>().localPosition.x, this.parentContainer.transform.position.y);
+        this.parentContainer.transform.localPosition = new Vector2(this.promoList[0].GetComponent<RectTransform>().localPosition.x, this.parentContainer.transform.localPosition.y);
     }
 
 
@@ -190,7 +190,7 @@ public class UILobbySnapControl : UIBase
         {
             // Shifts by one step right away; the per-frame snap then eases toward the nearest page
             // again.
-            panel.Translate(-SetSnap, 0, 0);
+            panel.anchoredPosition += new Vector2(-SetSnap, 0);
             _Snap(newsDistance);
             CurrentNum += 1;
             this._ChangePinkPos(CurrentNum);
@@ -203,7 +203,7 @@ public class UILobbySnapControl : UIBase
         this.onClickPreviousNews.Invoke();
         if (CurrentNum > 0)
         {
-            panel.Translate(SetSnap, 0, 0);
+            panel.anchoredPosition += new Vector2(SetSnap, 0);
             _Snap(newsDistance);
             CurrentNum -= 1;
             this._ChangePinkPos(CurrentNum);

@@ -46,6 +46,7 @@ public class UIPageDropCard : UIBase
     {
         data = _data;
         OpenAllow = false;
+        BackCard.SetActive(true);
         ShowCard.SetActive(false);
         Okbtn.SetActive(false);
         _SetDropCard();

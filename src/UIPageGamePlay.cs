@@ -186,9 +186,10 @@ public class UIPageGamePlay : UIBase
 
     public void CurrentHp(int _currentHp)
     {
+        fillAmount = Map(_currentHp, 0f, dataUI.maxHp, 0f, 1f);
         if (fillAmount != healtBar.fillAmount)
         {
-            healtBar.fillAmount = Map(_currentHp, 0f, dataUI.maxHp, 0f, 1f);
+            healtBar.fillAmount = fillAmount;
         }
         // Reaching zero pauses the song and shows the fail screen; the value is clamped so the
         // label never shows a negative number.

@@ -54,8 +54,8 @@ public class UIPageInbox : UIBase
         newItem.Init(_data);
         newItem.actionViewClick = HandleOnButtonViewClick;
         newItem.transform.SetParent(scrollRect.content.transform);
-        // The z scale is set to 0 here.
-        newItem.transform.localScale = new Vector3(0.7f, 0.7f, 0);
+        // The row is scaled uniformly here.
+        newItem.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         listItemBar.Add(newItem);
         newItem.gameObject.SetActive(true);
     }

@@ -339,6 +339,10 @@ public class UIPageResultScene : UIBase
     public void AnimGate(System.Action _actionAnimExpUp = null)
     {
         actionAnimRatingScore = _actionAnimExpUp;
+        count = 0;
+        isPlayGateScore = false;
+        isPlayGateCombo = false;
+        isPlayGateClear = false;
         isPlayGate = true;
     }
     public void FinishAnim()

@@ -85,7 +85,8 @@ public class ItemBoxSetUpLobby : UIBase
     {        
         animSpLoad.gameObject.SetActive(true);
         itemImg.gameObject.SetActive(false);
-        data.helpTexture2D.SetActionTexture2D = _HandleTexture2D;
+        Data _owner = data;
+        data.helpTexture2D.SetActionTexture2D = _t => { if (data == _owner) _HandleTexture2D(_t); };
     }
 
     public void _HandleTexture2D(Texture2D _texture2d)

@@ -31,8 +31,9 @@ public class UIPageLobbyPromotion : UIBase
     {
         data = _data;
         // Registers for the texture so the image is set whenever HelperTexture2D delivers it,
-        // which may be after Init returns.
-        data.helperTexture2D.SetActionTexture2D = _HandleTexture2D;
+        // which may be after Init returns. A reused page ignores the texture of its earlier data.
+        Data _owner = data;
+        data.helperTexture2D.SetActionTexture2D = _t => { if (data == _owner) _HandleTexture2D(_t); };
     }
 
     public void _HandleTexture2D(Texture2D _texture2d)

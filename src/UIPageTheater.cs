@@ -53,9 +53,10 @@ public class ItemboxTheater : UIBase
     {
         animSpLoad.gameObject.SetActive(true);
         itemImg.gameObject.SetActive(false);
-        // The callback is replaced on every Init, so a reused tile only reacts to its current
+        // The callback checks the tile's data at arrival, so a reused tile only reacts to its current
         // data's texture.
-        data.helpTexture2D.SetActionTexture2D = _HandleTexture2D;
+        Data _owner = data;
+        data.helpTexture2D.SetActionTexture2D = _t => { if (data == _owner) _HandleTexture2D(_t); };
     }
 
     public void _HandleTexture2D(Texture2D _texture2d)

@@ -154,6 +154,8 @@ public class UISelectStartMember: MonoBehaviour
     public void Init(Data _data)
     {
         listPosXCard = new List<float>();
+        isSelect = false;
+        idSelect = null;
         if (listObjCard.Count != _data.listDataCard.Count)
         {
             // destroy prefab

@@ -39,27 +39,27 @@ public class AudienceBlubGenerator : MonoBehaviour
 		ClearParticle();
 		// Grid runs from the lower corner to the upper corner; a size of (3, 3) gives x and z from
 		// -1.5 to 1.5.
-		Vector2 vector = new Vector2((0f - size.x) / 2f, (0f - size.y) / 2f);
-		Vector2 vector2 = new Vector2(size.x / 2f, size.y / 2f);
-		Vector3 vector3 = new Vector3(vector.x, upPivot, vector.y);
-		int num = 0;
-		int num2 = particles.Length;
+		Vector2 min = new Vector2((0f - size.x) / 2f, (0f - size.y) / 2f);
+		Vector2 max = new Vector2(size.x / 2f, size.y / 2f);
+		Vector3 position = new Vector3(min.x, upPivot, min.y);
+		int spawnCount = 0;
+		int prefabCount = particles.Length;
 		while (true)
 		{
-			CreateParticle(vector3.x, vector3.z);
+			CreateParticle(position.x, position.z);
 			// Each step draws a fresh spacing from xRandomRange, so the count per row varies; a
 			// range whose lower bound is zero or negative can keep the loop from advancing.
-			vector3.x += UnityEngine.Random.Range(xRandomRange.x, xRandomRange.y);
-			num++;
-			if (vector3.x > vector2.x)
+			position.x += UnityEngine.Random.Range(xRandomRange.x, xRandomRange.y);
+			spawnCount++;
+			if (position.x > max.x)
 			{
 				// Subtracts the full width and keeps the overshoot, so each row starts at a
 				// slightly different offset instead of lining up in columns.
-				vector3.x += vector.x * 2f;
-				vector3.z += rowDistance;
+				position.x += min.x * 2f;
+				position.z += rowDistance;
 				// Exits only after a row pushes z past the top edge, so the last row can sit at
 				// most rowDistance below it; rowDistance must be positive or the loop never ends.
-				if (!(vector3.z <= vector2.y))
+				if (!(position.z <= max.y))
 				{
 					break;
 				}
@@ -70,11 +70,11 @@ public class AudienceBlubGenerator : MonoBehaviour
 
 	private void CreateParticle(float x, float y)
 	{
-		float num = particles.Length;
-		float num2 = Mathf.PerlinNoise(x, y);
+		float prefabCount = particles.Length;
+		float noise = Mathf.PerlinNoise(x, y);
 		// Perlin noise gives about 0 to 1, scaled to the prefab count and clamped to the last
 		// index; with 3 prefabs and noise 0.5 this picks index 2 after rounding 1.5.
-		int index = Mathf.RoundToInt(Mathf.Min(num - 1f, num * num2));
+		int index = Mathf.RoundToInt(Mathf.Min(prefabCount - 1f, prefabCount * noise));
 		AudienceBlub audienceBlub = PoolContainers.Get<AudienceBlub>(particles[index]);
 		ParticleSystem particle = audienceBlub.particle;
 		particle.transform.SetParent(base.transform);
@@ -137,9 +137,9 @@ public class AudienceBlubGenerator : MonoBehaviour
 
 	private void OnDrawGizmos()
 	{
-		float num = 3f;
-		Vector3 position = base.transform.position + new Vector3(0f, num / 2f, 0f);
-		Vector3 size = new Vector3(this.size.x, num, this.size.y);
+		float height = 3f;
+		Vector3 position = base.transform.position + new Vector3(0f, height / 2f, 0f);
+		Vector3 size = new Vector3(this.size.x, height, this.size.y);
 		Gizmos.DrawWireCube(position, size);
 	}
 }

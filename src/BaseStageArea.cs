@@ -328,22 +328,22 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 		{
 			return null;
 		}
-		Transform transform = null;
+		Transform part = null;
 		for (int i = 0; i < priorityTrack.Length; i++)
 		{
 			CharacterTrack characterTrack = priorityTrack[i];
 			int standIndex = characterTrack.standIndex;
 			if (standIndex < characters.Length)
 			{
-				transform = characters[standIndex].GetComponent<CharacterPartProvider>().GetPart(characterTrack.focusPart);
+				part = characters[standIndex].GetComponent<CharacterPartProvider>().GetPart(characterTrack.focusPart);
 				break;
 			}
 		}
-		if (transform == null && characters.Length != 0)
+		if (part == null && characters.Length != 0)
 		{
-			transform = characters[fallback.standIndex].GetComponent<CharacterPartProvider>().GetPart(fallback.focusPart);
+			part = characters[fallback.standIndex].GetComponent<CharacterPartProvider>().GetPart(fallback.focusPart);
 		}
-		return transform;
+		return part;
 	}
 
 	/// <summary>
@@ -355,10 +355,10 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 		List<CinemachineVirtualCamera> list = new List<CinemachineVirtualCamera>();
 		for (int i = 0; i < index.Length; i++)
 		{
-			int num = index[i];
-			if (num < virtualCamera.Length)
+			int cameraIndex = index[i];
+			if (cameraIndex < virtualCamera.Length)
 			{
-				list.Add(virtualCamera[num]);
+				list.Add(virtualCamera[cameraIndex]);
 			}
 		}
 		return list.ToArray();
@@ -372,10 +372,10 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 		}
 		// Only the first entry with a matching key is used; entries with a null key throw during
 		// the search.
-		int num = Array.FindIndex(customTrack, (CustomObject p) => p.key.Equals(key));
-		if (num != -1)
+		int foundIndex = Array.FindIndex(customTrack, (CustomObject p) => p.key.Equals(key));
+		if (foundIndex != -1)
 		{
-			return customTrack[num].target;
+			return customTrack[foundIndex].target;
 		}
 		return null;
 	}

@@ -400,13 +400,13 @@ public class CheckScore : MonoBehaviour
         {
             if (dicLaneNote[_lanePoint.ToString()].listMovetoPointA[0].dataNote.typeNote == PatternNote.DataNote.ETypeNote.holdFirst)
             {
-                int in_dex = 0;
+                int holdIndex = 0;
                 // The hold that is starting is always the first pending entry for the lane.
-                listDataInput[_lanePoint].listDataHold[in_dex].isHold = true;
-                listDataInput[_lanePoint].listDataHold[in_dex].TimeNoteHold = dicLaneNote[_lanePoint.ToString()].listMovetoPointA[0].timeNote;
+                listDataInput[_lanePoint].listDataHold[holdIndex].isHold = true;
+                listDataInput[_lanePoint].listDataHold[holdIndex].TimeNoteHold = dicLaneNote[_lanePoint.ToString()].listMovetoPointA[0].timeNote;
                 // Every queued note up to the next holdLast takes the start time, so the body
                 // notes score at the same rating.
-                SetTimeActiveNote(_lanePoint,listDataInput[_lanePoint].listDataHold[in_dex].TimeNoteHold,CheckScoreNote);
+                SetTimeActiveNote(_lanePoint,listDataInput[_lanePoint].listDataHold[holdIndex].TimeNoteHold,CheckScoreNote);
 
                 ParticlePlay(_lanePoint, ControllerbtnCanvas.eTypeInput.holdFirst,dicLaneNote[_lanePoint.ToString()].listMovetoPointA[0].dataNote.isDual);
                 particleManager.SetMask(_lanePoint, true);

@@ -227,7 +227,7 @@ public class MainGameplay : PageBase
     {
     }
 
-    private void HandleLoadImageComplete(Texture2D _fail)
+    private void HandleLoadImageComplete(Texture2D _texture)
     {
     }
 

@@ -109,12 +109,12 @@ public class PageDance : PageBase
         // An empty idPlayer means this is the first player load since Init. Only then does the
         // album list get loaded; later reloads (after the energy popup) just refresh the energy
         // display.
-        bool isFirstX = string.IsNullOrEmpty(playerData.idPlayer);
+        bool isFirstLoad = string.IsNullOrEmpty(playerData.idPlayer);
         playerData = _dataPlayer.data;
         SetUIEnergy();
         AssetLoading.CloseLoading();
 
-        if (isFirstX)
+        if (isFirstLoad)
         {
             LoadPlayerAlbumPlay();
         }

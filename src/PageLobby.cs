@@ -172,13 +172,13 @@ public class PageLobby : PageBase
 
     private void CheckLoginReward()
     {
-        bool isFirstAddLogin = false;
+        bool isLoginRewardShown = false;
 
         // The flag is stored on the client, so once it is set the reward popup is skipped on every
         // later lobby visit on this device.
-        isFirstAddLogin = ClientData.GetData<bool>("isLoginReward", false, true);
+        isLoginRewardShown = ClientData.GetData<bool>("isLoginReward", false, true);
 
-        if (isFirstAddLogin == false)
+        if (isLoginRewardShown == false)
         {//first add login
 
             // Set before the popup opens, so closing the app mid-popup still counts the reward as

@@ -121,7 +121,7 @@ public class PagePreviewStage : PageBase {
 
         uiPagePreviewStage = uiBase.GetComponent<UIPagePreviewStage>();
 
-        string cardName = Bank.ClientData.GetData<string>(
+        string loadNameImage = Bank.ClientData.GetData<string>(
             "loadNameImage",
             "",
             true
@@ -132,7 +132,7 @@ public class PagePreviewStage : PageBase {
         if (modeDance == "dance" || modeDance == "mv") {
             ConnectTexture2D.LoadTexture2D(
                 "imageCoverAlbum",
-                cardName,
+                loadNameImage,
                 HandleLoadTex,
                 HandleTexture2DFail
             );
@@ -140,7 +140,7 @@ public class PagePreviewStage : PageBase {
         else if (modeDance == "challenge") {//challenge
             ConnectTexture2D.LoadTexture2D(
                 "thumbnailChallenge",
-                cardName,
+                loadNameImage,
                 HandleLoadTex,
                 HandleTexture2DFail
             );

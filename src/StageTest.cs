@@ -127,12 +127,12 @@ public class StageTest : MonoBehaviour
     public void PrepareCharacter()
     {
         // Takes the first prefabs up to simulateCharacter, so 8 loaded with a cap of 6 gives 6.
-        EmoteCharacter[] emotions = new EmoteCharacter[Mathf.Min(characterPrefabs.Count, simulateCharacter)];
-        for (int i = 0; i < emotions.Length; i++)
+        EmoteCharacter[] characters = new EmoteCharacter[Mathf.Min(characterPrefabs.Count, simulateCharacter)];
+        for (int i = 0; i < characters.Length; i++)
         {
-            emotions[i] = characterPrefabs[i];
+            characters[i] = characterPrefabs[i];
         }
-        stageFlow.CharacterPrefabs = emotions;
+        stageFlow.CharacterPrefabs = characters;
         stageFlow.PrepareCharacter(() => Debug.Log("Prepare Character done!"));
     }
 

@@ -273,9 +273,9 @@ public class TestGamePlay : PageBase
         Debug.Log("Fail : " + _fail);
     }
 
-    private void HandleLoadImageComplete(Texture2D _fail)
+    private void HandleLoadImageComplete(Texture2D _texture)
     {
-        Debug.Log("Image :" + _fail);
+        Debug.Log("Image :" + _texture);
     }
 
     public void HandleActionComplete(bool _isComplete, GamePlayScore.DataScorePlay _dataScorePlay)

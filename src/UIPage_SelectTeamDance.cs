@@ -152,13 +152,13 @@ public class UIPage_SelectTeamDance : UIBase
 
             // Every goal starts in this grey (91 of 255 per channel). It is switched to green
             // below only once the goal is met.
-            Color red = new Color(91 / 255f, 91 / 255f, 91 / 255f, 1);
+            Color grey = new Color(91 / 255f, 91 / 255f, 91 / 255f, 1);
 
             Color green = new Color(66 / 255f, 220 / 255f, 176 / 255f, 1);
 
-            txtConditionClear.color = red;
-            txtConditionCombo.color = red;
-            txtConditionScore.color = red;
+            txtConditionClear.color = grey;
+            txtConditionCombo.color = grey;
+            txtConditionScore.color = grey;
 
             // A goal counts as met at equality, so a requirement of 0 always shows its star and
             // green text.

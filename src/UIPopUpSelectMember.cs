@@ -101,18 +101,18 @@ public class UIPopUpSelectMember : UIBase
     private void CreateCard(UICardMember.Data _dataCard, UICardMember.TypeDisplay _typeDisplay, UICardMember.TypeFrame _typeFrame = UICardMember.TypeFrame.Default, UICardMember.TypePointShow _typeShow = UICardMember.TypePointShow.none)
     {
         GameObject newcard = (GameObject)Instantiate(prefaCard, new Vector3(0, 0, 0), Quaternion.identity);
-        UICardMember down = newcard.GetComponent<UICardMember>();
-        listobjCard.Add(down);
+        UICardMember card = newcard.GetComponent<UICardMember>();
+        listobjCard.Add(card);
         newcard.transform.SetParent(boxCard.transform);
         // With sizeCards 0.7 a card is drawn at 70% of its prefab size.
         newcard.GetComponent<RectTransform>().localScale = new Vector3(sizeCards, sizeCards, 1);
         // Clears listeners before adding one, so each card calls HandleSelect exactly once per
         // click.
-        down.OnClickMouseDown.RemoveAllListeners();
-        down.OnClickMouseDown.AddListener(HandleSelect);
-        down.Init(_dataCard, _typeDisplay, _typeFrame, _typeShow);
-        down.SetSelectCard(CheckSelectCard(_dataCard.IdCard));
-        down.gameObject.SetActive(true);
+        card.OnClickMouseDown.RemoveAllListeners();
+        card.OnClickMouseDown.AddListener(HandleSelect);
+        card.Init(_dataCard, _typeDisplay, _typeFrame, _typeShow);
+        card.SetSelectCard(CheckSelectCard(_dataCard.IdCard));
+        card.gameObject.SetActive(true);
     }
 
     private void UpdateCard(List<UICardMember.Data> _listDataCard, UICardMember.TypeDisplay _typeDisplay, UICardMember.TypeFrame _typeFrame = UICardMember.TypeFrame.Default, UICardMember.TypePointShow _typeShow = UICardMember.TypePointShow.none)

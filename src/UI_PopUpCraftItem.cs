@@ -32,7 +32,7 @@ public class UI_PopUpCraftItem : UIBase
     public Text txtCraftCost;
     public Text txtPlayerMoney;
     public Text txtPlayerMoneyAfter;
-    int Count = 0;
+    int moneyAfter = 0;
 
     // Use this for initialization
     void Start()
@@ -57,8 +57,8 @@ public class UI_PopUpCraftItem : UIBase
 
         // Remaining money is money minus cost and may go negative, e.g. 1,000 money and 1,500 cost
         // shows -500.
-        Count = data.PlayerMoney - data.CraftCost;
-        txtPlayerMoneyAfter.text = Count.ToString("n0");
+        moneyAfter = data.PlayerMoney - data.CraftCost;
+        txtPlayerMoneyAfter.text = moneyAfter.ToString("n0");
         uiBoxItem.Init(data.dataBoxItem);
 
 

@@ -328,10 +328,10 @@ public class UiPageDetailMember: UIBase
     /// True shows the full card and the card-mode button. False hides the card and shows the
     /// 3D-mode button instead.
     /// </summary>
-    public void SetFullCard(bool _closeCards)
+    public void SetFullCard(bool _isShowCard)
     {
-        uI_CardFullInit.gameObject.SetActive(_closeCards);
-        if (!_closeCards)
+        uI_CardFullInit.gameObject.SetActive(_isShowCard);
+        if (!_isShowCard)
         {
             btnCardMode.gameObject.SetActive(false);
             btn3DMode.gameObject.SetActive(true);

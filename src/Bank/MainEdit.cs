@@ -319,21 +319,21 @@ namespace Bank
         void HandleExportNormalFile()
         {
             isSwiftExport = false;
-            PatternNote take = itemSelect.patternNote;
-            itemSelect.patternNote = JSON.Load<PatternNote>(JSON.Create(take));
+            PatternNote original = itemSelect.patternNote;
+            itemSelect.patternNote = JSON.Load<PatternNote>(JSON.Create(original));
             GenerateExport();
             HandleExportFile();
-            itemSelect.patternNote = take;
+            itemSelect.patternNote = original;
         }
 
         void HandleSuperExportFile()
         {
             isSwiftExport = true;
-            PatternNote take = itemSelect.patternNote;
-            itemSelect.patternNote = JSON.Load<PatternNote>(JSON.Create(take));
+            PatternNote original = itemSelect.patternNote;
+            itemSelect.patternNote = JSON.Load<PatternNote>(JSON.Create(original));
             GenerateExport();
             HandleExportFile();
-            itemSelect.patternNote = take;
+            itemSelect.patternNote = original;
         }
 
         int laneHold = -1;
@@ -582,18 +582,18 @@ namespace Bank
         void CreateItemFile(string _name, PatternNote _patternNote)
         {
             CheckLaneFail(_patternNote);
-            bool isCanCreate = false;
+            bool isExisting = false;
             for (int i = 0; i < listItemFile.Count; i++)
             {
                 if (listItemFile[i].strName == _name)
                 {
                     listItemFile[i].Init(_name, _patternNote);
-                    isCanCreate = true;
+                    isExisting = true;
                     break;
                 }
             }
 
-            if (!isCanCreate)
+            if (!isExisting)
             {
                 ItemFile item = Instantiate(itemFile);
                 item.transform.SetParent(scrollFile.content);

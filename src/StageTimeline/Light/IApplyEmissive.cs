@@ -3,11 +3,11 @@ namespace StageTimeline.Light
 {
     /// <summary>
     /// Scales emission for the implementer's own materials, or for the single Material passed as
-    /// matIndex.
+    /// material.
     /// </summary>
     public interface IApplyEmissive
     {
         void ApplyEmissiveRatio(float ratio);
-        void ApplyEmissionRatio(Material matIndex, float ratio);
+        void ApplyEmissionRatio(Material material, float ratio);
     }
 }

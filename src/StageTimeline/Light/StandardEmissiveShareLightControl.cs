@@ -107,9 +107,9 @@ namespace StageTimeline.Light
         /// Always scales the emission captured at Awake, never the live value, so repeated calls do
         /// not compound.
         /// </summary>
-        Color[] CreateEmissiveOf(Material matIndex, params float[] intens)
+        Color[] CreateEmissiveOf(Material material, params float[] intens)
         {
-            return Array.ConvertAll(intens, inten => CreateEmissiveColor(colors[matIndex].emissive, inten));
+            return Array.ConvertAll(intens, inten => CreateEmissiveColor(colors[material].emissive, inten));
         }
 
         /// <summary>
@@ -202,9 +202,9 @@ namespace StageTimeline.Light
         /// Sets the intensity instantly with a zero-length fade and records it as current.
         /// </summary>
         public void ApplyEmissiveRatio(float ratio) => TranslateEmission(0, ratio);
-        public void ApplyEmissionRatio(Material matIndex, float ratio)
+        public void ApplyEmissionRatio(Material material, float ratio)
         {
-            matIndex.SetColor(EMISSIVE_COLOR_KEY, CreateEmissiveOf(matIndex, ratio)[0]);
+            material.SetColor(EMISSIVE_COLOR_KEY, CreateEmissiveOf(material, ratio)[0]);
         }
 
         /// <summary>

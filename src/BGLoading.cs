@@ -38,7 +38,7 @@ public class BGLoading : MonoBehaviour {
 
 	public void HandleLoading (float _load)
 	{
-		SetLoading ((float)_load);
+		SetLoading (_load);
 	}
 
 	/// <summary>

@@ -13,7 +13,7 @@ public class BackgroundLobby : MonoBehaviour {
 	/// </summary>
 	public void SetBackgroundLobby () {
 		objParticle.gameObject.SetActive(true);
-		bgLobby.texture = (Texture) spBG.texture;
+		bgLobby.texture = spBG.texture;
 	}
 
 	/// <summary>
@@ -21,7 +21,7 @@ public class BackgroundLobby : MonoBehaviour {
 	/// </summary>
 	public void SetBackgroundLobby (Texture2D _texture) {
 		objParticle.gameObject.SetActive(false);
-		bgLobby.texture = (Texture) _texture;
+		bgLobby.texture = _texture;
 	}
 
 }

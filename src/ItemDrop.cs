@@ -39,7 +39,7 @@ public class ItemDrop : UIBase
     /// Shows the image only once a texture has arrived.
     /// </summary>
     public void HandleTexture2D(Texture2D _texture){
-        imgItemDrop.texture =  (Texture)_texture;
+        imgItemDrop.texture =  _texture;
 		imgItemDrop.gameObject.SetActive(true);
     }
 }

@@ -651,7 +651,7 @@ public class PagePreviewStage : PageBase {
         for (int i = 0; i < characterPrefabs.Count; i++) {
             // Each song clip replaces the override entry with the same name on every loaded
             // character.
-            AnimatorOverrideController a = (AnimatorOverrideController)(characterPrefabs[i].GetComponent<Animator>().runtimeAnimatorController as AnimatorOverrideController);
+            AnimatorOverrideController a = characterPrefabs[i].GetComponent<Animator>().runtimeAnimatorController as AnimatorOverrideController;
             foreach (AnimationClip clip in _anim)
                 a[clip.name] = clip;
         }

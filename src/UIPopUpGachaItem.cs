@@ -203,7 +203,7 @@ public class UIPopUpGachaItem : UIBase
             }
             
             // With an empty item list this never runs, so the confirm button stays hidden.
-            if (i ==(int) data.listItemdata.Count - 1)
+            if (i == data.listItemdata.Count - 1)
             {
                 BtnConfirm.gameObject.SetActive(true);
             }

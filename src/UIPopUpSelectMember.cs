@@ -100,7 +100,7 @@ public class UIPopUpSelectMember : UIBase
 
     private void CreateCard(UICardMember.Data _dataCard, UICardMember.TypeDisplay _typeDisplay, UICardMember.TypeFrame _typeFrame = UICardMember.TypeFrame.Default, UICardMember.TypePointShow _typeShow = UICardMember.TypePointShow.none)
     {
-        GameObject newcard = (GameObject)Instantiate(prefaCard, new Vector3(0, 0, 0), Quaternion.identity);
+        GameObject newcard = Instantiate(prefaCard, new Vector3(0, 0, 0), Quaternion.identity);
         UICardMember card = newcard.GetComponent<UICardMember>();
         listobjCard.Add(card);
         newcard.transform.SetParent(boxCard.transform);

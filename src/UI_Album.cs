@@ -54,7 +54,7 @@ public class UI_Album : UIBase
 	/// </summary>
 	public void HandleTexture2D(Texture2D _texture){
 		ImgLoader.gameObject.SetActive(false);
-		ImgAlbum.texture = (Texture)_texture;
+		ImgAlbum.texture = _texture;
 		ImgAlbum.gameObject.SetActive(true);
 	}
 }

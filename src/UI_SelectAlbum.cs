@@ -183,7 +183,7 @@ public class UI_SelectAlbum : UIBase {
         {
             int indexBefore = i - 1;
             if (listObjAlbum.Count == 0) {
-                GameObject spawnObj = (GameObject)Instantiate(prefabAlbum, new Vector3(0, 0, 0), Quaternion.identity);
+                GameObject spawnObj = Instantiate(prefabAlbum, new Vector3(0, 0, 0), Quaternion.identity);
                 UI_Album newObj = spawnObj.GetComponent<UI_Album>();
                 listObjAlbum.Add(newObj);
                 spawnObj.transform.SetParent(BoxAlbum.transform);
@@ -194,7 +194,7 @@ public class UI_SelectAlbum : UIBase {
             }
             else if(listObjAlbum.Count >= 1)
             {
-                GameObject spawnObj = (GameObject)Instantiate(prefabAlbum, new Vector3(0, 0, 0), Quaternion.identity);
+                GameObject spawnObj = Instantiate(prefabAlbum, new Vector3(0, 0, 0), Quaternion.identity);
                 UI_Album newObj = spawnObj.GetComponent<UI_Album>();
                 listObjAlbum.Add(newObj);
                 spawnObj.transform.SetParent(BoxAlbum.transform);

@@ -152,7 +152,7 @@ public class UI_SelectMusic : MonoBehaviour
     {
         for (int i = 0; i < data.listdataMusic.Count; i++)
         {
-            GameObject spawnObj = (GameObject)Instantiate(PrefabMusic, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject spawnObj = Instantiate(PrefabMusic, new Vector3(0, 0, 0), Quaternion.identity);
             UI_Music newObj = spawnObj.GetComponent<UI_Music>();
             listMusic.Add(newObj);
             // Parenting under BoxMusic and resetting the scale to one keeps the row from

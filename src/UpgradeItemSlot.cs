@@ -31,7 +31,7 @@ public class UpgradeItemSlot : UIBase
     }
 
     private void HandleTexture(Texture2D _texture){
-        rawImage.texture =(Texture)_texture;
+        rawImage.texture = _texture;
     }
 
     public void _SetItemRequirement() {

@@ -275,7 +275,7 @@ namespace Bank
                     }
                     else if (typeof(T) == typeof(AnimationClip[]))
                     {
-                        _objectResult = (AnimationClip[])_bundle.LoadAllAssets<AnimationClip>();
+                        _objectResult = _bundle.LoadAllAssets<AnimationClip>();
                     }
 
                     _bundle.Unload(false);

@@ -250,8 +250,7 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 			throw new Exception("Stand on " + base.gameObject.name + " is lower than set character (" + hiPoints.Length + " : " + characters.Length + ")");
 		}
 		this.characters = characters;
-		EmoteCharacter[] array = characters;
-		foreach (EmoteCharacter emoteCharacter in array)
+		foreach (EmoteCharacter emoteCharacter in characters)
 		{
 			// Hidden until PlaySayHi activates them.
 			emoteCharacter.gameObject.SetActive(value: false);
@@ -301,8 +300,7 @@ public class BaseStageArea : MonoBehaviour, IStageArea, IControlLifecycle, ITime
 		bufferOnDone = onDone;
 		tWorker.Director.Play();
 		UnityEngine.Debug.Log(tWorker);
-		EmoteCharacter[] array = characters;
-		foreach (EmoteCharacter emoteCharacter in array)
+		foreach (EmoteCharacter emoteCharacter in characters)
 		{
 			emoteCharacter.Dance(musicName);
 		}

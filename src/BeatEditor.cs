@@ -109,8 +109,7 @@ public class BeatEditor : MonoBehaviour
         patternNote.rateBeat = beatStep;
         patternNote.listBeatNotes.RemoveAll(b => b.listDataNote.Count == 0);
         patternNote.listBeatNotes.Sort(CompareByIndexBeat);
-        var save = JSON.Create<PatternNote>(patternNote);
-        FileData.Create(Application.dataPath + "/Lanvodor_edit.json", save);
+        FileData.Create(Application.dataPath + "/Lanvodor_edit.json", JSON.Create(patternNote));
     }
 
     public void Load()

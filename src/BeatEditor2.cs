@@ -503,8 +503,7 @@ public class BeatEditor2 : MonoBehaviour
         yield return www;
         if (File.Exists(filePath))
         {
-            var json2 = www.text;
-            patternNote = JSON.Load<PatternNote>(json2);
+            patternNote = JSON.Load<PatternNote>(www.text);
             Init();
         }
 

@@ -351,8 +351,7 @@ public class PageARMember : PageBase
         // zero.
         Vector3 vector3Axis = (cameraAR.transform.position - emoteCharacter.gameObject.transform.position);
         vector3Axis.y = 0;
-        Quaternion quartenionAxis = Quaternion.LookRotation(vector3Axis);
-        emoteCharacter.gameObject.transform.rotation = quartenionAxis;
+        emoteCharacter.gameObject.transform.rotation = Quaternion.LookRotation(vector3Axis);
 
         emoteCharacter.gameObject.SetActive(true);
 

@@ -233,8 +233,7 @@ public class PageGacha : PageBase
         typeGacha = GachaUi.TypeGacha.Coin;
         // 0 is coin, 1 is diamond or special, 2 is ticket. Any other value leaves the type at Coin
         // with no price data.
-        int _index = gachaSelectedData.indexGachaType;
-        switch (_index)
+        switch (gachaSelectedData.indexGachaType)
         {
             // Coin and diamond banners expect at least two choices: index 0 is the single draw and
             // index 1 the ten draw, which also carries the bonus.
@@ -454,8 +453,7 @@ public class PageGacha : PageBase
         {
             List<DataItemReward> _itemList = new List<DataItemReward>();
             _itemList.Add(playerItemReward.data);
-            List<DataItemReward> rewardItemList = _itemList;
-            Bank.ClientData.SetData("rewardItemList", rewardItemList);
+            Bank.ClientData.SetData("rewardItemList", _itemList);
             CallPopupPage(OrderPages.EPage.PopupGetItem, HandleOnClickFreeSR, false);
         }
     }

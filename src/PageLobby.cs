@@ -145,8 +145,7 @@ public class PageLobby : PageBase
         // instead of instantiating a second model.
         if (this.emoteCharacter == null)
         {
-            GameObject o = GameObject.Instantiate(_obj);
-            this.emoteCharacter = o.GetComponent<EmoteCharacter>();
+            this.emoteCharacter = GameObject.Instantiate(_obj).GetComponent<EmoteCharacter>();
         }
         this.emoteCharacter.gameObject.SetActive(true);
         // Placed at z = 50 and turned 180 degrees on Y so the model faces the camera.

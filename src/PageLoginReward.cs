@@ -120,7 +120,6 @@ public class PageLoginReward : PageBase
         if (checkLoginReward.isReceiveItem)
         {
             listitemLoginReward = new List<DataStruct.DataItemReward>();
-            string id = checkLoginReward.dataItemReward.idRewardItem;
             listitemLoginReward.Add(checkLoginReward.dataItemReward);
             ClientData.SetData("rewardItemList", listitemLoginReward, true);
             if (checkLoginReward.dataItemReward.dataItem.indexType == 1 || checkLoginReward.dataItemReward.dataItem.indexType == 2)

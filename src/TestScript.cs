@@ -67,8 +67,7 @@ public class TestScript : MonoBehaviour
         speedNote = _speed;
         // Seconds a note needs to travel from spawn to the check point, e.g. a 30 unit gap at
         // speed 300 gives 0.1 s. A speed of zero divides by zero.
-        float f = Mathf.Abs(pointNoteCheck.transform.position.z - spawnPoint.transform.position.z) / speedNote;
-        delayMove = f;
+        delayMove = Mathf.Abs(pointNoteCheck.transform.position.z - spawnPoint.transform.position.z) / speedNote;
         isMvMode = _isMvMode;
         is3DMode = _is3DMode;
         // A note is finished once it has reached the line and the late hit window has also passed.

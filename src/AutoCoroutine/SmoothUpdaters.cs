@@ -251,8 +251,7 @@ namespace AutoCoroutine
 		/// </summary>
 		public override void UpdateTimer (float ratio)
 		{
-			var scale = curve.Evaluate(ratio) * this.scale;
-			rect.localScale = scale;
+			rect.localScale = curve.Evaluate(ratio) * scale;
 		}
 	}
 }

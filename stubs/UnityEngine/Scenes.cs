@@ -46,9 +46,8 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             LoadScene(sceneName, mode);
-            string loaded = null;
             AsyncOperation op = new AsyncOperation();
-            op.doneWhen = () => loaded != null || !pending.Any(p => p.Key == sceneName);
+            op.doneWhen = () => !pending.Any(p => p.Key == sceneName);
             return op;
         }
         public static AsyncOperation UnloadSceneAsync(string sceneName)

@@ -178,7 +178,7 @@ public class UIPageGamePlay : UIBase
                 isFestival = false;
                 testPlayParticle.StopFestivalParticle();
                 // Put back to the full 8 s so the next bonus period starts from a full bar.
-                festivalTimeActive = 8f;
+                festivalTimeActive = festivalTime;
                 gamePlayScore.isFestivalActive = false;
             }
         }

@@ -365,10 +365,10 @@ public class MockServerTests
         List<DataItemReward> paid = claim("WELCOME");
         Assert.NotEmpty(paid);
         Func<int, int> sum = type => paid.Where(r => r.dataItem.indexType == type).Sum(r => r.amount);
-        Assert.Equal((sum(1), sum(2)), (Player.coin, Player.diamond));
+        Assert.Equal((sum((int)EnumManager.TYPE_ITEM.Coin), sum((int)EnumManager.TYPE_ITEM.Diamond)), (Player.coin, Player.diamond));
 
         Assert.Empty(claim("WELCOME"));
         Assert.Empty(claim("HELLO2026"));   // another code of the same reward
-        Assert.Equal((sum(1), sum(2)), (Player.coin, Player.diamond));
+        Assert.Equal((sum((int)EnumManager.TYPE_ITEM.Coin), sum((int)EnumManager.TYPE_ITEM.Diamond)), (Player.coin, Player.diamond));
     }
 }

@@ -211,7 +211,7 @@ public class TestScript : MonoBehaviour
         StartCoroutine("EndSongNaja");
     }
     /// <summary>
-    /// Normal play reports true; MV mode reports false without a null check on the callback.
+    /// Normal play reports true; MV mode reports false.
     /// </summary>
     public void SendComplete()
     {

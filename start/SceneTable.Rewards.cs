@@ -5,7 +5,6 @@ using EPage = OrderPages.EPage;
 
 public static partial class SceneTable
 {
-    /// <summary>True when the scene already lists the page (added by its owner's builder).</summary>
     /// <summary>Main's reward pages: daily quests, gifts, inbox, achievements, login reward, crafting, codes.</summary>
     static void PagesMain_Rewards()
     {

@@ -254,18 +254,18 @@ public partial class GenerateMockupDataStruck
 
     private bool ActionDeleteAllMessage(string _idPlayer)
     {
-        PlayerDataListMessage dataPlayer = _GetDataTablePlayer<PlayerDataListMessage>("player_messages/API_Player_DataList_Message", _idPlayer);
+        PlayerDataListMessage dataListMessage = _GetDataTablePlayer<PlayerDataListMessage>("player_messages/API_Player_DataList_Message", _idPlayer);
         // Walking backwards keeps RemoveAt from skipping the element that shifts into the freed
         // index. Only read messages are removed.
-        for (int i = dataPlayer.listData.Count - 1; i >= 0; i--)
+        for (int i = dataListMessage.listData.Count - 1; i >= 0; i--)
         {
-            if (dataPlayer.listData[i].isRead)
+            if (dataListMessage.listData[i].isRead)
             {
-                dataPlayer.listData.RemoveAt(i);
+                dataListMessage.listData.RemoveAt(i);
             }
         }
 
-        SetDataClient<PlayerDataListMessage>("player_messages/API_Player_DataList_Message", dataPlayer);
+        SetDataClient<PlayerDataListMessage>("player_messages/API_Player_DataList_Message", dataListMessage);
         return true;
     }
 
@@ -935,8 +935,7 @@ public partial class GenerateMockupDataStruck
             DataPlayerGift giftData = new DataPlayerGift();
             giftData = GetPlayerDataGift(_data.listIdPlayerGift[i]);
 
-            int indexType = giftData.dataItemReward.dataItem.indexType;
-            CheckAddItem(_idPlayer, indexType, giftData.dataItemReward.dataItem, giftData.dataItemReward.amount);
+            CheckAddItem(_idPlayer, giftData.dataItemReward.dataItem.indexType, giftData.dataItemReward.dataItem, giftData.dataItemReward.amount);
 
             for (int j = 0; j < dataGift.listData.Count; j++)
             {

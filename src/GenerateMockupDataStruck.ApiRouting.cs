@@ -354,8 +354,7 @@ public partial class GenerateMockupDataStruck
         else if (_nameAPI == "evolution_cards/API_Data_EvolutionCard")
         {
             var _data = new DataAPI.DataEvolutionCard();
-            var _dataRequestDR = (DataAPI.DR_DataEvolutionCard)(object)_dataRequest;
-            _data.data = GetDataEvolutionCard(_dataRequestDR.idEvolutionCard);
+            _data.data = GetDataEvolutionCard(((DataAPI.DR_DataEvolutionCard)(object)_dataRequest).idEvolutionCard);
 
             return SetDataClient<T>(_nameAPI, (T)(object)_data);
         }

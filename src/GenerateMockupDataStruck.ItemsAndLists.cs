@@ -293,8 +293,7 @@ public partial class GenerateMockupDataStruck
         // Reward id "rw_ticket_sr" is fixed. One ticket is granted and diamondCollection is
         // cleared with no check of its current value.
         dataItemReward = GetDataItemReward("rw_ticket_sr");
-        DataItemReward item = dataItemReward;
-        AddItemTicketPlayer(item.dataItem, 1, _id);
+        AddItemTicketPlayer(dataItemReward.dataItem, 1, _id);
         dataUser.data.diamondCollection = 0;
         SetDataClient<PlayerDataPlayer>("players/API_Player_Data_Player", dataUser);
         return dataItemReward;

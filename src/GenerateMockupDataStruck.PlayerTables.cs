@@ -131,13 +131,13 @@ public partial class GenerateMockupDataStruck
             PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
             // The number picks which item group GetPlayerDataListItemByIndex returns; each Item_*
             // table below uses its own fixed number.
-            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, 4);
+            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, (int)EnumManager.TYPE_ITEM.Coupon);
             return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
         }
         else if (_nameAPI == "player_items/API_Player_DataList_Item_Energy")
         {
             PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
-            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, 3);
+            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, (int)EnumManager.TYPE_ITEM.Energy);
             return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
         }
         else if (_nameAPI == "player_items/API_Player_DataList_Item_Ticket")
@@ -149,25 +149,25 @@ public partial class GenerateMockupDataStruck
         else if (_nameAPI == "player_items/API_Player_DataList_Item_Evolution")
         {
             PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
-            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, 5);
+            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, (int)EnumManager.TYPE_ITEM.EvolutionMember);
             return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
         }
         else if (_nameAPI == "player_items/API_Player_DataList_Item_Background")
         {
             PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
-            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, 10);
+            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, (int)EnumManager.TYPE_ITEM.BackgroundLobby);
             return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
         }
         else if (_nameAPI == "player_items/API_Player_DataList_Item_StagePlay")
         {
             PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
-            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, 12);
+            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, (int)EnumManager.TYPE_ITEM.StagePlay);
             return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
         }
         else if (_nameAPI == "player_items/API_Player_DataList_Item_Dub")
         {
             PlayerDataListItem dataPlayerListItem = new PlayerDataListItem();
-            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, 14);
+            dataPlayerListItem.listData = GetPlayerDataListItemByIndex(_idPlayer, (int)EnumManager.TYPE_ITEM.Dub);
             return SetDataClient<T>(_nameAPI, (T)(object)dataPlayerListItem);
         }
         else if (_nameAPI == "player_items/API_Player_DataList_CenterGreeting")
@@ -228,13 +228,13 @@ public partial class GenerateMockupDataStruck
                             dataPlayerMemberCardTemp.exp += delta;
                             if (dataPlayerMemberCardTemp.exp >= dataPlayerMemberCardTemp.GetMaxExp(tableDataConstantValue.expCard))
                             {
-                                // qq is the overflow past the level cap. The fill above clamps
-                                // delta to the gap, so qq is 0 here.
-                                int qq = dataPlayerMemberCardTemp.exp - dataPlayerMemberCardTemp.GetMaxExp(tableDataConstantValue.expCard);
+                                // remaining is the overflow past the level cap. The fill above clamps
+                                // delta to the gap, so remaining is 0 here.
+                                int remaining = dataPlayerMemberCardTemp.exp - dataPlayerMemberCardTemp.GetMaxExp(tableDataConstantValue.expCard);
                                 dataPlayerMemberCardTemp.level += 1;
                                 if (dataPlayerMemberCardTemp.level < dataPlayerMemberCardTemp.GetMaxLevel)
                                 {
-                                    dataPlayerMemberCardTemp.exp = qq;
+                                    dataPlayerMemberCardTemp.exp = remaining;
                                 }
                                 else
                                 {

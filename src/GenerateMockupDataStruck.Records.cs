@@ -4,24 +4,24 @@ using UnityEngine;
 public partial class GenerateMockupDataStruck
 {
     /// <summary>
-    /// Pairs each stage item of index type 14 with the first dub whose idDub equals its idLink.
-    /// Stage items with no matching dub are left out, so the result can be shorter than the stage
+    /// Pairs each dub item of index type 14 with the first dub whose idDub equals its idLink.
+    /// Dub items with no matching dub are left out, so the result can be shorter than the dub item
     /// list.
     /// </summary>
     List<DataStruct.DataItemDub> GetDataListItemDub()
     {
-        List<DataStruct.DataItem> listDataStage = GetDataListItemByIndexType(14);
+        List<DataStruct.DataItem> listItemDub = GetDataListItemByIndexType((int)EnumManager.TYPE_ITEM.Dub);
         List<DataStruct.DataDub> listdataDub = tableDataDub;
         List<DataStruct.DataItemDub> newData = new List<DataStruct.DataItemDub>();
 
-        for (int i = 0; i < listDataStage.Count; i++)
+        for (int i = 0; i < listItemDub.Count; i++)
         {
             for (int j = 0; j < listdataDub.Count; j++)
             {
-                if (listDataStage[i].idLink == listdataDub[j].idDub)
+                if (listItemDub[i].idLink == listdataDub[j].idDub)
                 {
                     DataStruct.DataItemDub dataTemp = new DataStruct.DataItemDub();
-                    dataTemp.dataItem = listDataStage[i];
+                    dataTemp.dataItem = listItemDub[i];
                     dataTemp.dataDub = listdataDub[j];
                     newData.Add(dataTemp);
                     // Stops at the first match, so a duplicate idDub later in the table is never

@@ -501,7 +501,7 @@ public partial class GenerateMockupDataStruck
     private List<DataItemBackgroundLobby> GetDataListItemBackgroundLobby()
     {
         List<DataItemBackgroundLobby> dataList = new List<DataItemBackgroundLobby>();
-        List<DataItem> listItem = GetDataListItemByIndexType(10);
+        List<DataItem> listItem = GetDataListItemByIndexType((int)EnumManager.TYPE_ITEM.BackgroundLobby);
         for (int i = 0; i < listItem.Count; i++)
         {
             for (int j = 0; j < tableDataBackgroundLobby.Count; j++)
@@ -522,7 +522,7 @@ public partial class GenerateMockupDataStruck
     private List<DataItemStagePlay> GetDataListItemStagePlay()
     {
         List<DataItemStagePlay> dataList = new List<DataItemStagePlay>();
-        List<DataItem> listItem = GetDataListItemByIndexType(12);
+        List<DataItem> listItem = GetDataListItemByIndexType((int)EnumManager.TYPE_ITEM.StagePlay);
         for (int i = 0; i < listItem.Count; i++)
         {
             for (int j = 0; j < tableDataStagePlay.Count; j++)

@@ -79,12 +79,11 @@ public class UIPageARMember : UIBase
     }
 
     /// <summary>
-    /// This forwards the slider value to OnclickSize unchanged. The parameter holds the slider
-    /// value, not a time.
+    /// This forwards the slider value to OnclickSize unchanged.
     /// </summary>
-    public void HandleOnOnclickSize(float _duration)
+    public void HandleOnOnclickSize(float _value)
     {
-        OnclickSize.Invoke(_duration);
+        OnclickSize.Invoke(_value);
     }
 
     /// <summary>

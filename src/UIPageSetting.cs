@@ -101,17 +101,17 @@ public class UIPageSetting : UIBase
     {
         OnClickGraphic.Invoke(Mathf.CeilToInt(_LevelGraphic));
     }
-    public void HandleOnClickSoundEffect(float _duration)
+    public void HandleOnClickSoundEffect(float _value)
     {
-        OnClickSoundEffect.Invoke(_duration);
+        OnClickSoundEffect.Invoke(_value);
     }
-    public void HandleOnclickSoundMusic(float _duration)
+    public void HandleOnclickSoundMusic(float _value)
     {
-        OnclickSoundMusic.Invoke(_duration);
+        OnclickSoundMusic.Invoke(_value);
     }
-    public void HandleOnClickVoice(float _duration)
+    public void HandleOnClickVoice(float _value)
     {
-        OnclickVoice.Invoke(_duration);
+        OnclickVoice.Invoke(_value);
     }
     public void HandleOnClickDefault()
     {

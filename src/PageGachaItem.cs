@@ -100,19 +100,8 @@ public class PageGachaItem : PageBase
                 ItemPrefab.Data _itemData = new ItemPrefab.Data();
                 // Center greetings are matched on idLink against the greeting id, not on the item
                 // id.
-                bool isNew = true;
-                for (int j = 0; j < dataUI.listItemdata.Count; j++)
-                {
-                    if (dataUI.listItemdata[j].id == _item.dataItem.idItem)
-                    {
-                        isNew = false;
-                        break;
-                    }
-                }
-                if (isNew)
-                {
-                    isNew = CheckCenterGreeting(_item.dataItem.idLink);
-                }
+                // A repeat already shown in this result is a duplicate, as for the other types.
+                bool isNew = !dataUI.listItemdata.Exists(d => d.id == _item.dataItem.idItem) && CheckCenterGreeting(_item.dataItem.idLink);
                 if (isNew)
                 {
                     _itemData.id = _item.dataItem.idItem;

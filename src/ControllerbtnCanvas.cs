@@ -268,14 +268,11 @@ public class ControllerbtnCanvas : MonoBehaviour
         typeInput = eTypeInput.hold;
     }
     /// <summary>
-    /// Frees the first tracked touch for this lane so a new press can be registered.
+    /// Frees the first tracked touch for this lane so a new press can be registered; a finger let
+    /// go in a pause is freed too, but not judged.
     /// </summary>
     public void HandleExitHold(int _index)
     {
-        if (testScript.isPause)
-        {
-            return;
-        }
         for (int i = 0; i < listTouch.Count; i++)
         {
             if (listTouch[i].laneButton == _index)
@@ -283,6 +280,10 @@ public class ControllerbtnCanvas : MonoBehaviour
                 listTouch.RemoveAt(i);
                 break;
             }
+        }
+        if (testScript.isPause)
+        {
+            return;
         }
         typeInput = eTypeInput.exitHold;
         checkScore.CheckScoreNote(_index, typeInput);

@@ -42,8 +42,7 @@ public class PagePopUpCardFull : PageBase
 
         dataUI.dataCardFull = dataCardProfile;
 
-        // Fires the texture callback set by UI_CardFull.Init, which runs in the next line, so the
-        // callback is attached after this call.
+        // The helper keeps the texture, so UI_CardFull.Init in the next line shows it at once.
         dataCardProfile.ImgCharCard.HandleTexture2D(_texture);
 
         uIPopUpCardFull.Init(dataUI);

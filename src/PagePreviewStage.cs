@@ -749,8 +749,16 @@ public class PagePreviewStage : PageBase {
         ClosePage(EPage.PageGamePlay);
     }
 
+    /// <summary>
+    /// A pattern that fails to load is offered again, as a bundle is; giving up leaves the page
+    /// as a lost connection does.
+    /// </summary>
     void HandleFail(string _error) {
         Debug.Log(_error);
+        WarningMessage.CallMessage<PatternNote>("Connection fail\n" + _error, (_data, _isReconnect, _path) => {
+            if (_isReconnect) { currentFileLoad--; LoadJsonAsset(); }
+            else { AssetLoading.CloseLoading(); LostConnect(); }
+        }, _error);
     }
 
     void PrepareStartGameplay() {

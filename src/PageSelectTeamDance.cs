@@ -483,8 +483,7 @@ public class PageSelectTeamDance : PageBase
 
     public void HandleClosePopupSwitchMemberConfirm(bool confirm)
     {
-        // Closes the loading shown by the direct switch path. On the popup path there is no
-        // loading to close.
+        // Closes the loading shown by the direct switch path or by the popup's confirm.
         AssetLoading.CloseLoading();
 
         Bank.ClientData.ClearData("chooseTeam");

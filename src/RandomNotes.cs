@@ -291,15 +291,14 @@ public class RandomNotes : MonoBehaviour
     {
         for (int i = 0; i < listHoldNoteLine.Count; i++)
         {
-            // Stops at the first idle line, on the assumption that active lines sit before idle
-            // ones in the list.
-            if(listHoldNoteLine[i].isUpdate == false) { break; }
+            // Lines finish out of order, so an idle line may sit before an active one.
+            if(listHoldNoteLine[i].isUpdate == false) { continue; }
             listHoldNoteLine[i].gameObject.SetActive(false);
         }
 
         for (int i = 0; i < listLineDualNote.Count; i++)
         {
-            if (listLineDualNote[i].isUpdate == false) { break; }
+            if (listLineDualNote[i].isUpdate == false) { continue; }
             listLineDualNote[i].gameObject.SetActive(false);
         }
 

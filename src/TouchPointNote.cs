@@ -99,14 +99,14 @@ public class TouchPointNote : MonoBehaviour
                         recipient.SendMessage("ExitEvent", hit.point, SendMessageOptions.DontRequireReceiver);
                     }
                 }
-                // Runs once per touch, so with several touches an object hit only by a later touch
-                // still gets ExitEvent first. hit.point may be left over from an earlier raycast.
-                foreach (GameObject recipient in touchesObj)
+            }
+            // Runs once every touch has cast, so only objects no touch hits this frame get
+            // ExitEvent. hit.point is the last raycast's.
+            foreach (GameObject recipient in touchesObj)
+            {
+                if (!touchList.Contains(recipient))
                 {
-                    if (!touchList.Contains(recipient))
-                    {
-                        recipient.SendMessage("ExitEvent", hit.point, SendMessageOptions.DontRequireReceiver);
-                    }
+                    recipient.SendMessage("ExitEvent", hit.point, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }

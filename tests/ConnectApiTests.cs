@@ -15,6 +15,7 @@ public class ConnectApiTests : IDisposable
         {
             string path = req.Url.AbsolutePath;
             if (path.EndsWith("API_Player_Data_Player")) return (200, "{\"data\":{\"idPlayer\":\"p9\",\"namePlayer\":\"Mali\",\"coin\":120}}");
+            if (path.EndsWith("API_Busy_Page")) return (200, "<html>busy</html>");
             if (path.EndsWith("API_DataList_Item")) return (200, "[{\"idItem\":\"i1\",\"indexType\":3},{\"idItem\":\"i2\",\"indexType\":4}]");
             return (500, "{}");
         });
@@ -68,6 +69,20 @@ public class ConnectApiTests : IDisposable
         Assert.True(Engine.RunUntil(() => error != null, 5));
         Assert.Contains("500", error);
         Assert.EndsWith("errorCode_iBC", error);
+    }
+
+    [Fact]
+    public void ABodyThatDoesNotParseFailsAndCanBeRetried()
+    {
+        string error = null;
+        ConnectAPI.RequestAPI<DataAPI.DataListItem>("items/API_Busy_Page", d => error = "ok", (e, path, d) => error = path);
+        Assert.True(Engine.RunUntil(() => error != null, 5));
+        string path = error;
+        error = null;
+        ConnectAPI.ReconnectAPI<DataAPI.DataListItem>(path, (e, p, d) => error = e);
+        Assert.True(Engine.RunUntil(() => error != null, 5));
+        Assert.EndsWith("errorCode_iBP", error);
+        Assert.Equal(2, server.Count);
     }
 
     [Fact]

@@ -190,6 +190,19 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void AChartThatFailsToLoadIsOfferedAgain()
+    {
+        ToTeam(1, 2);
+        DataSongLevel level = ClientData.GetData("songLevel", new DataSongLevel());
+        level.loadNameJson = "sl_missing";
+        ClientData.SetData("songLevel", level);
+        Run("call UIPage_SelectTeamDance HandleOnclickLiveBtn");
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("warning: Connection fail"), 10));
+        Run("call WarningMessage OnClickRetry");
+        Assert.True(Engine.RunUntil(() => host.Show().Contains("warning: Connection fail"), 10));
+    }
+
+    [Fact]
     public void AGoodPlayEarnsTheLevelsScoreAndComboStars()
     {
         ToTeam(1, 2);
@@ -222,7 +235,10 @@ public class PlayTests : GameTest
         ToTeam(0, 2);
         MainGameplay play = Play();
         At(play, 3, -1);
+        Down(2);
         Assert.Contains("pauseAll: Paused", Run("call BtnStartGame PauseGame"));
+        Up(2);   // a finger let go in the pause is let go
+        Assert.Empty(Object.FindObjectOfType<ControllerbtnCanvas>().listTouch);
         MovetoPointA note = Object.FindObjectsOfType<MovetoPointA>().First(m => m.isActive);
         float time = note.timeNote;
         Engine.Run(1);
@@ -290,6 +306,18 @@ public class PlayTests : GameTest
         Assert.Equal((4, 1, 1), (data.greenHoldScore, data.redTapScore, data.miss));
         Assert.Equal(0, play.gamePlayScore.comboScore);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void LeavingThePlayHidesAHoldLineThatOutlivesAnEarlierOne()
+    {
+        ToTeam(0, 2);
+        MainGameplay play = Play(Chart((0, 2, ETypeNote.holdFirst), (1, 2, ETypeNote.holdLast),
+            (1, 4, ETypeNote.holdFirst), (2, 4, ETypeNote.hold), (8, 4, ETypeNote.holdLast)));
+        RandomNotes notes = Object.FindObjectOfType<RandomNotes>();
+        Assert.True(Engine.RunUntil(() => !notes.listHoldNoteLine[0].isUpdate && notes.listHoldNoteLine[1].isUpdate, 15));
+        Command("call MainGameplay HandleExitGameplay");
+        Assert.False(notes.listHoldNoteLine[1].gameObject.activeSelf);
     }
 
     [Fact]

@@ -172,6 +172,9 @@ public class StageRuleTests
         PoolContainers.RecycleOrGet(ref used, source, 1, (i, o) => { });
         Assert.Single(used);
         Assert.Equal(2, PoolContainers.PoolCountOf(source));
+        Assert.True(PoolContainers.SetLimitOf(source, -1));   // unlimited keeps them
+        Assert.Equal(2, PoolContainers.PoolCountOf(source));
+        Assert.Empty(PoolContainers.Gets<PoolableObject>(source, 0));
 
         // An object the pool did not make is not kept: it goes whole.
         PoolableObject stranger = new GameObject("stranger").AddComponent<PoolableObject>();

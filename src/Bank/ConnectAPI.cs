@@ -355,7 +355,15 @@ namespace Bank
                 // as {"listData":[1,2]}; the target type needs a listData field to receive it.
                 if (firstChart == "[") this._strWebRequest = "{\"listData\":" + this._strWebRequest + "}";
 
-                DataCallback callback = JsonUtility.FromJson<DataCallback>(this._strWebRequest);
+                DataCallback callback;
+                // A body that does not parse fails as an HTTP error does, and its entry stays for a retry.
+                try { callback = JsonUtility.FromJson<DataCallback>(this._strWebRequest); }
+                catch (Exception _e)
+                {
+                    _strWebRequest = _e.Message + "\n" + ReturnErrorAPI(_dataApiRequest.nameAPI);
+                    if (_actionFail != null) _actionFail.Invoke(this._strWebRequest, _dataApiRequest.pathRequest, default(T));
+                    yield break;
+                }
                 // The lookup key is the path the request was stored under; if the entry was
                 // cancelled or replaced meanwhile, the response is dropped.
                 var keyCheck = _dataApiRequest.pathRequest;
@@ -399,7 +407,15 @@ namespace Bank
                 // as {"listData":[1,2]}; the target type needs a listData field to receive it.
                 if (firstChart == "[") this._strWebRequest = "{\"listData\":" + this._strWebRequest + "}";
 
-                T callback = JsonUtility.FromJson<T>(this._strWebRequest);
+                T callback;
+                // A body that does not parse fails as an HTTP error does, and its entry stays for a retry.
+                try { callback = JsonUtility.FromJson<T>(this._strWebRequest); }
+                catch (Exception _e)
+                {
+                    _strWebRequest = _e.Message + "\n" + ReturnErrorAPI(_dataApiRequest.nameAPI);
+                    if (_actionFail != null) _actionFail.Invoke(this._strWebRequest, _dataApiRequest.pathRequest, default(T));
+                    yield break;
+                }
                 // The key is the path the request was stored under; a request cancelled, replaced or
                 // cleared while in flight has no entry, so its response is parsed but no callback runs.
                 var keyCheck = _dataApiRequest.pathRequest;

@@ -23,14 +23,13 @@ namespace DataStruct
         public DataPromotionGacha dataPromotionGacha = new DataPromotionGacha();
 
 		/// <summary>
-		/// True when the promotion id is null or empty, so a gacha with no promotion id counts as a
-		/// promotion.
+		/// True when the resolved promotion has an id.
 		/// </summary>
 		public bool IsPromotion{
 			get{
 				// Reads the id of the resolved promotion object, not the idPromotionGacha field on
 				// this class.
-				return string.IsNullOrEmpty (dataPromotionGacha.idPromotionGacha);
+				return !string.IsNullOrEmpty (dataPromotionGacha.idPromotionGacha);
 			}
 		}
     }

@@ -184,7 +184,7 @@ namespace ObjectPools
                 Instance._prefabs[iPrefab.InstanceId] = pf;
 
                 // Flush if current poolCount bigger than limit
-                if (flush && PoolCountOf(iPrefab) > storeLimit)
+                if (flush && storeLimit != UNLIMIT_INDEX && PoolCountOf(iPrefab) > storeLimit)
                 {
                     Flush(iPrefab.InstanceId, storeLimit);
                 }
@@ -504,6 +504,7 @@ namespace ObjectPools
             // The first Get goes through the IPoolPrefab overload, which registers the prefab. The
             // rest reuse its id.
             T[] array = new T[count];
+            if (count == 0) { return array; }
             array[0] = Get<T>(iPrefab);
 
             // Init not null,
